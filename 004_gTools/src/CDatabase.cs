@@ -1,0 +1,107 @@
+using System;
+using System.Windows.Forms;
+using Devart.Data.MySql;
+using BrivelorSystem;
+using HLUtilities;
+
+namespace gTools
+{
+    public class CDatabase
+    {
+        public MySqlConnection dl_Connection;
+        public MySqlConnection dl_Resources;
+        public string Category_Table = "g_categories";
+        public string Category_Ptr = "g_cat1";
+
+        public CDatabase()
+        {
+            SetupConnections();
+        }
+
+        private void SetupConnections()
+        {
+            string ip = "203.0.113.10";
+
+            try
+            {
+                // OS major version below 6 resolves via Dns.GetHostEntry; 6 and above go through
+                // UtilitiesTCP instead.
+                if (System.Environment.OSVersion.Version.Major < 6)
+                {
+                    Logger.Log("IP1:" + ip);
+                    ip = this.DoGetHostEntry("db.example");
+                    Logger.Log("IP11:" + ip);
+                }
+                else
+                {
+                    Logger.Log("IP2:" + ip);
+                    ip = UtilitiesTCP.GetAddressFromURL("db.example").ToString();
+                    Logger.Log("IP22:" + ip);
+                }
+
+            }
+            catch
+            {
+                Logger.Log("IP3:" + ip);
+                ip = "203.0.113.10";
+            }
+
+            this.dl_Connection = new Devart.Data.MySql.MySqlConnection();
+            this.dl_Connection.Name = "dl_Connection";
+            // Both connections share the same host, credentials and database; only dl_Resources is
+            // used by the members below.
+            this.dl_Connection.ConnectionString = "User Id=USER_PLACEHOLDER;Password=PASSWORD_PLACEHOLDER;Host=" + ip + ";Database=mydomains_docs;";
+
+            this.dl_Resources = new Devart.Data.MySql.MySqlConnection();
+            this.dl_Resources.Name = "dl_Resources";
+            this.dl_Resources.ConnectionString = "User Id=USER_PLACEHOLDER;Password=PASSWORD_PLACEHOLDER;Host=" + ip + ";Database=mydomains_docs;";
+        }
+
+        public string DoGetHostEntry(string hostname)
+        {
+            System.Net.IPHostEntry addr = System.Net.Dns.GetHostEntry(hostname);
+
+            // Returns the first address of the list only; an empty list falls through to the fixed
+            // address.
+            foreach (System.Net.IPAddress inaddr in addr.AddressList)
+            {
+                string ip = inaddr.ToString();
+                return ip;
+            }
+            return "203.0.113.10";
+        }
+
+        public bool Resources_Open()
+        {
+            // Errors from Open propagate to the caller; true is returned only when Open did not
+            // throw.
+            this.dl_Resources.Open();
+            return true;
+        }
+
+        public bool Resources_Close()
+        {
+            this.dl_Resources.Close();
+            return true;
+        }
+
+        public MySqlCommand Resources_CreateCommand(string cmd)
+        {
+            MySqlCommand command = this.dl_Resources.CreateCommand();
+            command.CommandText = cmd;
+            return command;
+        }
+
+        public bool IsConnected
+        {
+            get
+            {
+                // Any state other than Closed, including Connecting or Broken, counts as
+                // connected.
+                if (this.dl_Resources.State == System.Data.ConnectionState.Closed)
+                    return false;
+                return true;
+            }
+        }
+    }
+}
