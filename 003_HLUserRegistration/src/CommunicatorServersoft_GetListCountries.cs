@@ -31,6 +31,12 @@ namespace HLUserRegistration
 		/// </summary>
 		public CountryDef[] Countries { get { return countries; } }
 
+		public CommunicatorServersoft_GetListCountries(int iRegionID, CallbackTraceOutput outputTrace, CallbackTraceOutput outputError, CallbackDone callbackDone)
+			: base(outputTrace, outputError, callbackDone)
+		{
+			this.iRegionID = iRegionID;
+		}
+
 		#endregion
 
 		/// <summary>

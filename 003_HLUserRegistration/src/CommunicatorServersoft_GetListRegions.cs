@@ -24,6 +24,11 @@ namespace HLUserRegistration
 		/// </summary>
 		public RegionDef[] Regions { get { return regions; } }
 
+		public CommunicatorServersoft_GetListRegions(CallbackTraceOutput outputTrace, CallbackTraceOutput outputError, CallbackDone callbackDone)
+			: base(outputTrace, outputError, callbackDone)
+		{
+		}
+
         #endregion
 
         /// <summary>

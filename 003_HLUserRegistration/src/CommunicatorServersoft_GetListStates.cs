@@ -24,6 +24,11 @@ namespace HLUserRegistration
         /// </summary>
         public StateDef[] States { get { return states; } }
 
+        public CommunicatorServersoft_GetListStates(CallbackTraceOutput outputTrace, CallbackTraceOutput outputError, CallbackDone callbackDone)
+            : base(outputTrace, outputError, callbackDone)
+        {
+        }
+
         #endregion
 
         /// <summary>

@@ -32,6 +32,14 @@ namespace HLUserRegistration
 		/// </summary>
 		public UserDef User { get { return userDB; } }
 
+		public CommunicatorServersoft_GetUserRegistration(int iUserID, string sNamePC, string sLogin, CallbackTraceOutput outputTrace, CallbackTraceOutput outputError, CallbackDone callbackDone)
+			: base(outputTrace, outputError, callbackDone)
+		{
+			this.iUserID = iUserID;
+			this.sNamePC = sNamePC;
+			this.sLogin = sLogin;
+		}
+
 		#endregion
 
 		/// <summary>

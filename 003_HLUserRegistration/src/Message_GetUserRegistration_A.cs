@@ -92,8 +92,8 @@ namespace HLUserRegistration
 				writer.Write(user.CountryID);
 				BinaryBuffer.PutStringHL(user.StreetAddress1, writer);
 				BinaryBuffer.PutStringHL(user.StreetAddress2, writer);
-				writer.Write(user.City);
-				writer.Write(user.StateUSA);
+				BinaryBuffer.PutStringHL(user.City, writer);
+				BinaryBuffer.PutStringHL(user.StateUSA, writer);
 				BinaryBuffer.PutStringHL(user.StateProvince, writer);
 				writer.Write(user.Zip);
 				BinaryBuffer.PutStringHL(user.PostalCode, writer);
