@@ -12,7 +12,7 @@ namespace SyroTix
     using System.Threading;
     using System.Windows.Forms;
 
-    public class SocketClient : IDisposable {
+    public class SocketClient : HLUtilities.SocketConnection, IDisposable {
         #region fields
         private const int ReceiveOperation = 1, SendOperation = 0;
 
@@ -26,7 +26,6 @@ namespace SyroTix
         };
 
         private bool _TerminateRequest;
-        private Socket clientSocket;// Socket for the client
         private bool connected = false;
         private IPEndPoint hostEndPoint;// IPEndPoint for the host.
         private SocketAsyncEventArgs ee;
@@ -38,12 +37,7 @@ namespace SyroTix
 
         public List<CHLMSG> Messages = new List<CHLMSG>();
         private int m_iLookingFor = -1;
-        private bool bServer;
-        protected bool bCancel;
 
-        private byte[] receiveBuffer = new byte[4093];
-        protected object lockCancel = new object();
-        private object lockSocket = new object();
         #endregion
 
         #region properties
@@ -87,10 +81,9 @@ namespace SyroTix
         }
 
         public bool Connect(string hostName, int port) {
-            // Get host related information.
-            IPHostEntry host = Dns.GetHostEntry(hostName);
-            // Use the last address of the host
-            IPAddress[] addressList = host.AddressList;
+            // An IP address is used as given (no reverse lookup); a host name uses its last address
+            IPAddress ip;
+            IPAddress[] addressList = IPAddress.TryParse(hostName, out ip) ? new[] { ip } : Dns.GetHostEntry(hostName).AddressList;
             hostEndPoint = new IPEndPoint(addressList[addressList.Length - 1], port);
             // Instanties the Socket
             clientSocket = new Socket(hostEndPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
@@ -168,7 +161,7 @@ namespace SyroTix
                     break; // can't do anything if we didn't read the header yet
                 }
 
-                if (!this.ProcessingHeader && RecBuffer.Count > this.ReceivedMessage.NBytes) {
+                if (!this.ProcessingHeader && RecBuffer.Count >= this.ReceivedMessage.NBytes) {
                     //if you get here, the data of the message has arrived
                     byte[] tmpbuff = new byte[this.ReceivedMessage.NBytes];
                     for (int i = 0; i < this.ReceivedMessage.NBytes; i++)
@@ -568,101 +561,6 @@ namespace SyroTix
         public void StartReceiving() {
             this.clientSocket.BeginReceive(this.recData, 0, this.size, SocketFlags.None
                    , new AsyncCallback(OnReceiveData), this.clientSocket);
-        }
-
-        /// <summary>
-        /// Blocks the thread until the requested number of bytes is available, the wait is
-        /// cancelled or the inactivity timeout expires.
-        /// </summary>
-        /// <param name="iCountBytesToRead">Number of bytes to read.</param>
-        /// <param name="dInactivityTimeoutSec">Timeout in seconds; zero or less waits without limit.</param>
-        /// <returns>The bytes read, or null if the wait was cancelled.</returns>
-        public byte[] WaitReceiveBytes(int iCountBytesToRead, double dInactivityTimeoutSec) {
-
-            if (iCountBytesToRead > this.receiveBuffer.Length)
-                throw new Exception(
-                    string.Format("Allocated socket receiveBuffer ({0} bytes) is too small to accommodate {1}-byte message",
-                    this.receiveBuffer.Length, iCountBytesToRead));
-
-            bool fBlocking = this.clientSocket.Blocking;
-            this.clientSocket.Blocking = false;
-
-            byte[] result = null;
-            DateTime dtStart = DateTime.Now;
-
-            lock (this.lockCancel) {
-                this.bCancel = false;
-            }
-
-            while (true) {
-                int iBytesAvailable = this.Available;
-                if (iBytesAvailable >= iCountBytesToRead) {
-                    int iBytesRead;
-                    lock (this.lockSocket) {
-                        iBytesRead = this.clientSocket.Receive(this.receiveBuffer, iCountBytesToRead,
-                            SocketFlags.None);
-                    }
-                    if (iBytesRead < iCountBytesToRead) {
-                        this.clientSocket.Blocking = fBlocking;
-                        throw new Exception(
-                            string.Format("Receiving error. Available {0} bytes, read {1} bytes.",
-                            iBytesAvailable, iBytesRead));
-                    }
-
-                    result = new byte[iCountBytesToRead];
-                    for (int i = 0; i < iCountBytesToRead; i++)
-                        result[i] = receiveBuffer[i];
-                    break; // Success
-                }
-
-                bool fCancel;
-                lock (this.lockCancel) {
-                    fCancel = this.bCancel;
-                }
-
-                if (fCancel)
-                    break;
-
-
-                if (dInactivityTimeoutSec > 0.0) {
-                    DateTime dtCurrent = DateTime.Now;
-                    TimeSpan ts = dtCurrent - dtStart;
-                    if (ts.TotalSeconds > dInactivityTimeoutSec) {
-                        this.clientSocket.Blocking = fBlocking;
-                        throw new Exception(
-                            string.Format("Receiving  error: timeout ({0} sec) expired.", dInactivityTimeoutSec));
-                    }
-                }
-
-                Thread.Sleep(1);
-            }
-
-            this.clientSocket.Blocking = fBlocking;
-            return result;
-        }
-
-        public int Available {
-            get {
-                int iResult = 0;
-                lock (this.lockSocket) {
-                    if (this.Connected)
-                        iResult = this.clientSocket.Available;
-                }
-                return iResult;
-            }
-        }
-
-        public bool Connected {
-            get {
-                bool fResult;
-                lock (this.lockSocket) {
-                    fResult = this.clientSocket != null ? this.clientSocket.Connected : false;
-                    if (fResult && this.bServer && this.clientSocket.Available == 0 && this.clientSocket.Poll(0, SelectMode.SelectRead)) {
-                        fResult = false;
-                    }
-                }
-                return fResult;
-            }
         }
 
         public void Dispose() {

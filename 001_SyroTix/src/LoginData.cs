@@ -20,13 +20,4 @@ namespace SyroTix
     /// </summary>
     public delegate void SocketDataRec_Delegate(byte[] bytes, int recv);
     public delegate void SocketMessage_Delegate(ConnectionStates status);
-
-    public enum LoginStates
-    {
-        Idle = 0,
-        Connecting = 1,
-        SwitchingToServerHost = 2,
-        LoggingIn = 3,
-        Connected = 4
-    }
 }

@@ -298,9 +298,8 @@ namespace SyroTix
                 if (sPos >= 0)
                     User = User.Substring(0, sPos);
                 IPAddress = String.Format("{0:d}.{1:d}.{2:d}.{3:d}", (int)data[4], (int)data[5], (int)data[6], (int)data[7]);
-                // Byte 9 is shifted by 16, not 8, so data[8]=0x50 and data[9]=0x00 give 80, and
-                // data[9]=0x01 adds 65536.
-                Port = (int)((int)data[8] + ((int)(data[9]) << 16));
+                // Little-endian 16-bit port: data[8]=0xBC and data[9]=0x01 give 444.
+                Port = (int)((int)data[8] + ((int)(data[9]) << 8));
                 GatewayType = (int)data[10];
                 SubGatewayType = (int)data[11];
             }
