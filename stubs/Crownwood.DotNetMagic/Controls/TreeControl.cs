@@ -3,7 +3,8 @@
 //
 // TreeControl is a Control hosting a docked System.Windows.Forms.TreeView. Node images go into an
 // ImageList owned by the tree (equal pictures share one entry). Check boxes are drawn as state
-// images, so each node can have one or not, as its CheckStates says.
+// images, so each node can have one or not, as its CheckStates says. The selected node's text is
+// drawn by the tree itself (OwnerDrawText) in SelectedBackColor / SelectedNoFocusBackColor.
 
 using System;
 using System.Collections.Generic;
@@ -31,8 +32,8 @@ namespace Crownwood.DotNetMagic.Controls
         private readonly Dictionary<string, int> imageIndexes = new Dictionary<string, int>();
         private ImageList images;
         private bool expandingByCode;
-        private Node lastSelected;
         private Color selectedNoFocusBackColor = SystemColors.Control;
+        private Color selectedBackColor = Color.Empty;
 
         public TreeControl()
         {
@@ -40,6 +41,7 @@ namespace Crownwood.DotNetMagic.Controls
             {
                 Dock = DockStyle.Fill,
                 HideSelection = true,
+                DrawMode = TreeViewDrawMode.OwnerDrawText,
                 StateImageList = CreateCheckImages(),
             };
             nodes = new NodeCollection(null, this);
@@ -51,6 +53,9 @@ namespace Crownwood.DotNetMagic.Controls
             TreeView.NodeMouseClick += OnTreeNodeMouseClick;
             TreeView.KeyDown += OnTreeKeyDown;
             TreeView.MouseDown += OnTreeMouseDown;
+            TreeView.DrawNode += OnTreeDrawNode;
+            TreeView.GotFocus += (s, e) => TreeView.Invalidate();
+            TreeView.LostFocus += (s, e) => TreeView.Invalidate();
             Controls.Add(TreeView);
         }
 
@@ -66,7 +71,19 @@ namespace Crownwood.DotNetMagic.Controls
         public Node SelectedNode
         {
             get { return TreeView.SelectedNode?.Tag as Node; }
-            set { TreeView.SelectedNode = value?.TreeNode; }
+            set
+            {
+                // Selecting expands the node's parents; that is not the user expanding.
+                expandingByCode = true;
+                try
+                {
+                    TreeView.SelectedNode = value?.TreeNode;
+                }
+                finally
+                {
+                    expandingByCode = false;
+                }
+            }
         }
 
         /// <summary>With one selected node at a time, the focused node is the selected node.</summary>
@@ -76,7 +93,7 @@ namespace Crownwood.DotNetMagic.Controls
             set { SelectedNode = value; }
         }
 
-        /// <summary>Lets the user edit a node's text in place (click a selected node, or F2).</summary>
+        /// <summary>Lets the user edit a node's text in place by clicking the selected node.</summary>
         public bool AutoEdit
         {
             get { return TreeView.LabelEdit; }
@@ -88,24 +105,31 @@ namespace Crownwood.DotNetMagic.Controls
 
         public SelectMode SelectMode { get; set; } = SelectMode.Single;
 
-        /// <summary>Background of the selected node while the tree does not have the focus.</summary>
+        /// <summary>Background of the selected node while the tree has the focus; Color.Empty
+        /// means the system highlight colour.</summary>
+        public Color SelectedBackColor
+        {
+            get { return selectedBackColor; }
+            set
+            {
+                selectedBackColor = value;
+                TreeView.Invalidate();
+            }
+        }
+
+        /// <summary>Background of the selected node while the tree does not have the focus;
+        /// Color.Empty draws it like the other nodes.</summary>
         public Color SelectedNoFocusBackColor
         {
             get { return selectedNoFocusBackColor; }
             set
             {
                 selectedNoFocusBackColor = value;
-                if (lastSelected != null)
-                {
-                    lastSelected.TreeNode.BackColor = value;
-                }
+                TreeView.Invalidate();
             }
         }
 
-        // Kept only: the WinForms tree draws the focused selection and hot tracking in the system
-        // colours. Every caller sets the hot colours to Color.Empty (no hot tracking).
-        public Color SelectedBackColor { get; set; }
-
+        // Kept only: there is no hot tracking. Every caller sets these to Color.Empty (none).
         public Color HotBackColor { get; set; }
 
         public Color HotForeColor { get; set; }
@@ -260,18 +284,28 @@ namespace Crownwood.DotNetMagic.Controls
         private void OnTreeAfterSelect(object sender, TreeViewEventArgs e)
         {
             Node node = e.Node?.Tag as Node;
-            if (lastSelected != null)
+            if (node != null)
             {
-                lastSelected.TreeNode.BackColor = Color.Empty;
+                AfterSelect?.Invoke(this, new NodeEventArgs(node));
             }
-            lastSelected = node;
-            if (node == null)
+        }
+
+        private void OnTreeDrawNode(object sender, DrawTreeNodeEventArgs e)
+        {
+            bool focused = TreeView.Focused;
+            Color back = focused ? (selectedBackColor.IsEmpty ? SystemColors.Highlight : selectedBackColor) : selectedNoFocusBackColor;
+            if (!e.Node.IsSelected || back.IsEmpty || e.Bounds.Width <= 0 || e.Bounds.Height <= 0)
             {
+                e.DrawDefault = true;
                 return;
             }
-            // The TreeView paints the focused selection itself and this colour when unfocused.
-            node.TreeNode.BackColor = selectedNoFocusBackColor;
-            AfterSelect?.Invoke(this, new NodeEventArgs(node));
+            using (var brush = new SolidBrush(back))
+            {
+                e.Graphics.FillRectangle(brush, e.Bounds);
+            }
+            Color fore = focused ? SystemColors.HighlightText : (e.Node.ForeColor.IsEmpty ? TreeView.ForeColor : e.Node.ForeColor);
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont ?? TreeView.Font, e.Bounds, fore,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix);
         }
 
         private void OnTreeBeforeExpandCollapse(object sender, TreeViewCancelEventArgs e)
