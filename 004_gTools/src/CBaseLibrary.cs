@@ -536,7 +536,8 @@ namespace gTools
             foreach (string tag in files)
             {
                 String[] tags = tag.Split('\\');
-                String filename = tag;
+                // Mono joins found paths with '/': written back in the catalog's form.
+                String filename = this.LocalFolder + tag.Substring(this.LocalFolder.Length).TrimStart('/', '\\').Replace('/', '\\');
                 if ((this.IsValidExtension(filename) == true) &&
                     (this.GetFileDate(filename) == null))
                 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using SyroTix;
-using HomeLogicCommunications;
 using Microsoft.Win32.SafeHandles;
 
 namespace gTools

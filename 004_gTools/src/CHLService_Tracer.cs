@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
-using ClientUserInterfaceLibrary;
 using SyroTix;
 
 namespace gTools

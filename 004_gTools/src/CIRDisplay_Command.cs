@@ -11,7 +11,6 @@ namespace gTools
     /// the panel width, lets the user drag-select pulses, shift the preamble boundary and transmit
     /// the code.
     /// </summary>
-    public delegate void HIR_FileChange_Delegate();
     public partial class CIRDisplay_Command : UserControl
     {
         /// <summary>

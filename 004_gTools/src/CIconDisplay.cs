@@ -187,7 +187,7 @@ namespace gTools
 
 
 				
-					Image image = Image.FromFile(filename1);
+					Image image = Image.FromFile(Path.DirectorySeparatorChar == '/' ? filename1.Replace('\\', '/') : filename1);
 
 					pb_SingleIcon.BackgroundImage = null;//to release so can save over
 					pb_SingleIcon.BackgroundImage = image;

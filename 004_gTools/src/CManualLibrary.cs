@@ -11,7 +11,6 @@ using System.Globalization;
 using BrivelorSystem;
 using HLUtilities;
 using System.Xml;
-using BrivelorComm;
 
 using Crownwood.DotNetMagic.Commands;
 using Crownwood.DotNetMagic.Common;

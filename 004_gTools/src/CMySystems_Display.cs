@@ -13,7 +13,6 @@ using ElanCommunicationSystem;
 using ElanSystem;
 using SyroTix;
 using ICSharpCode.SharpZipLib.Zip;
-using Logging;
 
 namespace gTools
 {
@@ -385,7 +384,7 @@ namespace gTools
             // FileMode.Create truncates the file, so it holds only the last selection, written as
             // "User  :<name>". The folder must already exist; IO exceptions propagate to the
             // caller.
-            string current = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Northwind Controls\\gToolsLibrary\\gTools\\MySystemSettings.cfg";
+            string current = ConfigData.LocalgToolsFolder + "MySystemSettings.cfg";
             FileStream fs = new FileStream(current, FileMode.Create, FileAccess.Write);
             StreamWriter writer = new StreamWriter(fs);
             writer.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -405,7 +404,7 @@ namespace gTools
         {
             string user = "";
 
-            string current = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Northwind Controls\\gToolsLibrary\\gTools\\MySystemSettings.cfg";
+            string current = ConfigData.LocalgToolsFolder + "MySystemSettings.cfg";
             // With no settings file the current selection is left as it is.
             if (File.Exists(current) == false)
                 return;

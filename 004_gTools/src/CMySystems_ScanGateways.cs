@@ -3,12 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SyroTix;
-using Hl.UglyThings;
 using System.Net;
 
 namespace gTools
 {
-    public delegate void DetectedGateway_Delegate(TGateway gateway);
 
     /// <summary>
     /// Scan dialog. The constructor chosen sets ScanningType: 0 finds one named controller, 1 fills

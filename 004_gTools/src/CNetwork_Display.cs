@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Runtime.InteropServices;
-using ElanSystem.Utils;
 using SyroTix;
 
 namespace gTools

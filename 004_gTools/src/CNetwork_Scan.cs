@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using SyroTix.Languages;
 using System.Net.NetworkInformation;
 using SyroTix;
 using System.Net;
 using System.Management;
 using System.Runtime.InteropServices;
-using gGuiLasso;
 
 namespace gTools
 {

@@ -1,6 +1,5 @@
 using System.Data.Odbc;
 using SyroTix;
-using globalTools;
 
 namespace gTools
 {

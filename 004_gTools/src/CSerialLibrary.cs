@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
-using NanoXML;
 using Devart.Data.MySql;
 using ICSharpCode.SharpZipLib.Zip;
 using HLUtilities;

@@ -1,4 +1,3 @@
-using HL_Utilities;
 using SyroTix;
 using System;
 using System.ComponentModel;

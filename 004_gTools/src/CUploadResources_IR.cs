@@ -3,10 +3,7 @@ using System.IO;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using HL;
-using ElanHomeSystems.HlClasses;
 using ICSharpCode.SharpZipLib.Zip;
-using JoyceDLL;
 
 namespace gTools
 {

@@ -6,12 +6,10 @@ using System.Net.Sockets;
 using System.Drawing;
 
 using SyroTix;
-using HLContact;
 using HLUserRegistration;
 using ElanSystem;
 using ElanHomeSystems.Utilities;
 using HLUtilities;
-using HLVersion.Installation;
 
 namespace gTools
 {

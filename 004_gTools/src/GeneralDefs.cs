@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using SyroTix;
-using gConnectDLL;
 using System.Xml;      // XmlDocument
 using System.Xml.XPath;//For Navigator
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using ElanSystem;
-using gBroker;
 using Devart.Data.MySql;
 
 namespace gTools
