@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build gTools.slnx
-ns=gtools-test
+ns=${GTOOLS_NS:-gtools-test}
 ip netns add $ns 2>/dev/null || true
 ip netns exec $ns ip link set lo up
 display=:${GTOOLS_DISPLAY:-77}
