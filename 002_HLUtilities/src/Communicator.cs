@@ -150,6 +150,14 @@ namespace HLUtilities
             get { return sLastError; }
         }
 
+        /// <summary>
+        /// Runs the job (ThreadProc) on the calling thread; it returns when the job is done.
+        /// </summary>
+        public void Run()
+        {
+            ThreadProc();
+        }
+
         #region Cancel/Abort
         /// <summary>
         /// Cancels the current job (and without a callback).
