@@ -16,6 +16,7 @@ namespace HLUserRegistration
 
 		// Country filter
 		private int iRegionID;
+		public int RegionID { get { return iRegionID; } }
 		
 		#endregion
 		

@@ -19,6 +19,9 @@ namespace HLUserRegistration
 		/// </summary>
 		private string sNamePC;
 		private string sLogin;
+		public int UserID { get { return iUserID; } }
+		public string NamePC { get { return sNamePC; } }
+		public string Login { get { return sLogin; } }
 
 		#endregion
 
