@@ -10,6 +10,15 @@ ip netns exec $ns ip link set lo up
 display=:${GTOOLS_DISPLAY:-77}
 Xvfb $display -ac -screen 0 1280x900x24 >/dev/null 2>&1 &
 xvfb=$!
-trap 'kill $xvfb 2>/dev/null || true' EXIT
+trap 'kill $xvfb ${stand_ins:-} 2>/dev/null || true; rm -f ${stand_in_files:-}' EXIT
+
+# --- Serversoft stand-in (registration server) on 127.0.0.1:5800 in the namespace, with a fresh
+# users file; RegistrationTests point Serversoft.dat at it.
+serversoft_users=$(mktemp); stand_in_files="${stand_in_files:-} $serversoft_users"
+ip netns exec $ns mono stubs/Serversoft/bin/Debug/net48/Serversoft.exe 5800 stubs/Serversoft/serversoft-data.txt $serversoft_users >/dev/null 2>&1 &
+stand_ins="${stand_ins:-} $!"
+for i in $(seq 50); do ip netns exec $ns bash -c 'echo >/dev/tcp/127.0.0.1/5800' 2>/dev/null && break; sleep 0.2; done
+# --- end of Serversoft stand-in
+
 sleep 1
 ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all dotnet test gTools.slnx --no-build "$@"
