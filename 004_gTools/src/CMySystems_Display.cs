@@ -273,17 +273,16 @@ namespace gTools
                 Process pTemp = p[0];
                 p.RemoveAt(0);
 
-                if (pTemp.ProcessName.Contains(name))
+                try
                 {
-                    try
+                    if (pTemp.ProcessName.Contains(name))
                     {
                         pTemp.Kill();
                         pTemp.WaitForExit(1000);
                     }
-                    catch
-                    {
-                    }
-
+                }
+                catch
+                {
                 }
             }
 
