@@ -145,7 +145,7 @@ namespace gTools
             this.systemTypeDataGridViewTextBoxColumn.DataPropertyName = "Mac";
             this.systemTypeDataGridViewTextBoxColumn.HeaderText = "MAC Address";
             this.systemTypeDataGridViewTextBoxColumn.MinimumWidth = 150;
-            this.systemTypeDataGridViewTextBoxColumn.Name = "systemTypeDataGridViewTextBoxColumn";
+            this.systemTypeDataGridViewTextBoxColumn.Name = "Mac";
             this.systemTypeDataGridViewTextBoxColumn.Width = 150;
             // 
             // PassThrough

@@ -412,8 +412,23 @@ namespace gTools
        Int32 remoteHost = BitConverter.ToInt32(TargetIP.GetAddressBytes(), 0);
 
       // A nonzero result means no ARP reply; the all-zero string stands for "unknown".
-      if (SendARP(remoteHost, 0, macAddr, ref macAddrLen) != 0)      
-        return "00:00:00:00:00:00";        
+      try
+      {
+        if (SendARP(remoteHost, 0, macAddr, ref macAddrLen) != 0)
+          return "00:00:00:00:00:00";
+      }
+      catch (DllNotFoundException)
+      {
+        // Mono on Linux has no iphlpapi.dll: the kernel's ARP table, which the ping just filled,
+        // answers instead (lines "address type flags MAC mask device").
+        foreach (string line in System.IO.File.ReadAllLines("/proc/net/arp"))
+        {
+          string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+          if (f.Length > 3 && f[0] == ipAddress)
+            return f[3];
+        }
+        return "00:00:00:00:00:00";
+      }
 
       // Uses the length SendARP returned; each byte becomes two hex digits, so 0x0A gives "0a".
       string[] macAddressParts = new string[macAddrLen];
