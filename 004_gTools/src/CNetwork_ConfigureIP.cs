@@ -24,8 +24,7 @@ namespace gTools
     public class CNetwork_ConfigureIP : Form
     {
         /// <summary>
-        /// 0x1bc is 444, the same port used by the broadcast socket and by the endpoint in
-        /// PingGatewaysTGateway.
+        /// 0x1bc is 444, the port of the broadcast socket that PingGatewaysTGateway sends through.
         /// </summary>
         private const short HOST_DEFAULT_PORT = 0x1bc;
         private const int PING_INTERVAL_MSEC = 500;
@@ -736,11 +735,7 @@ namespace gTools
                     databytes[0x62] = (byte)(num3 & 0xff);
                     databytes[0x63] = (byte)((num3 / 0x100) & 0xff);
                 }
-                IPEndPoint ep = new IPEndPoint(IPAddress.Broadcast, 444);
-                UdpClient theClient = new UdpClient(IPAddress.Loopback.ToString(), 0);
-                theClient.EnableBroadcast = true;
-                theClient.Connect(ep);
-                theClient.Send(databytes, databytes.Length);
+                this.socket.Send(databytes);
                 // This blocks the calling thread for one second before the dialog closes.
                 Thread.Sleep(1000);
             }
