@@ -59,6 +59,7 @@ namespace gTools
         public string URL_Help_Lib_Server;
         public string URL_Language_Lib_Server;
         public string RemoteFirmwareLibraryLocation;
+        public string URL_RSS;
 
         private Dictionary<string, string> IniSettings = new Dictionary<string, string>();
         private List<LibraryVersion> Versions = new List<LibraryVersion>();
@@ -95,6 +96,7 @@ namespace gTools
             URL_Help_Lib_Server = Setting("URL_Help_Lib_Server", server + "HelpLibrary/");
             URL_Language_Lib_Server = Setting("URL_Language_Lib_Server", "http://www.download-server.example/Language_Library/");
             RemoteFirmwareLibraryLocation = Setting("RemoteFirmwareLibraryLocation", "Firmware/");
+            URL_RSS = Setting("URL_RSS", server + "rss/news.xml");
 
             ManualLibrary = new CManualLibrary(this);
             IRLibrary = new CIRLibrary(this);
