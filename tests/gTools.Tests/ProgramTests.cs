@@ -6,6 +6,7 @@ using Xunit;
 
 namespace gTools.Tests
 {
+    [Collection("UI")]
     public class ProgramTests
     {
         [Fact]
