@@ -4,9 +4,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Crownwood.DotNetMagic.Controls;
+using Devart.Data.MySql;
 using SyroTix;
 using ElanSystem;
 
@@ -60,7 +62,6 @@ namespace gTools
         public string URL_Language_Lib_Server;
         public string RemoteFirmwareLibraryLocation;
 
-        private Dictionary<string, string> IniSettings = new Dictionary<string, string>();
         private List<LibraryVersion> Versions = new List<LibraryVersion>();
 
         public CConfigData(CListTree listTree)
@@ -85,7 +86,6 @@ namespace gTools
                 Directory.CreateDirectory(folder);
             }
 
-            LoadSettings();
             string server = "http://www.library-downloads.example/";
             URL_IR_Lib_Server = Setting("URL_IR_Lib_Server", server + "IRLibrary/");
             URL_Serial_Lib_Server = Setting("URL_Serial_Lib_Server", server + "SerialLibrary/");
@@ -121,23 +121,6 @@ namespace gTools
             }
         }
 
-        private void LoadSettings()
-        {
-            string file = LocalgToolsFolder + "gTools.ini";
-            if (!File.Exists(file)) return;
-            foreach (string line in File.ReadAllLines(file))
-            {
-                int index = line.IndexOf('=');
-                if (index > 0) IniSettings[line.Substring(0, index).Trim()] = line.Substring(index + 1).Trim();
-            }
-        }
-
-        private string Setting(string key, string defaultValue)
-        {
-            string value;
-            return IniSettings.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
         public void InitializeLibrary(DisplayType type)
         {
             if (type == DisplayType.Icon && IconLibrary == null)
@@ -148,21 +131,33 @@ namespace gTools
 
         #region Library versions
         /// <summary>
-        /// The version stamped in the local catalog XML ("" when there is none); the application's
-        /// own version for LibraryType.Application.
+        /// The version to stamp in a regenerated catalog: the server's, as the last status check
+        /// read it from library_versions, or else the local catalog's ("" when there is none). For
+        /// LibraryType.Application it is the program's own version.
         /// </summary>
         public string GetLibraryVersion(LibraryType type)
         {
             if (type == LibraryType.Application) return Application.ProductVersion;
+            LibraryVersion version = Versions.Find(v => v.Type == type);
+            return (version != null && version.Version != null) ? version.Version : GetLocalLibraryVersion(type);
+        }
+
+        /// <summary>
+        /// The version stamped in the local catalog XML, or null when there is no readable catalog.
+        /// </summary>
+        public string GetLocalLibraryVersion(LibraryType type)
+        {
             try
             {
                 XmlDocument doc = new XmlDocument();
                 doc.Load(CatalogFile(type));
                 XmlElement version = doc.DocumentElement["Version"];
-                if (version != null) return version.GetAttribute("Name");
+                return (version != null) ? version.GetAttribute("Name") : "";
             }
-            catch { }
-            return "";
+            catch
+            {
+                return null;
+            }
         }
 
         private string CatalogFile(LibraryType type)
@@ -182,68 +177,120 @@ namespace gTools
 
         public bool GetLibraryVersionResult(LibraryType type)
         {
-            foreach (LibraryVersion version in Versions)
-            {
-                if (version.Type == type) return version.UpToDate;
-            }
-            return true;
-        }
-
-        public int GetNumberOfOutDateLibraries()
-        {
-            return Versions.FindAll(v => !v.UpToDate).Count;
+            LibraryVersion version = Versions.Find(v => v.Type == type);
+            return (version == null) || version.UpToDate;
         }
 
         /// <summary>
-        /// Runs the check and raises LibraryVersion_ResultsUpdateComplete_Event on the calling thread.
+        /// The libraries (the application aside) whose local catalog differs from the server's.
+        /// </summary>
+        public int GetNumberOfOutDateLibraries()
+        {
+            return Versions.FindAll(v => !v.UpToDate && v.Type != LibraryType.Application).Count;
+        }
+
+        /// <summary>
+        /// Runs CheckLibraryStatus2 on a worker thread, then raises
+        /// LibraryVersion_ResultsUpdateComplete_Event on the calling (UI) thread.
         /// </summary>
         public void CheckLibraryStatus()
         {
-            CheckLibraryStatus2();
-            LibraryVersion_ResultsUpdateComplete_Event?.Invoke();
+            SynchronizationContext ui = SynchronizationContext.Current ?? new SynchronizationContext();
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                CheckLibraryStatus2();
+                ui.Post(delegate { LibraryVersion_ResultsUpdateComplete_Event?.Invoke(); }, null);
+            });
         }
 
         /// <summary>
-        /// Records the local version of every library. No server version is consulted yet, so each
-        /// counts as up to date. True when none is out of date.
+        /// Compares each local catalog's version with the server's row in library_versions (and
+        /// the program's version with the "Application" row). A library counts as out of date when
+        /// the server answers and its catalog is missing or carries another version; when the
+        /// server cannot be reached every library counts as up to date. True when none is out of
+        /// date.
         /// </summary>
         public bool CheckLibraryStatus2()
         {
-            Versions.Clear();
+            Dictionary<string, string> server = null;
+            try
+            {
+                // A connection of its own, as this may run on a worker thread.
+                using (MySqlConnection connection = new MySqlConnection())
+                {
+                    connection.ConnectionString = dl_Resources.ConnectionString;
+                    connection.Open();
+                    MySqlCommand command = connection.CreateCommand();
+                    command.CommandText = "select Library, Version from library_versions";
+                    Dictionary<string, string> rows = new Dictionary<string, string>();
+                    using (MySqlDataReader dr = command.ExecuteReader())
+                    {
+                        while (dr.Read()) rows[(string)dr.GetValue("Library")] = (string)dr.GetValue("Version");
+                    }
+                    server = rows;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log("Library versions not read: " + ex.Message);
+            }
+
+            List<LibraryVersion> versions = new List<LibraryVersion>();
             foreach (LibraryType type in Enum.GetValues(typeof(LibraryType)))
             {
                 if (type == LibraryType.Unknown) continue;
                 LibraryVersion version = new LibraryVersion();
                 version.Name = type.ToString();
                 version.Type = type;
-                version.Version = GetLibraryVersion(type);
-                Versions.Add(version);
+                if (server != null)
+                {
+                    server.TryGetValue(version.Name, out version.Version);
+                    version.UpToDate = IsCurrent(version, (type == LibraryType.Application) ? Application.ProductVersion : GetLocalLibraryVersion(type));
+                }
+                versions.Add(version);
             }
-            return GetNumberOfOutDateLibraries() == 0;
+            Versions = versions;
+            return GetNumberOfOutDateLibraries() == 0 && GetLibraryVersionResult(LibraryType.Application);
+        }
+
+        private static bool IsCurrent(LibraryVersion server, string local)
+        {
+            return (local != null) && (server.Version == null || server.Version == local);
         }
 
         /// <summary>
-        /// Regenerates the catalog XML of each out-of-date library from the database.
+        /// Regenerates the catalog XML of each out-of-date library from the database, reloads its
+        /// file statuses and redraws the library tree.
         /// </summary>
         public void DownloadLibraryXMLFiles()
         {
             foreach (LibraryVersion version in Versions)
             {
-                if (version.UpToDate) continue;
-                switch (version.Type)
+                if (version.UpToDate || version.Type == LibraryType.Application) continue;
+                try
                 {
-                    case LibraryType.Catalog: ManualLibrary.DownloadLibrary(); break;
-                    case LibraryType.IR: IRLibrary.DownloadLibrary(); break;
-                    case LibraryType.Serial: SerialLibrary.DownloadLibrary(); break;
-                    case LibraryType.Firmware: FirmwareLibrary.DownloadLibrary(); break;
-                    case LibraryType.Language: LanguageLibrary.DownloadLibrary(); break;
-                    case LibraryType.Help: HelpLibrary.DownloadLibrary(); break;
-                    case LibraryType.Icon:
-                        InitializeLibrary(DisplayType.Icon);
-                        IconLibrary.DownloadLibrary();
-                        break;
+                    switch (version.Type)
+                    {
+                        case LibraryType.Catalog: ManualLibrary.DownloadLibrary(); break;
+                        case LibraryType.IR: IRLibrary.DownloadLibrary(); break;
+                        case LibraryType.Serial: SerialLibrary.DownloadLibrary(); break;
+                        case LibraryType.Firmware: FirmwareLibrary.DownloadLibrary(); break;
+                        case LibraryType.Language: LanguageLibrary.DownloadLibrary(); break;
+                        case LibraryType.Help: HelpLibrary.DownloadLibrary(); break;
+                        case LibraryType.Icon:
+                            InitializeLibrary(DisplayType.Icon);
+                            IconLibrary.DownloadLibrary();
+                            IconLibrary.Load();
+                            break;
+                    }
                 }
+                catch (Exception ex)
+                {
+                    Logger.Log("Catalog " + version.Name + " not rebuilt: " + ex.Message);
+                }
+                version.UpToDate = IsCurrent(version, GetLocalLibraryVersion(version.Type));
             }
+            if (tc_Tree != null) tc_Tree.SetBitmaps();
         }
         #endregion
 
@@ -264,7 +311,41 @@ namespace gTools
 
         public bool PostFile2_Serial_Update(string filename, string treePath, string date, string submittedBy) { return false; }
 
-        public void PostFile_UpdateLibraryTable(LibraryType type) { }
+        /// <summary>
+        /// Raises the server's version of a library (the last number of "a.b.c.n"; a library without
+        /// a row starts at "1.0.0.1"), so clients rebuild its catalog. It uses dl_Resources, open
+        /// or not.
+        /// </summary>
+        public void PostFile_UpdateLibraryTable(LibraryType type)
+        {
+            bool open = !IsConnected;
+            try
+            {
+                if (open) Resources_Open();
+                MySqlCommand command = Resources_CreateCommand("select Version from library_versions where Library = @library");
+                command.Parameters.AddWithValue("@library", type.ToString());
+                string version = "1.0.0.0";
+                using (MySqlDataReader dr = command.ExecuteReader())
+                {
+                    if (dr.Read()) version = (string)dr.GetValue("Version");
+                }
+                int dot = version.LastIndexOf('.');
+                int change;
+                int.TryParse(version.Substring(dot + 1), out change);
+                command = Resources_CreateCommand("replace into library_versions (Library, Version) values (@library, @version)");
+                command.Parameters.AddWithValue("@library", type.ToString());
+                command.Parameters.AddWithValue("@version", version.Substring(0, dot + 1) + (change + 1));
+                command.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log("Library version not raised: " + ex.Message);
+            }
+            finally
+            {
+                if (open) Resources_Close();
+            }
+        }
         #endregion
 
         public void NIC_Detection()

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using Devart.Data.MySql;
 using BrivelorSystem;
@@ -12,15 +14,36 @@ namespace gTools
         public MySqlConnection dl_Resources;
         public string Category_Table = "g_categories";
         public string Category_Ptr = "g_cat1";
+        // "Key=Value" lines of gTools.ini in the library's gTools folder; DB_Host and DB_Port name
+        // the database server, CConfigData reads the rest.
+        protected Dictionary<string, string> IniSettings = new Dictionary<string, string>();
 
         public CDatabase()
         {
+            LoadSettings(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\Brivelor Home Systems\gToolsLibrary\gTools\gTools.ini");
             SetupConnections();
+        }
+
+        private void LoadSettings(string file)
+        {
+            if (!File.Exists(file)) return;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                int index = line.IndexOf('=');
+                if (index > 0) IniSettings[line.Substring(0, index).Trim()] = line.Substring(index + 1).Trim();
+            }
+        }
+
+        protected string Setting(string key, string defaultValue)
+        {
+            string value;
+            return IniSettings.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         private void SetupConnections()
         {
             string ip = "203.0.113.10";
+            string host = Setting("DB_Host", "db.example");
 
             try
             {
@@ -29,13 +52,13 @@ namespace gTools
                 if (System.Environment.OSVersion.Version.Major < 6)
                 {
                     Logger.Log("IP1:" + ip);
-                    ip = this.DoGetHostEntry("db.example");
+                    ip = this.DoGetHostEntry(host);
                     Logger.Log("IP11:" + ip);
                 }
                 else
                 {
                     Logger.Log("IP2:" + ip);
-                    ip = UtilitiesTCP.GetAddressFromURL("db.example").ToString();
+                    ip = UtilitiesTCP.GetAddressFromURL(host).ToString();
                     Logger.Log("IP22:" + ip);
                 }
 
@@ -50,11 +73,11 @@ namespace gTools
             this.dl_Connection.Name = "dl_Connection";
             // Both connections share the same host, credentials and database; only dl_Resources is
             // used by the members below.
-            this.dl_Connection.ConnectionString = "User Id=USER_PLACEHOLDER;Password=PASSWORD_PLACEHOLDER;Host=" + ip + ";Database=mydomains_docs;";
+            this.dl_Connection.ConnectionString = "User Id=USER_PLACEHOLDER;Password=PASSWORD_PLACEHOLDER;Host=" + ip + ";Port=" + Setting("DB_Port", "3306") + ";Database=mydomains_docs;";
 
             this.dl_Resources = new Devart.Data.MySql.MySqlConnection();
             this.dl_Resources.Name = "dl_Resources";
-            this.dl_Resources.ConnectionString = "User Id=USER_PLACEHOLDER;Password=PASSWORD_PLACEHOLDER;Host=" + ip + ";Database=mydomains_docs;";
+            this.dl_Resources.ConnectionString = "User Id=USER_PLACEHOLDER;Password=PASSWORD_PLACEHOLDER;Host=" + ip + ";Port=" + Setting("DB_Port", "3306") + ";Database=mydomains_docs;";
         }
 
         public string DoGetHostEntry(string hostname)

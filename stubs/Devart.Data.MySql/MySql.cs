@@ -47,11 +47,26 @@ namespace Devart.Data.MySql
             set { inner.CommandText = value; }
         }
 
+        public MySqlParameterCollection Parameters => new MySqlParameterCollection(inner.Parameters);
+
         public MySqlDataReader ExecuteReader() => new MySqlDataReader(inner.ExecuteReader());
 
         public int ExecuteNonQuery() => inner.ExecuteNonQuery();
 
         public void Dispose() => inner.Dispose();
+    }
+
+    /// <summary>The command's parameters, named "@name" in the SQL.</summary>
+    public class MySqlParameterCollection
+    {
+        private readonly MySqlConnector.MySqlParameterCollection inner;
+
+        internal MySqlParameterCollection(MySqlConnector.MySqlParameterCollection parameters)
+        {
+            inner = parameters;
+        }
+
+        public void AddWithValue(string name, object value) => inner.AddWithValue(name, value);
     }
 
     public class MySqlDataReader : IDisposable
