@@ -312,8 +312,9 @@ namespace gTools
 
         private void Completed(object sender, AsyncCompletedEventArgs e)
         {
-            // In auto mode, or once cancelled, Close is called on the first completion.
-            if (AutoMode == true || TrasferCancelled == true)
+            // Once cancelled, Close is called on the first completion; otherwise the form closes
+            // when no checked entry is left.
+            if (TrasferCancelled == true)
                 Close();
 
             if (SelectedNode != null)
@@ -505,8 +506,10 @@ namespace gTools
                     node.Checked = false;
             }
             // Unchecking every node means the next lookup finds nothing, so the form closes after
-            // the running file finishes. That download itself keeps running.
+            // the running file finishes, or now when none is running.
             _TrasferCancelled = true;
+            if (!m_WebClient.IsBusy)
+                Close();
         }
 
         private bool PingCheck()
