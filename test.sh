@@ -12,4 +12,7 @@ Xvfb $display -ac -screen 0 1280x900x24 >/dev/null 2>&1 &
 xvfb=$!
 trap 'kill $xvfb 2>/dev/null || true' EXIT
 sleep 1
-ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all dotnet test gTools.slnx --no-build "$@"
+# Library server stand-ins (MariaDB, HTTP) and a private library folder whose gTools.ini points at
+# them: see stubs/library-server/serve.sh (ports: GTOOLS_DB_PORT, GTOOLS_HTTP_PORT).
+ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all GTOOLS_LIBRARY=private \
+  bash stubs/library-server/serve.sh dotnet test gTools.slnx --no-build "$@"
