@@ -21,4 +21,7 @@ for i in $(seq 50); do ip netns exec $ns bash -c 'echo >/dev/tcp/127.0.0.1/5800'
 # --- end of Serversoft stand-in
 
 sleep 1
-ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all dotnet test gTools.slnx --no-build "$@"
+# Library server stand-ins (MariaDB, HTTP) and a private library folder whose gTools.ini points at
+# them: see stubs/library-server/serve.sh (ports: GTOOLS_DB_PORT, GTOOLS_HTTP_PORT).
+ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all GTOOLS_LIBRARY=private \
+  bash stubs/library-server/serve.sh dotnet test gTools.slnx --no-build "$@"
