@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ namespace beldazo.TumbnailDotnet
 
     /// <summary>
     /// Scans a folder for image files on a background thread: OnStart, OnAdd per image (in name
-    /// order), then OnEnd. A new AddFolder stops a scan still running before its next image.
+    /// order), then OnEnd. A new AddFolder stops a scan still running.
     /// </summary>
     public class ThumbnailController
     {
@@ -36,34 +37,59 @@ namespace beldazo.TumbnailDotnet
             // A handler that throws (its control is gone) ends the scan.
             try
             {
-                Raise(OnStart, null);
+                if (!Raise(id, OnStart, null))
+                {
+                    return;
+                }
                 string[] files = Directory.GetFiles(folder);
                 Array.Sort(files, StringComparer.OrdinalIgnoreCase);
                 foreach (string file in files)
                 {
-                    if (Thread.VolatileRead(ref ScanID) != id)
-                    {
-                        return;
-                    }
                     if (Array.IndexOf(Extensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
                     {
                         // Image.FromFile hands the name to native code, which on Unix knows only '/'.
-                        Raise(OnAdd, (Path.DirectorySeparatorChar == '/') ? file.Replace('\\', '/') : file);
+                        if (!Raise(id, OnAdd, (Path.DirectorySeparatorChar == '/') ? file.Replace('\\', '/') : file))
+                        {
+                            return;
+                        }
                     }
                 }
-                Raise(OnEnd, null);
+                Raise(id, OnEnd, null);
             }
             catch
             {
             }
         }
 
-        private void Raise(ThumbnailControllerEventHandler handler, string imageFilename)
+        /// <summary>
+        /// False, and nothing raised, when a newer AddFolder has replaced scan id. A handler on a
+        /// control is called on the control's thread and the check is made there, so no image of
+        /// an old scan reaches a panel that thread has cleared for a new folder.
+        /// </summary>
+        private bool Raise(int id, ThumbnailControllerEventHandler handler, string imageFilename)
         {
-            if (handler != null)
+            bool current = (Thread.VolatileRead(ref ScanID) == id);
+            foreach (ThumbnailControllerEventHandler one in (handler == null) ? new Delegate[0] : handler.GetInvocationList())
             {
-                handler(this, new ThumbnailControllerEventArgs(imageFilename));
+                MethodInvoker call = delegate
+                {
+                    current = (Thread.VolatileRead(ref ScanID) == id);
+                    if (current)
+                    {
+                        one(this, new ThumbnailControllerEventArgs(imageFilename));
+                    }
+                };
+                ISynchronizeInvoke control = one.Target as ISynchronizeInvoke;
+                if ((control != null) && control.InvokeRequired)
+                {
+                    control.Invoke(call, null);
+                }
+                else
+                {
+                    call();
+                }
             }
+            return current;
         }
     }
 }
