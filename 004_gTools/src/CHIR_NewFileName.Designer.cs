@@ -473,6 +473,7 @@ namespace gTools
             {
                 LibraryFolder = ConfigData.LocalSerialFolder;
                 type = DisplayType.Serial;
+                Extension = ".HSR";
             }
             else if (Extension == ".XML")
             {
