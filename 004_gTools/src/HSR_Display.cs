@@ -76,6 +76,19 @@ namespace gTools
             // at None.
             cb_Terminator.SelectedIndex = ConfigData.SerialTermaintorIndex;
             cb_InTerminator.SelectedIndex = 0;
+
+            // Mono's SerialPort never raises DataReceived, so there a timer polls the open port.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                Timer poll = new Timer(components);
+                poll.Interval = 50;
+                poll.Tick += delegate
+                {
+                    if (sp_TestSerialPort.IsOpen && sp_TestSerialPort.BytesToRead > 0)
+                        sp_TestSerialPort_DataReceived(sp_TestSerialPort, null);
+                };
+                poll.Start();
+            }
         }
 
 
@@ -805,7 +818,8 @@ namespace gTools
                 // Scanning is true.
                 Scanning = true;
 
-                tb_Commands.AppendText("\rStart Scanning...");
+                // Log lines start with "\n", as Mono's box draws a lone "\r" over the same line.
+                tb_Commands.AppendText("\nStart Scanning...");
                 // The first chunk received after Start begins its own "Recv >>>" line.
                 FirstSending = true;
             }
@@ -817,7 +831,7 @@ namespace gTools
 
                 Disconnect();
 
-                tb_Commands.AppendText("\rStop Scanning...");
+                tb_Commands.AppendText("\nStop Scanning...");
             }
         }
 
@@ -825,8 +839,8 @@ namespace gTools
         {
             if (Scanning)
             {
-                // DataReceived is raised on a secondary thread. Display_Handler marshals the text
-                // to the UI thread.
+                // DataReceived is raised on a secondary thread (on Mono the poll timer calls this
+                // on the UI thread). Display_Handler marshals the text to the UI thread.
                 char[] data = new char[sp_TestSerialPort.BytesToRead];
 
                 sp_TestSerialPort.Read(data, 0, sp_TestSerialPort.BytesToRead);
@@ -855,14 +869,14 @@ namespace gTools
                         FirstSending = false;
 
                         tb_Commands.SelectionColor = Color.Blue;
-                        tb_Commands.AppendText("\rSend >>> ");
+                        tb_Commands.AppendText("\nSend >>> ");
                     }
                     else if (LastSending || FirstSending)
                     {
                         FirstSending = false;
 
                         tb_Commands.SelectionColor = Color.Green;
-                        tb_Commands.AppendText("\rRecv >>> ");
+                        tb_Commands.AppendText("\nRecv >>> ");
                     } // End of if
 
                     LastSending = sending;
