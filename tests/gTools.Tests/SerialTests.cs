@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using SyroTix;
+using Xunit;
+
+namespace gTools.Tests
+{
+    public class SerialTests
+    {
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        static string NewHsr(string name, string data)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".HSR");
+            CSerialDevice device = new CSerialDevice();
+            device.Reset();
+            device.Codes.Add(new CSerialCode { Name = name, Data = Encoding.ASCII.GetBytes(data).ToList() });
+            Assert.True(device.Write(path));
+            return path;
+        }
+
+        static HSR_Display Show(Form form, string file)
+        {
+            HSR_Display display = new HSR_Display(new CUniversalCommands(), new CConfigData(new CListTree()));
+            form.Controls.Add(display);
+            form.Show();
+            display.SetFile(file, true);
+            Application.DoEvents();
+            return display;
+        }
+
+        [Fact]
+        public void EditedCommandIsSavedAndReadBack()
+        {
+            string file = NewHsr("Power", "PWR");
+            using (Form form = new Form())
+            {
+                HSR_Display display = Show(form, file);
+                TextBox ascii = Find<TextBox>(display, "tb_ASCII_Command"), hex = Find<TextBox>(display, "tb_Hex_Command");
+                Button edit = Find<Button>(display, "bt_EditEnable");
+                ComboBox function = Find<ComboBox>(display, "cb_UniversalCommands");
+                Assert.Equal("50 57 52 ", hex.Text);
+
+                edit.PerformClick();
+                ascii.Text = "PWR ON<0x0D>";
+                Assert.Equal("50 57 52 20 4F 4E 0D ", hex.Text);
+                hex.Text += "0A ";
+                Assert.Equal("PWR ON<0x0D><0x0A>", ascii.Text);
+                edit.PerformClick();
+                function.SelectedIndex = 3;
+                display.SafetyCheck();
+
+                CSerialDevice read = new CSerialDevice();
+                Assert.True(read.Read(file));
+                Assert.Equal(Encoding.ASCII.GetBytes("PWR ON\r\n"), read.Codes.Single().Data);
+                Assert.Equal(new CUniversalCommands().GetCommand(function.Text), read.Codes[0].Function);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void LegacySerialFileConvertsToHsr()
+        {
+            string legacy = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".SC4_SER"), hsr = Path.ChangeExtension(legacy, ".HSR");
+            File.WriteAllText(legacy, "Power On\t50 57 52 0D\t1\n\nBroken\t5Z\nMute\t4D 55\n");
+            CSerialDevice device = new CSerialDevice();
+            Assert.False(device.Read(legacy));
+            Assert.Empty(device.Codes);
+
+            device.Read(legacy, true);
+            Assert.True(device.Write(hsr));
+            Assert.True(device.Read(hsr));
+            Assert.Equal(new[] { "Power On", "Mute" }, device.Codes.Select(c => c.Name));
+            Assert.Equal(new byte[] { 0x50, 0x57, 0x52, 0x0D }, device.Codes[0].Data);
+            Assert.Equal(new byte[] { 0x4D, 0x55 }, device.Codes[1].Data);
+            File.Delete(legacy);
+            File.Delete(hsr);
+        }
+
+        // test.sh puts the stand-in device (stubs/serial-device) on COM7 of the working folder.
+        [Fact]
+        public void TerminalSendsCommandWithTerminatorAndLogsTheAnswer()
+        {
+            string file = NewHsr("Power", "PWR ON");
+            using (Form form = new Form())
+            {
+                HSR_Display display = Show(form, file);
+                ComboBox port = Find<ComboBox>(display, "cb_ComPorts"), terminator = Find<ComboBox>(display, "cb_Terminator");
+                RichTextBox log = Find<RichTextBox>(display, "tb_Commands");
+                Assert.Contains("COM7", port.Items.Cast<string>());
+                Assert.True(File.Exists("COM7"));
+                port.SelectedItem = "COM7";
+                int saved = terminator.SelectedIndex;
+                terminator.SelectedIndex = 1;
+                try
+                {
+                    Find<Button>(display, "bt_StartStop").PerformClick();
+                    Find<Button>(display, "bt_TransferIR").PerformClick();
+                    for (int i = 0; i < 250 && !log.Text.Contains("Recv >>> PWR=ON<0xD>"); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Find<Button>(display, "bt_StartStop").PerformClick();
+                }
+                finally
+                {
+                    terminator.SelectedIndex = saved;
+                }
+                Assert.Contains("Send >>> PWR ON<0xD>", log.Text);
+                Assert.Contains("Recv >>> PWR=ON<0xD>", log.Text);
+            }
+            File.Delete(file);
+        }
+    }
+}
