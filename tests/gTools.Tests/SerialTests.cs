@@ -9,6 +9,8 @@ using Xunit;
 
 namespace gTools.Tests
 {
+    // Windows are made on one thread at a time: Mono's WinForms hangs when two test threads do it.
+    [Collection("Windows")]
     public class SerialTests
     {
         static T Find<T>(Control parent, string name) where T : Control
@@ -97,24 +99,18 @@ namespace gTools.Tests
                 Assert.Contains("COM7", port.Items.Cast<string>());
                 Assert.True(File.Exists("COM7"));
                 port.SelectedItem = "COM7";
-                int saved = terminator.SelectedIndex;
-                terminator.SelectedIndex = 1;
-                try
+                // The Tx terminator is a saved setting, so the test takes the one selected.
+                string sent = "PWR ON" + new[] { "", "<0xD>", "<0xA>", "<0xD><0xA>" }[terminator.SelectedIndex];
+
+                Find<Button>(display, "bt_StartStop").PerformClick();
+                Find<Button>(display, "bt_TransferIR").PerformClick();
+                for (int i = 0; i < 250 && !log.Text.Contains("Recv >>> PWR=ON<0xD>"); i++)
                 {
-                    Find<Button>(display, "bt_StartStop").PerformClick();
-                    Find<Button>(display, "bt_TransferIR").PerformClick();
-                    for (int i = 0; i < 250 && !log.Text.Contains("Recv >>> PWR=ON<0xD>"); i++)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(20);
-                    }
-                    Find<Button>(display, "bt_StartStop").PerformClick();
+                    Application.DoEvents();
+                    Thread.Sleep(20);
                 }
-                finally
-                {
-                    terminator.SelectedIndex = saved;
-                }
-                Assert.Contains("Send >>> PWR ON<0xD>", log.Text);
+                Find<Button>(display, "bt_StartStop").PerformClick();
+                Assert.Contains("Send >>> " + sent + "\n", log.Text);
                 Assert.Contains("Recv >>> PWR=ON<0xD>", log.Text);
             }
             File.Delete(file);
