@@ -10,7 +10,7 @@ ip netns exec $ns ip link set lo up
 display=:${GTOOLS_DISPLAY:-77}
 Xvfb $display -ac -screen 0 1280x900x24 >/dev/null 2>&1 &
 xvfb=$!
-trap 'kill $xvfb ${stand_ins:-} 2>/dev/null || true; rm -f ${stand_in_files:-}' EXIT
+trap 'kill $xvfb ${stand_ins:-} 2>/dev/null || true; rm -rf ${stand_in_files:-}' EXIT
 
 # --- Serversoft stand-in (registration server) on 127.0.0.1:5800 in the namespace, with a fresh
 # users file; RegistrationTests point Serversoft.dat at it.
@@ -21,6 +21,16 @@ for i in $(seq 50); do ip netns exec $ns bash -c 'echo >/dev/tcp/127.0.0.1/5800'
 # --- end of Serversoft stand-in
 
 sleep 1
+
+# --- Serial device stand-in (stubs/serial-device, README "Serial port stand-in") ---
+# COM7 in the test host's working folder is a pty whose other end is the stand-in device.
+reg=$(mktemp -d)
+serial=$(ip netns exec $ns bash stubs/serial-device/serial-setup.sh COM7 tests/gTools.Tests/bin/Debug/net48 "$reg" \
+  python3 "$PWD/stubs/serial-device/device.py")
+stand_ins="${stand_ins:-} $serial"; stand_in_files="${stand_in_files:-} $reg"
+export MONO_REGISTRY_PATH=$reg LD_PRELOAD=$PWD/stubs/serial-device/bin/ptymodem.so
+# --- end of serial device stand-in ---
+
 # Library server stand-ins (MariaDB, HTTP) and a private library folder whose gTools.ini points at
 # them: see stubs/library-server/serve.sh (ports: GTOOLS_DB_PORT, GTOOLS_HTTP_PORT).
 ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all GTOOLS_LIBRARY=private \
