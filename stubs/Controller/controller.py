@@ -11,13 +11,13 @@ configuration record (the layouts TGateway decodes). A 104-byte set-configuratio
 """
 import socket, subprocess, sys
 
-FIELDS = "name address mask gateway dns mac port type protocol baud version".split()
+FIELDS = "name address mask gateway dns mac port type protocol baud version password description".split()
 ADD_CLIENTQ, ADD_CLIENTA, PINGBRICKQ, SETBRICKCONFIGBCQ = 1, 2, 4, 7
 
 
 def load(path):
     with open(path) as f:
-        rows = [l.split() for l in f if l.strip() and not l.startswith("#")]
+        rows = [l.split(None, len(FIELDS) - 1) for l in f if l.strip() and not l.startswith("#")]
     return [dict(zip(FIELDS, r)) for r in rows]
 
 
@@ -25,7 +25,7 @@ def save(path, records):
     with open(path) as f:
         head = [l for l in f if l.startswith("#")]
     with open(path, "w") as f:
-        f.writelines(head + [" ".join(r[k] for k in FIELDS) + "\n" for r in records])
+        f.writelines(head + [" ".join(r[k].strip() for k in FIELDS if k in r) + "\n" for r in records])
 
 
 def quad(text, reverse=False):
@@ -93,7 +93,7 @@ def main():
         elif kind == SETBRICKCONFIGBCQ and len(data) == 104 and apply(r, data[4:]):
             save(path, records)
             name = r["name"]
-            print("set", " ".join(r[k] for k in FIELDS), flush=True)
+            print("set", " ".join(r[k].strip() for k in FIELDS if k in r), flush=True)
             if iface and r["address"] != "0.0.0.0":
                 subprocess.run(["ip", "addr", "flush", "dev", iface])
                 subprocess.run(["ip", "addr", "add", "%s/%d" % (r["address"], prefix(r["mask"])), "dev", iface])

@@ -3,8 +3,9 @@
 # interfaces. Namespace NS (the program's side) gets a bridge "lanbr" with $GTOOLS_LAN_ADDR
 # (default 10.77.0.1/24) and a route for 255.255.255.255; each controller of DATAFILE gets its own
 # namespace NS-c1, NS-c2 ..., joined to the bridge by a veth with the controller's MAC and address,
-# running controller.py on a copy of DATAFILE in $TMPDIR/NS.lan. /etc/netns/NS/hosts names the
-# controllers for programs started later with `ip netns exec NS`.
+# running controller.py on a copy of DATAFILE in $TMPDIR/NS.lan, and the controller's TCP side
+# (stubs/ControllerTcp, when it is built). /etc/netns/NS/hosts names the controllers for programs
+# started later with `ip netns exec NS`.
 #
 #   lan.sh up NS [DATAFILE] | down NS | stop NS NAME | start NS NAME
 # NS "here" means the named namespace this script runs in (it refuses to run outside of one).
@@ -14,6 +15,7 @@ cmd=$1 ns=$2
 [ "$ns" = here ] && ns=$(ip netns identify)
 [ -n "$ns" ] || { echo "lan.sh: not inside a named network namespace" >&2; exit 3; }
 run=${TMPDIR:-/tmp}/$ns.lan
+tcp=$dir/../ControllerTcp/bin/Debug/net48/ControllerTcp.exe
 nx() { local n=$1; shift; ip netns exec "$n" "$@"; }
 records() { grep -v '^#' "$run/controllers.txt" | awk 'NF { print ++n, $1, $2, $3, $6 }'; }
 
@@ -22,10 +24,13 @@ start() {
     [ "$name" = "$1" ] || continue
     ip netns exec "$ns-c$i" python3 "$dir/controller.py" "$run/controllers.txt" "$name" --iface eth0 </dev/null >>"$run/$name.log" 2>&1 &
     echo $! >"$run/$name.pid"
+    [ -f "$tcp" ] || continue
+    ip netns exec "$ns-c$i" mono "$tcp" "$run/controllers.txt" "$name" </dev/null >>"$run/$name.log" 2>&1 &
+    echo $! >>"$run/$name.pid"
   done
 }
 
-stop() { [ -f "$run/$1.pid" ] && kill "$(cat "$run/$1.pid")" 2>/dev/null; rm -f "$run/$1.pid"; }
+stop() { [ -f "$run/$1.pid" ] && kill $(cat "$run/$1.pid") 2>/dev/null; rm -f "$run/$1.pid"; }
 
 case $cmd in
 up)

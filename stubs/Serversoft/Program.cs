@@ -1,7 +1,8 @@
 // Stand-in for the vendor's registration server ("Serversoft", reached through Serversoft.dat),
 // which is not available. It answers 003_HLUserRegistration's messages: the region, country and
 // US state lists from a data file, and get-user and register-user from the users it keeps in a
-// users file. A request it cannot serve gets the server error answer (18000) with the reason.
+// users file; the same server is the gateway discovery service (Discovery.cs). A request it cannot
+// serve gets the server error answer (18000) with the reason.
 // Usage: mono Serversoft.exe [port, 5800] [data file] [users file]; it listens on 127.0.0.1.
 using System;
 using System.Collections.Generic;
@@ -34,13 +35,14 @@ namespace Serversoft
                 if (f[0] == "region") regions.Add(new RegionDef(int.Parse(f[1]), f[2]));
                 else if (f[0] == "country") countries.Add(new CountryDef(int.Parse(f[1]), int.Parse(f[2]), f[3]));
                 else if (f[0] == "state") states.Add(new StateDef(int.Parse(f[1]), f[2], f[3]));
+                else if (f[0] == "gateway") Discovery.Gateways.Add(f);
             }
             if (File.Exists(usersFile))
                 users.AddRange(File.ReadAllLines(usersFile).Where(l => l != "").Select(ParseUser));
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            Console.WriteLine("Serversoft stand-in on 127.0.0.1:{0}: {1} regions, {2} countries, {3} states, {4} users",
-                port, regions.Count, countries.Count, states.Count, users.Count);
+            Console.WriteLine("Serversoft stand-in on 127.0.0.1:{0}: {1} regions, {2} countries, {3} states, {4} users, {5} gateways",
+                port, regions.Count, countries.Count, states.Count, users.Count, Discovery.Gateways.Count);
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
@@ -113,7 +115,10 @@ namespace Serversoft
                 case HLM_Message.HL_MESSAGE_REGISTERUSER_Q:
                     return new Message_RegisterUser_A(0, 5, Register(new Message_RegisterUser_Q(msg).User));
                 default:
-                    throw new Exception("Unknown message " + (short)id + ".");
+                    MessageHL discovery = Discovery.Answer((short)id, new BinaryReader(new MemoryStream(msg, 8, msg.Length - 8)));
+                    if (discovery == null)
+                        throw new Exception("Unknown message " + (short)id + ".");
+                    return discovery;
             }
         }
 
