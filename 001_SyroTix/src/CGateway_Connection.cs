@@ -74,18 +74,17 @@ namespace SyroTix
                 return false;
             }
 
+            // A failed connect or login releases the server and IsBusy again.
             bool status = Connection(user, address);
             if (status == false)
             {
-                return false;
+                return DisconectServer(false);
             }
 
-            // A failed login leaves the server connected and IsBusy set; the caller has to call
-            // DisconectServer to release them.
             status = _Server.Login2("TRACE_LOGIN_KEY_PLACEHOLDER");
             if (status == false)
             {
-                return false;
+                return DisconectServer(false);
             }
 
             // The producer list is fetched with a blocking request and reply before StartReceiving
@@ -683,6 +682,26 @@ namespace SyroTix
         public bool RemoveTraceFromClient()
         {
             return true;
+        }
+
+        /// <summary>
+        /// Sends the producers' new on/off states (9977: a count, then id and flag for each),
+        /// without waiting for a reply, as AddTraceToClient does.
+        /// </summary>
+        public bool SetProducers(int[] ids, bool[] on)
+        {
+            if (IsConnected == false)
+            {
+                return false;
+            }
+            CHLMSG m = new CHLMSG(0, HLConstants.HLM_TRACESERVER_SETCONFIGQ);
+            m.PutInt(ids.Length);
+            for (int i = 0; i < ids.Length; i++)
+            {
+                m.PutInt(ids[i]);
+                m.PutInt(on[i] ? 1 : 0);
+            }
+            return _Server.GatewayConnection.Send(m.MSG());
         }
 
         public bool AddTraceToClient()

@@ -51,6 +51,7 @@ namespace gTools
             this.tb_SearchText = new System.Windows.Forms.TextBox();
             this.bt_HLTrace = new System.Windows.Forms.Button();
             this.bt_HLDisp = new System.Windows.Forms.Button();
+            this.bt_RemoteTrace = new System.Windows.Forms.Button();
             this.uc_GatewayFinder = new SyroTix.TGatewayFinder();
             this.panel2.SuspendLayout();
             this.panel1.SuspendLayout();
@@ -167,6 +168,7 @@ namespace gTools
             this.panel1.Controls.Add(this.tb_SearchText);
             this.panel1.Controls.Add(this.bt_HLTrace);
             this.panel1.Controls.Add(this.bt_HLDisp);
+            this.panel1.Controls.Add(this.bt_RemoteTrace);
             this.panel1.Controls.Add(this.label1);
             this.panel1.Controls.Add(this.uc_GatewayFinder);
             this.panel1.Controls.Add(this.bt_Refresh);
@@ -327,6 +329,17 @@ namespace gTools
             this.bt_HLDisp.UseVisualStyleBackColor = true;
             this.bt_HLDisp.Click += new System.EventHandler(this.bt_HLDisp_Click);
             // 
+            // bt_RemoteTrace
+            // 
+            this.bt_RemoteTrace.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.bt_RemoteTrace.Location = new System.Drawing.Point(503, 100);
+            this.bt_RemoteTrace.Name = "bt_RemoteTrace";
+            this.bt_RemoteTrace.Size = new System.Drawing.Size(172, 25);
+            this.bt_RemoteTrace.TabIndex = 51;
+            this.bt_RemoteTrace.Text = "Remote Trace";
+            this.bt_RemoteTrace.UseVisualStyleBackColor = true;
+            this.bt_RemoteTrace.Click += new System.EventHandler(this.bt_RemoteTrace_Click);
+            // 
             // uc_GatewayFinder
             // 
             this.uc_GatewayFinder.BackColor = System.Drawing.Color.Red;
@@ -371,6 +384,7 @@ namespace gTools
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button bt_HLTrace;
         private System.Windows.Forms.Button bt_HLDisp;
+        private System.Windows.Forms.Button bt_RemoteTrace;
         private System.Windows.Forms.Button bt_SearchText;
         private System.Windows.Forms.TextBox tb_SearchText;
         private System.Windows.Forms.Label label3;

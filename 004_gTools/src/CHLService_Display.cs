@@ -359,6 +359,28 @@ namespace gTools
             }
         }
 
+        /// <summary>
+        /// Opens the trace window for the named system, or brings the open one to it. The window
+        /// connects by name through discovery; the system's local or external "address:port" is
+        /// the fallback address.
+        /// </summary>
+        private void bt_RemoteTrace_Click(object sender, EventArgs e)
+        {
+            string user = cb_SelectedSystem.Text;
+            CUserSystem us = uc_HLServiceGrid.GetSelectedGateway();
+            string ip = "";
+            if (us != null && us.User == user)
+                ip = us.IPAddress.Length > 5 ? us.IPAddress : us.ExtAddr;
+            if (TracerDlg == null)
+            {
+                TracerDlg = new CHLService_Tracer(user, ip);
+                TracerDlg.KillApplication_Event += TracerDlg_KillApplication_Event;
+                TracerDlg.Show();
+            }
+            else
+                TracerDlg.PopToTop(user, ip);
+        }
+
         private void TracerDlg_KillApplication_Event()
         {
             if (TracerDlg != null)

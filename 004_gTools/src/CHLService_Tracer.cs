@@ -80,7 +80,7 @@ namespace gTools
         private void CHLService_Tracer_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Unless CanClose was set to true, every close is cancelled. With no subscriber the
-            // window simply stays open.
+            // window simply stays open. A close that goes ahead drops the trace connection.
             if (_CanClose == false)
             {
                 if (KillApplication_Event != null)
@@ -88,6 +88,8 @@ namespace gTools
                 e.Cancel = true;
 
             }
+            else
+                uc_GatewayConnection.DisconectServer();
         }
 
         #region Events
@@ -100,9 +102,9 @@ namespace gTools
                 // so reconnecting without clearing would duplicate them.
                 _tc_Tree.Nodes.Clear();
                 bool ok = uc_GatewayConnection.TraceConnection(tb_SelectedSystem.Text, tb_IPAddress.Text);
-                rt_Lines.AppendText(tb_SelectedSystem.Text + "   -    " + ok + "\r");
+                rt_Lines.AppendText(tb_SelectedSystem.Text + "   -    " + ok + "\n");
                 DisplayLastLine();
-                bt_Connect.Text = "Disconnect";
+                bt_Connect.Text = ok ? "Disconnect" : "Connect";
             }
             else
             {
@@ -149,7 +151,7 @@ namespace gTools
                     // the string. Other message IDs are ignored.
                     message.GetInt(ref i);
 					message.GetString(ref str);
-                  	rt_Lines.AppendText(str + "\r");
+                  	rt_Lines.AppendText(str + "\n");
                     DisplayLastLine();
                   	break;
 
@@ -178,9 +180,21 @@ namespace gTools
 
         #endregion
 
+        /// <summary>
+        /// Sends every producer's check state to the controller; the panel stays up when that
+        /// fails.
+        /// </summary>
         private void bt_SetProducers_Click(object sender, EventArgs e)
         {
-            this.pn_ProducerChanged.Visible = false;
+            int[] ids = new int[_tc_Tree.Nodes.Count];
+            bool[] on = new bool[ids.Length];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                ids[i] = (int)_tc_Tree.Nodes[i].Tag;
+                on[i] = _tc_Tree.Nodes[i].Checked;
+            }
+            if (uc_GatewayConnection.SetProducers(ids, on))
+                this.pn_ProducerChanged.Visible = false;
         }
 
         /// <summary>
@@ -195,9 +209,9 @@ namespace gTools
             _tc_Tree.Nodes.Clear();
             bool ok = uc_GatewayConnection.TraceConnection(tb_SelectedSystem.Text, tb_IPAddress.Text);
             rt_Lines.Clear();
-            rt_Lines.AppendText(tb_SelectedSystem.Text + "   -    " + ok + "\r");
+            rt_Lines.AppendText(tb_SelectedSystem.Text + "   -    " + ok + "\n");
             DisplayLastLine();
-            bt_Connect.Text = "Disconnect";
+            bt_Connect.Text = ok ? "Disconnect" : "Connect";
         }
 
         private void _tc_Tree_AfterCheck(TreeControl tc, NodeEventArgs e)
