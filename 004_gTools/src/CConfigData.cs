@@ -95,6 +95,10 @@ namespace gTools
             URL_Help_Lib_Server = Setting("URL_Help_Lib_Server", server + "HelpLibrary/");
             URL_Language_Lib_Server = Setting("URL_Language_Lib_Server", "http://www.download-server.example/Language_Library/");
             RemoteFirmwareLibraryLocation = Setting("RemoteFirmwareLibraryLocation", "Firmware/");
+            // "RelayServer=host[:port]" points the relay (a placeholder host) elsewhere.
+            string[] relay = Setting("RelayServer", CHLServer.RelayServer).Split(':');
+            CHLServer.RelayServer = relay[0];
+            if (relay.Length > 1) CHLServer.RelayPort = int.Parse(relay[1]);
 
             ManualLibrary = new CManualLibrary(this);
             IRLibrary = new CIRLibrary(this);

@@ -256,7 +256,19 @@ namespace gTools
                 string cmdLine = " " + X;
                 STARTUPINFO si = new STARTUPINFO();
                 PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
-                bool ret = CreateProcess(strPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi);
+                bool ret = false;
+                try {
+                    ret = CreateProcess(strPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi);
+                }
+                catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException) {
+                    // No kernel32 CreateProcess here (Mono on Linux): the same command line through Process.
+                    try {
+                        ret = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strPath, X) { UseShellExecute = false }) != null;
+                    }
+                    catch (Exception start) {
+                        DisplayMessage("   --> " + start.Message);
+                    }
+                }
 			}
             this.DialogResult = DialogResult.Cancel;
 		}
