@@ -20,5 +20,11 @@ stand_ins="${stand_ins:-} $!"
 for i in $(seq 50); do ip netns exec $ns bash -c 'echo >/dev/tcp/127.0.0.1/5800' 2>/dev/null && break; sleep 0.2; done
 # --- end of Serversoft stand-in
 
+# --- Relay stand-in on 127.0.0.1:6176 in the namespace, for the controllers of
+# stubs/Controller/controllers.txt (on the test LAN SystemsTests make); SystemsTests point the relay at it.
+ip netns exec $ns mono stubs/Relay/bin/Debug/net48/Relay.exe 6176 stubs/Controller/controllers.txt >/dev/null 2>&1 &
+stand_ins="${stand_ins:-} $!"
+# --- end of Relay stand-in
+
 sleep 1
 ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all dotnet test gTools.slnx --no-build "$@"

@@ -11,10 +11,12 @@ namespace HostProgram
     {
         static void Main(string[] args)
         {
+            // Started from a Windows-style path ("...\Exe\g!ConnectPro.exe", with MONO_IOMAP), its
+            // folder ends at the last separator of either kind.
             string path = Environment.GetCommandLineArgs()[0];
-            string name = path.Substring(path.LastIndexOfAny(new[] { '/', '\\' }) + 1);
-            File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "launches.txt"),
-                DateTime.Now.ToString("s") + " " + name + " " + string.Join(" ", args) + Environment.NewLine);
+            int i = path.LastIndexOfAny(new[] { '/', '\\' });
+            File.AppendAllText(path.Substring(0, i + 1) + "launches.txt",
+                DateTime.Now.ToString("s") + " " + path.Substring(i + 1) + " " + string.Join(" ", args) + Environment.NewLine);
         }
     }
 }

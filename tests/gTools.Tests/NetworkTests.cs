@@ -31,9 +31,10 @@ namespace gTools.Tests
         }
     }
 
+    [Collection("Test LAN")]
     public class NetworkTests : IDisposable
     {
-        static readonly string Lan = Path.Combine(FindRoot(AppDomain.CurrentDomain.BaseDirectory), "stubs", "Controller", "lan.sh");
+        internal static readonly string Lan = Path.Combine(FindRoot(AppDomain.CurrentDomain.BaseDirectory), "stubs", "Controller", "lan.sh");
 
         public NetworkTests() { Run("bash", Lan + " up here"); }
 
@@ -92,7 +93,7 @@ namespace gTools.Tests
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        static void Pump(Func<bool> done, int seconds)
+        internal static void Pump(Func<bool> done, int seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!done() && DateTime.Now < end)
