@@ -170,10 +170,10 @@ namespace gTools
             type = t;
             InitializeComponent();
 
-            // Extension stays ".EIR" for every type other than Serial and Language.
+            // Extension stays ".EIR" for every type other than IR, Serial and Language.
             switch (type)
             {
-                case DisplayType.IR: Extension = ".EIR"; break;
+                case DisplayType.IR: Extension = ".HIR"; break;
                 case DisplayType.Serial: Extension = ".HSR"; break;
                 case DisplayType.Language: Extension = ".XML"; break;
             }
@@ -261,8 +261,8 @@ namespace gTools
                     case DisplayType.Language: from = ConfigData.LocalLanguageFolder + from; break;
                 }
                 string file = tb_Filename.Text;
-                // The text after the last dot is replaced. "Remote.txt" becomes "Remote.EIR",
-                // "Remote" gets ".EIR" appended, and a leading dot stays part of the name.
+                // The text after the last dot is replaced. "Remote.txt" becomes "Remote.HIR",
+                // "Remote" gets ".HIR" appended, and a leading dot stays part of the name.
                 index = file.LastIndexOf('.');
                 if (index > 0)
                 {

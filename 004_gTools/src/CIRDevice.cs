@@ -304,8 +304,8 @@ namespace gTools
 			int iNCommand = UniversalCommands.NUniversalCommands;
 			for (int i = 0; i < iNCommand; i++)
 			{
-				// Indexes 2100 to 2142 are skipped, which is one wider than the 2100 to 2141 range
-				// LoadTemplate_ELANOSD adds, so 2142 is left out of both templates.
+				// Indexes 2100 to 2142 are skipped: LoadTemplate_ELANOSD adds them. IDs with no
+				// command are skipped in AddUniversal.
 				if ((i >= 2100) && (i <= 2142))
 					continue;	// Don't include these ELAN OSD commands
 				AddUniversal(i);
@@ -464,8 +464,8 @@ namespace gTools
 		void LoadTemplate_ELANOSD()
 		{
 			const int OSD_COMMAND_START = 2100;
-			const int OSD_COMMAND_END = 2141;
-			// 2141 - 2100 + 1 = 42 commands, from 2100 to 2141.
+			const int OSD_COMMAND_END = 2142;
+			// 2142 - 2100 + 1 = 43 commands, from 2100 to 2142.
 			const int OSD_COMMAND_COUNT = (OSD_COMMAND_END - OSD_COMMAND_START + 1);
 			for (int i = 0; i < OSD_COMMAND_COUNT; i++)
 				AddUniversal(OSD_COMMAND_START + i);
@@ -616,7 +616,7 @@ namespace gTools
 			string command = UniversalCommands.GetCommand(code);
 
 			// Only add to the template if it has a command defined in the command definition list
-			if (command != null)
+			if (command != "Unknown")
 			{
 				CIRCode new_code = new CIRCode();
 				new_code.Name = command;
