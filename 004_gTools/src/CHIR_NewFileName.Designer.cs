@@ -650,6 +650,7 @@ namespace gTools
 
                 case DisplayType.IR:
                     dPath = ConfigData.LocalIRFolder + @"BRIVELOR\_Templates\";
+                    cb_Templates.Items.AddRange(CIRDevice.TemplateNames);
                     break;
                 case DisplayType.Serial:
                     dPath = ConfigData.LocalSerialFolder + @"BRIVELOR\_Templates\";
@@ -666,7 +667,10 @@ namespace gTools
                     string[] nd = t.Split('\\');
                     string sn = nd[nd.Length - 1].Substring(0, nd[nd.Length - 1].Length - 4);
 
-                    cb_Templates.Items.Add(sn);
+                    if (!cb_Templates.Items.Contains(sn))
+                    {
+                        cb_Templates.Items.Add(sn);
+                    }
                 }
             }
 

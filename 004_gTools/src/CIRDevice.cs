@@ -236,6 +236,13 @@ namespace gTools
 			}
 		}
 
+		/// <summary>
+		/// The built-in templates of LoadTemplate, offered by the new-file dialog.
+		/// </summary>
+		public static readonly string[] TemplateNames = { "AM/FM Tuner", "Apple TV", "BLU Ray", "Cable", "CD Player",
+			"CD/DVD Changer", "Dish", "DirecTV", "DVD Player", "ELAN OSD", "FiOS", "IR Driven Receiver", "IR Driven TV",
+			"TIVO", "Universal Remote", "VCR", "Windows Media Center" };
+
 		public void LoadTemplate(string templateName, CUniversalCommands universalCommands)
 		{
 			// AddUniversal reads this field, so it has to be set before any template loader runs.

@@ -11,7 +11,7 @@ namespace gTools
     {
         public const Int32 MajorFrequency = 4145146;
         private List<CWaveFormPair> m_Pairs = new List<CWaveFormPair>();
-        private string m_sCCF;
+        private string m_sCCF = "";
         private UInt16 m_wCarrier;
         private UInt32 m_uiTotalTime;
         private Int32 m_iFormatID;

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using SyroTix;
@@ -7,66 +6,154 @@ using SyroTix;
 namespace gTools
 {
     /// <summary>
-    /// IR library page, the IR twin of HSR_Display: lists the codes of the .HIR file selected in
-    /// the tree and runs the tree's file commands. Editing, learning and testing codes are not
-    /// available in this version, so nothing here is ever unsaved.
+    /// IR library page, the IR twin of HSR_Display: the codes of the .HIR file selected in the tree
+    /// with add, rename and delete, the universal function, the two waveforms (part A and the
+    /// toggle part B), the repeat count and preamble with copy to all codes, and the tree's file
+    /// commands. Only user files are editable. Changes are written when another file is chosen, on
+    /// SafetyCheck and before a file command.
     /// </summary>
-    public class HIR_Display : UserControl
+    public partial class HIR_Display : UserControl
     {
+        #region Variables
+
         private CUniversalCommands UniversalCommands;
         private CConfigData ConfigData;
         private CIRDevice IRDevice = new CIRDevice();
-        private bool LastVisibleState = true;
-        private Label lb_File;
-        private ListView lv_Codes;
+        private string FileName = null;
+        private bool FileChanged = false;
+        private bool Editible = false;
+        // Held while a code is shown, so the controls' change events do not mark the file changed.
+        private bool ProcessingCommand = false;
+        bool LastVisibleState = true;
+
+        #endregion
+
+        #region Constructor
 
         public HIR_Display(CUniversalCommands u, CConfigData c)
         {
             UniversalCommands = u;
             ConfigData = c;
-            lv_Codes = new ListView() { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
-            lv_Codes.Columns.Add("Command", 250);
-            lv_Codes.Columns.Add("Function", 250);
-            lb_File = new Label() { Dock = DockStyle.Top, Height = 30, Font = new Font(Font.FontFamily, 12, FontStyle.Bold), Padding = new Padding(10, 5, 0, 0) };
-            Controls.Add(lv_Codes);
-            Controls.Add(lb_File);
+
+            InitializeComponent();
+
+            UniversalCommands.SetupUniversalCommands(cb_UniversalCommands);
+            uc_WaveForm0.SetupControls(2, ConfigData);
+            uc_WaveForm1.SetupControls(2, ConfigData);
+            SetEditState();
         }
+
+        #endregion
 
         #region File Handling
 
-        /// <summary>
-        /// A missing file hides the panel and returns false, as in HSR_Display.
-        /// </summary>
         public bool SetFile(string filename, bool edit)
         {
+            // A missing file hides the panel and returns false; the loaded codes stay.
             if (!File.Exists(filename))
             {
                 this.Visible = false;
                 return false;
             }
-            IRDevice.Read(filename);
-            lb_File.Text = filename.Substring(filename.LastIndexOf('\\') + 1) + "   (editing not available in this version)";
-            DisplaySelectedFile();
-            return true;
-        }
 
-        private void DisplaySelectedFile()
-        {
-            lv_Codes.Items.Clear();
-            foreach (CIRCode code in IRDevice.Codes)
-            {
-                lv_Codes.Items.Add(new ListViewItem(new string[] { code.Name, UniversalCommands.GetCommand((int)code.Function) }));
-            }
-            this.Visible = true;
+            // The file being left is saved before Read replaces the codes.
+            SaveFile();
+
+            IRDevice.Read(filename);
+            FileName = filename;
+            Editible = edit;
+            SetEditState();
+            DisplaySelectedFile();
+
+            return true;
         }
 
         public void SafetyCheck()
         {
+            if (FileChanged)
+            {
+                SaveFile();
+            }
         }
 
         public void CloseRequest()
         {
             SafetyCheck();
+        }
+
+        public bool SaveFile()
+        {
+            // Writes only when something has changed.
+            if (FileChanged && (FileName != null))
+            {
+                IRDevice.Write(FileName);
+                FileChanged = false;
+            }
+
+            return true;
+        }
+
+        private void SetEditState()
+        {
+            bt_AddCommand.Enabled = Editible;
+            bt_RenameCommand.Enabled = Editible;
+            bt_DeleteCommand.Enabled = Editible;
+            cb_UniversalCommands.Enabled = Editible;
+            nud_Repeat.Enabled = Editible;
+            bt_CopyRepeat.Enabled = Editible;
+            bt_CopyPreamble.Enabled = Editible;
+            uc_WaveForm0.SetControlState(Editible);
+            uc_WaveForm1.SetControlState(Editible);
+        }
+
+        private void DisplaySelectedFile()
+        {
+            tc_Commands.Nodes.Clear();
+
+            foreach (CIRCode code in IRDevice.Codes)
+            {
+                Crownwood.DotNetMagic.Controls.Node node = new Crownwood.DotNetMagic.Controls.Node(code.Name);
+                node.Tag = code;
+
+                tc_Commands.Nodes.Add(node);
+            }
+
+            if (tc_Commands.Nodes.Count > 0)
+            {
+                // Selecting raises AfterSelect, which shows the code.
+                tc_Commands.Nodes[0].Select();
+            }
+            else
+            {
+                DisplaySelectedCommand();
+            }
+
+            this.Visible = true;
+        }
+
+        private CIRCode SelectedCode
+        {
+            get
+            {
+                CIRCode code = (tc_Commands.SelectedNode != null) ? tc_Commands.SelectedNode.Tag as CIRCode : null;
+                // A cleared tree can still report its old selection.
+                return IRDevice.Codes.Contains(code) ? code : null;
+            }
+        }
+
+        private void DisplaySelectedCommand()
+        {
+            ProcessingCommand = true;
+
+            CIRCode code = SelectedCode;
+            titleBar3.Text = "Selected IR Code:  " + ((code != null) ? code.Name : "");
+            cb_UniversalCommands.SelectedIndex = (code != null) ? cb_UniversalCommands.Items.IndexOf(UniversalCommands.GetCommand((int)code.Function)) : -1;
+            nud_Repeat.Value = (code != null) ? Math.Min(code.WaveForm0.TransmitRepeatCount, (int)nud_Repeat.Maximum) : 0;
+            uc_WaveForm0.SetWaveForm1((code != null) ? code.WaveForm0 : null, true);
+            uc_WaveForm1.SetWaveForm1((code != null) ? code.WaveForm1 : null, false);
+            lb_Preamble.Text = (code != null) ? code.WaveForm0.NRepeat.ToString() : "";
+
+            ProcessingCommand = false;
         }
 
         #endregion
@@ -75,74 +162,244 @@ namespace gTools
 
         public void SetFileCommand(FileCommand command, string activePath, string fromFile, string toFile, bool sortMode)
         {
-            string file = activePath != null ? activePath.ToUpper() : "";
+            // The upper-cased copy is used only for the extension test. A null path leaves "", so
+            // Copy does nothing.
+            string file = (activePath != null) ? activePath.ToUpper() : "";
+
             switch (command)
             {
                 case FileCommand.Copy:
                     if (file.EndsWith(".HIR"))
+                    {
                         SetFileNew(activePath, false);
+                    }
                     break;
+
                 case FileCommand.Create:
                     // The path is padded to root\brand\category\file, as HSR_Display does, so the
                     // dialog can take the extension from it.
-                    int parts = activePath != null ? activePath.Split('\\').Length : 0;
+                    int parts = (activePath != null) ? activePath.Split('\\').Length : 0;
                     if (parts < 2)
+                    {
                         activePath = "IR Library\\BRIVELOR\\Amplifier\\NewFile.HIR";
+                    }
                     else if (parts == 2)
+                    {
                         activePath += "\\Amplifier\\NewFile.HIR";
+                    }
                     else if (parts == 3)
+                    {
                         activePath += "\\NewFile.HIR";
+                    }
                     SetFileNew(activePath, true);
                     break;
+
                 case FileCommand.Delete:
-                    ConfigData.IRLibrary.DeleteFile(activePath);
+                    SetFileDelete(activePath);
                     break;
+
                 case FileCommand.ImportIR:
+                    SetFileImport(fromFile, toFile);
+                    break;
+
                 case FileCommand.Rename:
-                    ConfigData.MakeSureFoldersExist(toFile);
-                    if (!File.Exists(fromFile))
-                        break;
-                    try
-                    {
-                        if (command == FileCommand.Rename)
-                        {
-                            ConfigData.IRLibrary.RenameFile(fromFile, toFile);
-                            break;
-                        }
-                        CIRDevice device = new CIRDevice();
-                        device.Read(fromFile, true);
-                        device.Write(toFile);
-                        ConfigData.IRLibrary.AddNewfile(toFile);
-                    }
-                    catch
-                    {
-                        MessageBox.Show("Unable to " + (command == FileCommand.Rename ? "rename" : "copy") + " file.", "File error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    }
+                    SetFileRename(fromFile, toFile);
                     break;
             }
         }
 
+        private void SetFileDelete(string activePath)
+        {
+            SafetyCheck();
+            ConfigData.IRLibrary.DeleteFile(activePath);
+
+            // The page forgets a file it showed that is now gone, so nothing writes it back.
+            if ((FileName != null) && !File.Exists(FileName))
+            {
+                FileName = null;
+                IRDevice = new CIRDevice();
+                this.Visible = false;
+            }
+        }
+
+        private void SetFileImport(string fromFile, string toFile)
+        {
+            ConfigData.MakeSureFoldersExist(toFile);
+            if (File.Exists(fromFile))
+            {
+                try
+                {
+                    SafetyCheck();
+                    // A separate device converts an .IRF and writes the copy; the new file is then
+                    // shown, as the tree selects it.
+                    CIRDevice device = new CIRDevice();
+
+                    device.Read(fromFile, true);
+                    device.Write(toFile);
+
+                    ConfigData.IRLibrary.AddNewfile(toFile);
+                    SetFile(toFile, true);
+                }
+                catch
+                {
+                    MessageBox.Show("Unable to copy file.", "Copy error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
+
+        private void SetFileRename(string fromFile, string toFile)
+        {
+            ConfigData.MakeSureFoldersExist(toFile);
+            if (File.Exists(fromFile))
+            {
+                try
+                {
+                    SafetyCheck();
+                    ConfigData.IRLibrary.RenameFile(fromFile, toFile);
+                    if (String.Equals(FileName, fromFile, StringComparison.OrdinalIgnoreCase))
+                    {
+                        FileName = toFile;
+                    }
+                }
+                catch
+                {
+                    MessageBox.Show("Unable to rename file.", "Rename Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
+
         /// <summary>
-        /// Writes the loaded codes (Copy) or a template's codes (Create) under the name chosen in
-        /// the new-file dialog. Templates are LocalIRFolder\BRIVELOR\_Templates\*.HIR.
+        /// Copy writes the loaded codes under the name chosen in the new-file dialog; Create writes
+        /// the chosen template: a file LocalIRFolder\BRIVELOR\_Templates\name.HIR, else the
+        /// built-in template of that name (CIRDevice.LoadTemplate), else no codes.
         /// </summary>
         private void SetFileNew(string activePath, bool create)
         {
             CHIR_NewFileName dialog = new CHIR_NewFileName(ConfigData, activePath, DisplayType.IR);
             if (DialogResult.OK != dialog.ShowDialog())
+            {
                 return;
+            }
+
             ConfigData.MakeSureFoldersExist(dialog.Filename);
+            // Pending edits are saved first, so a copy includes them.
+            SafetyCheck();
+
+            CIRDevice device = IRDevice;
             if (create)
             {
-                IRDevice = new CIRDevice();
+                device = new CIRDevice();
                 string templateFileName = ConfigData.LocalIRFolder + "BRIVELOR\\_Templates\\" + dialog.Template + ".HIR";
                 if (File.Exists(templateFileName))
-                    IRDevice.Read(templateFileName);
+                {
+                    device.Read(templateFileName);
+                }
+                else
+                {
+                    device.LoadTemplate(dialog.Template, UniversalCommands);
+                }
             }
-            IRDevice.Write(dialog.Filename);
+
+            device.Write(dialog.Filename);
             ConfigData.IRLibrary.AddNewfile(dialog.Filename);
-            lb_File.Text = dialog.Filename.Substring(dialog.Filename.LastIndexOf('\\') + 1);
-            DisplaySelectedFile();
+            SetFile(dialog.Filename, true);
+        }
+
+        #endregion
+
+        #region Events
+
+        private void tc_Commands_AfterSelect(Crownwood.DotNetMagic.Controls.TreeControl tc, Crownwood.DotNetMagic.Controls.NodeEventArgs e)
+        {
+            DisplaySelectedCommand();
+        }
+
+        private void bt_AddCommand_Click(object sender, EventArgs e)
+        {
+            CIRCode code = IRDevice.AddCommand();
+            if (code != null)
+            {
+                Crownwood.DotNetMagic.Controls.Node node = new Crownwood.DotNetMagic.Controls.Node(code.Name);
+                node.Tag = code;
+                tc_Commands.Nodes.Add(node);
+                node.Select();
+                FileChanged = true;
+            }
+        }
+
+        private void bt_RenameCommand_Click(object sender, EventArgs e)
+        {
+            if (SelectedCode == null)
+            {
+                MessageBox.Show("Please select a command.", "selection Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            if (IRDevice.RenameCommand(SelectedCode))
+            {
+                tc_Commands.SelectedNode.Text = SelectedCode.Name;
+                titleBar3.Text = "Selected IR Code:  " + SelectedCode.Name;
+                FileChanged = true;
+            }
+        }
+
+        private void bt_DeleteCommand_Click(object sender, EventArgs e)
+        {
+            if (SelectedCode == null)
+            {
+                MessageBox.Show("Please select a command.", "selection Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            if (IRDevice.DeleteCommand(SelectedCode))
+            {
+                // The dialog has removed the code from Codes; the list is rebuilt from them.
+                DisplaySelectedFile();
+                FileChanged = true;
+            }
+        }
+
+        private void cb_UniversalCommands_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (!ProcessingCommand && (SelectedCode != null))
+            {
+                SelectedCode.Function = UniversalCommands.GetCommand(cb_UniversalCommands.Text);
+                FileChanged = true;
+            }
+        }
+
+        private void nud_Repeat_ValueChanged(object sender, EventArgs e)
+        {
+            if (!ProcessingCommand && (SelectedCode != null))
+            {
+                SelectedCode.WaveForm0.TransmitRepeatCount = (int)nud_Repeat.Value;
+                SelectedCode.WaveForm1.TransmitRepeatCount = (int)nud_Repeat.Value;
+                FileChanged = true;
+            }
+        }
+
+        private void bt_CopyRepeat_Click(object sender, EventArgs e)
+        {
+            IRDevice.CopyRepeat((int)nud_Repeat.Value);
+            FileChanged = true;
+        }
+
+        private void bt_CopyPreamble_Click(object sender, EventArgs e)
+        {
+            if (SelectedCode != null)
+            {
+                IRDevice.CopyPreamble(SelectedCode.WaveForm0.NRepeat);
+                FileChanged = true;
+                DisplaySelectedCommand();
+            }
+        }
+
+        /// <summary>
+        /// A waveform's CCF code or preamble was changed; the code is shown again for its new
+        /// total time and preamble.
+        /// </summary>
+        private void WaveForm_FileChange()
+        {
+            FileChanged = true;
+            DisplaySelectedCommand();
         }
 
         #endregion
@@ -151,6 +408,7 @@ namespace gTools
 
         public void HideDisplay()
         {
+            // The current visibility is remembered, so UnhideDisplay restores it.
             LastVisibleState = this.Visible;
             this.Visible = false;
         }
