@@ -6,6 +6,7 @@ using Xunit;
 
 namespace gTools.Tests
 {
+    [Collection("Windows")]
     public class ProgramTests
     {
         [Fact]
