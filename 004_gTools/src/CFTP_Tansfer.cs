@@ -15,6 +15,11 @@ namespace gTools
         public string Filename;
         public string LocalPath;
         public string RemotePath;
+        // The upload server and folder, "//host[:port]/folder/"; CConfigData sets it from the
+        // FTP_Location setting.
+        public static string Location = "//files.example/supportdocs/";
+        // The outcome of the last upload, set when it completes.
+        public bool Transferred;
         private bool AutoStart;
         //====================================================
 
@@ -62,10 +67,10 @@ namespace gTools
         /// <param name="e"></param>
         private void button1_Click(object sender, EventArgs e)
         {
-            tftP_Transfer1.FTP_ServerIP = "files.example";
+            tftP_Transfer1.FTP_ServerIP = Location.Substring(2, Location.IndexOf('/', 2) - 2);
             tftP_Transfer1.FTP_UserID = "FTP_USER_PLACEHOLDER";
             tftP_Transfer1.FTP_Password = "FTP_PASSWORD_PLACEHOLDER";
-            tftP_Transfer1.RemoteLocation = "//files.example/supportdocs/";
+            tftP_Transfer1.RemoteLocation = Location;
 
             tftP_Transfer1.Upload(Filename, LocalPath, RemotePath, tftP_Transfer1.RemoteLocation, "let give this a try");
 
@@ -130,6 +135,7 @@ namespace gTools
         {
             //Enable the manual button for closing.
             bt_Exit.Enabled = true;
+            Transferred = results;
 
 
             // The bar is filled whether results is true or false.
