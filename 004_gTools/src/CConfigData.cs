@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -97,6 +98,8 @@ namespace gTools
             URL_Language_Lib_Server = Setting("URL_Language_Lib_Server", "http://www.download-server.example/Language_Library/");
             RemoteFirmwareLibraryLocation = Setting("RemoteFirmwareLibraryLocation", "Firmware/");
             URL_RSS = Setting("URL_RSS", server + "rss/news.xml");
+            // "FTP_Location=//host[:port]/folder/" points the uploads (a placeholder host) elsewhere.
+            CFTP_Tansfer.Location = Setting("FTP_Location", CFTP_Tansfer.Location);
             // "RelayServer=host[:port]" points the relay (a placeholder host) elsewhere.
             string[] relay = Setting("RelayServer", CHLServer.RelayServer).Split(':');
             CHLServer.RelayServer = relay[0];
@@ -307,15 +310,184 @@ namespace gTools
 
         public void SetSubmitStatus(string id, string status) { }
 
-        public bool PostFile2_IR(string filename, string brand, string category, string date, int rating, string submittedBy, string localPath) { return false; }
+        /// <summary>
+        /// A new IR file (brand and category by name; a new name gets the next ID): it goes up by
+        /// FTP to IRLibrary/brand/category/, gets its ir_table row and becomes the local library's
+        /// copy, and the library's version is raised. False when the upload or the database fails.
+        /// </summary>
+        public bool PostFile2_IR(string filename, string brand, string category, string date, int rating, string submittedBy, string localPath)
+        {
+            return Post(delegate { return PostNew(LibraryType.IR, filename, brand, category, date, rating, submittedBy, localPath); });
+        }
 
-        public bool PostFile2_Serial(string filename, string brandID, string categoryID, string date, int rating, string submittedBy, string localPath) { return false; }
+        /// <summary>
+        /// As PostFile2_IR for serial_table, with the brand and category given by ID.
+        /// </summary>
+        public bool PostFile2_Serial(string filename, string brandID, string categoryID, string date, int rating, string submittedBy, string localPath)
+        {
+            return Post(delegate
+            {
+                Resources_Open();
+                string brand = (string)Sql("select NAME as v from brand_table where IDD = @0", int.Parse(brandID));
+                string category = (string)Sql("select Name as v from category_table where ID = @0", int.Parse(categoryID));
+                return PostNew(LibraryType.Serial, filename, brand, category, date, rating, submittedBy, localPath);
+            });
+        }
 
-        public bool PostFile_Firmware(string filename, string modelID, string date, string modelName, bool visible) { return false; }
+        private bool PostNew(LibraryType type, string filename, string brand, string category, string date, int rating, string submittedBy, string localPath)
+        {
+            Stage(localPath + "\\" + filename, filename);
+            if (!Upload(filename, type + "Library/" + brand + "/" + category + "/")) return false;
+            if (!IsConnected) Resources_Open();
+            Sql("insert into " + type.ToString().ToLower() + "_table (Name, Filename, Brand, Category, SubmittedBy, Rating, Date) values (@0, @0, @1, @2, @3, @4, @5)",
+                filename, NameID("brand_table", "IDD", "NAME", brand), NameID("category_table", "ID", "Name", category), int.Parse(submittedBy), rating, UsDate(date));
+            PostFile_UpdateLibraryTable(type);
+            Keep(filename, type, brand, category);
+            return true;
+        }
 
-        public bool PostFile2_IR_Update(string localFile, string treePath, string date, string submittedBy) { return false; }
+        /// <summary>
+        /// A new firmware_table row for the model; the caller then sends the file by FTP.
+        /// </summary>
+        public bool PostFile_Firmware(string filename, string modelID, string date, string modelName, bool visible)
+        {
+            return Post(delegate
+            {
+                Resources_Open();
+                Sql("insert into firmware_table (Name, Filename, Model, Date, ModelType, Visible) values (@0, @0, @1, @2, @3, @4)",
+                    filename, int.Parse(modelID), UsDate(date), modelName, visible ? 1 : 0);
+                PostFile_UpdateLibraryTable(LibraryType.Firmware);
+                return true;
+            });
+        }
 
-        public bool PostFile2_Serial_Update(string filename, string treePath, string date, string submittedBy) { return false; }
+        /// <summary>
+        /// Replaces the library file at treePath ("IR Library\brand\category\file") with localFile:
+        /// it goes up by FTP under the library's name, the row gets the new date and the file
+        /// becomes the local library's copy; the library's version is raised.
+        /// </summary>
+        public bool PostFile2_IR_Update(string localFile, string treePath, string date, string submittedBy)
+        {
+            return Post(delegate { return PostUpdate(LibraryType.IR, localFile, treePath, date, submittedBy); });
+        }
+
+        /// <summary>
+        /// As PostFile2_IR_Update; only the file name comes, so the file is the one of that name in
+        /// the node's folder of the local library.
+        /// </summary>
+        public bool PostFile2_Serial_Update(string filename, string treePath, string date, string submittedBy)
+        {
+            return Post(delegate { return PostUpdate(LibraryType.Serial, filename, treePath, date, submittedBy); });
+        }
+
+        private bool PostUpdate(LibraryType type, string localFile, string treePath, string date, string submittedBy)
+        {
+            string[] path = treePath.Split('\\');
+            string table = type.ToString().ToLower() + "_table";
+            Resources_Open();
+            object id = Sql("select IDD as v from " + table + " where Name = @0 and Brand = (select IDD from brand_table where NAME = @1) and " +
+                "Category = (select ID from category_table where Name = @2)", path[3], path[1], path[2]);
+            if (id == null) throw new Exception("The server library has no " + treePath + ".");
+            if (type == LibraryType.Serial) localFile = LocalSerialFolder + path[1] + "\\" + path[2] + "\\" + localFile;
+            Stage(localFile, path[3]);
+            if (!Upload(path[3], type + "Library/" + path[1] + "/" + path[2] + "/")) return false;
+            Sql("update " + table + " set Date = @0, SubmittedBy = @1 where IDD = @2", UsDate(date), int.Parse(submittedBy), id);
+            PostFile_UpdateLibraryTable(type);
+            Keep(path[3], type, path[1], path[2]);
+            return true;
+        }
+
+        /// <summary>
+        /// Runs a post; an error is shown and gives false. The resources connection is closed after.
+        /// A post raised the server's version, so the out-of-date local catalogs are then rebuilt:
+        /// a posted file gets its row's ID and date here too.
+        /// </summary>
+        private bool Post(Func<bool> post)
+        {
+            try
+            {
+                if (!post()) return false;
+            }
+            catch (Exception ex)
+            {
+                Logger.Log("Post failed: " + ex.Message);
+                MessageBox.Show(ex.Message, "Post failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            finally
+            {
+                Resources_Close();
+            }
+            CheckLibraryStatus2();
+            DownloadLibraryXMLFiles();
+            return true;
+        }
+
+        /// <summary>
+        /// Runs SQL with values as @0, @1 ...: a select gives its column "v" of the first row (or
+        /// null), anything else the number of rows it changed.
+        /// </summary>
+        private object Sql(string sql, params object[] values)
+        {
+            MySqlCommand command = Resources_CreateCommand(sql);
+            for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@" + i, values[i]);
+            if (!sql.StartsWith("select")) return command.ExecuteNonQuery();
+            using (MySqlDataReader dr = command.ExecuteReader())
+            {
+                return dr.Read() ? dr.GetValue("v") : null;
+            }
+        }
+
+        /// <summary>
+        /// The ID of the named brand or category row; a new name is added with the next ID.
+        /// </summary>
+        private int NameID(string table, string id, string name, string value)
+        {
+            object row = Sql("select " + id + " as v from " + table + " where " + name + " = @0", value);
+            if (row != null) return (int)row;
+            Sql("insert into " + table + " (" + id + ", " + name + ") select coalesce(max(" + id + "), 0) + 1, @0 from " + table, value);
+            return NameID(table, id, name, value);
+        }
+
+        // The catalogs read dates in en-US form; the dialogs give a file's time in the machine's.
+        private static string UsDate(string date)
+        {
+            DateTime time;
+            return DateTime.TryParse(date, out time) ? time.ToString(new CultureInfo("en-US")) : date;
+        }
+
+        // Copies file as name into the temp transfer folder, with the file's time.
+        private void Stage(string file, string name)
+        {
+            File.Copy(file, LocalTempTransferFolder + name, true);
+            File.SetLastWriteTime(LocalTempTransferFolder + name, File.GetLastWriteTime(file));
+        }
+
+        /// <summary>
+        /// Sends the staged file by FTP to remotePath under FTP_Location through the transfer dialog,
+        /// which starts at once and is closed with Return. True when the file arrived.
+        /// </summary>
+        private bool Upload(string name, string remotePath)
+        {
+            using (CFTP_Tansfer ftp = new CFTP_Tansfer(true))
+            {
+                ftp.Filename = name;
+                ftp.LocalPath = LocalTempTransferFolder;
+                ftp.RemotePath = remotePath;
+                ftp.ShowDialog();
+                return ftp.Transferred;
+            }
+        }
+
+        // Moves a staged file into the local library at brand\category\, keeping its time.
+        private void Keep(string name, LibraryType type, string brand, string category)
+        {
+            string target = ((type == LibraryType.IR) ? LocalIRFolder : LocalSerialFolder) + brand + "\\" + category + "\\" + name;
+            MakeSureFoldersExist(target);
+            File.Copy(LocalTempTransferFolder + name, target, true);
+            File.SetLastWriteTime(target, File.GetLastWriteTime(LocalTempTransferFolder + name));
+            File.Delete(LocalTempTransferFolder + name);
+        }
 
         /// <summary>
         /// Raises the server's version of a library (the last number of "a.b.c.n"; a library without
