@@ -233,13 +233,12 @@ namespace gTools
                     CManualLibrary manuals = m_ConfigData.ManualLibrary;
                     cb_ManualSort.SelectedIndex = (manuals.SortMode == 2) ? 1 : 0;
                     tc_Filter.Visible = (manuals.SortMode == 2);
-                    if (tc_Filter.Nodes.Count == 0)
+                    // Types a catalog update brings are added to the filter; those shown keep their checks.
+                    int known = tc_Filter.Nodes.Count;
+                    manuals.GetManualCategoryTypes(tc_Filter);
+                    for (int i = known; i < tc_Filter.Nodes.Count; i++)
                     {
-                        manuals.GetManualCategoryTypes(tc_Filter);
-                        foreach (Node node in tc_Filter.Nodes)
-                        {
-                            node.CheckStateChanged += delegate { DisplayTree(); };
-                        }
+                        tc_Filter.Nodes[i].CheckStateChanged += delegate { DisplayTree(); };
                     }
                     manuals.DisplayLibrary(tc_Tree, m_StatusImages, true, tc_Filter);
                 }

@@ -187,14 +187,13 @@ namespace gTools
                 if (text == "External Link") { continue; }
 
                 #region Check for dups
-                // Check for dups first
+                // Check for dups first: a type already in the tree is skipped, so a second call
+                // adds only the new types.
+                bool dup = false;
                 foreach (Node node in tc_DocTypes.Nodes) {
-                    // This returns from the whole method, not just the current iteration, so the
-                    // first type that is already present stops any types after it from being
-                    // added. Calling this a second time on a filled tree therefore adds nothing
-                    // past the first duplicate.
-                    if (node.Text == text) { return; }
+                    if (node.Text == text) { dup = true; }
                 }
+                if (dup) { continue; }
                 #endregion
 
                 Node n = new Node(text);
