@@ -1,69 +1,27 @@
-using System;
-using System.Diagnostics;
-using System.Drawing;
-using System.IO;
-using System.Windows.Forms;
+using System.Linq;
 
 namespace gTools
 {
     /// <summary>
-    /// Manuals page: shows the manual selected in the tree (a file in LocalCatalogPath) and opens
-    /// it in the system's viewer. SetFile("close") drops the selection.
+    /// Manuals page: the manual chosen in the tree (its file name in LocalCatalogPath) with its
+    /// catalog entry, opened in the system's viewer.
     /// </summary>
-    public class CManualDisplay : UserControl
+    public class CManualDisplay : CDocumentDisplay
     {
-        private CConfigData ConfigData;
-        private string m_SelectedFile = "";
-        private string FullPath = "";
-        private Label lb_File;
-        private Button bt_Open;
-
-        public CManualDisplay(CConfigData c)
+        public CManualDisplay(CConfigData c) : base(c, "Manuals", "manual", c.LocalCatalogPath + "\\")
         {
-            ConfigData = c;
-            lb_File = new Label() { Dock = DockStyle.Top, Height = 60, Padding = new Padding(10) };
-            bt_Open = new Button() { Text = "Open Manual", Location = new Point(10, 95), Width = 140, Height = 28 };
-            bt_Open.Click += new EventHandler(bt_Open_Click);
-            Controls.Add(bt_Open);
-            Controls.Add(lb_File);
-            Controls.Add(new Label() { Text = "Manuals", Dock = DockStyle.Top, Height = 30, Font = new Font(Font.FontFamily, 12, FontStyle.Bold), Padding = new Padding(10, 5, 0, 0) });
-            SetFile("close", false);
         }
 
-        public string SelectedFile { get { return m_SelectedFile; } }
-
-        public void SetFile(string filename, bool editable)
+        protected override string Describe(string filename)
         {
-            m_SelectedFile = filename == "close" ? "" : filename;
-            FullPath = "";
-            if (m_SelectedFile != "")
-            {
-                foreach (string path in new string[] { m_SelectedFile, ConfigData.LocalCatalogPath + "\\" + m_SelectedFile, ConfigData.LocalCatalogPath + "\\" + m_SelectedFile.Substring(m_SelectedFile.LastIndexOf('\\') + 1) })
-                {
-                    if (File.Exists(path))
-                    {
-                        FullPath = path;
-                        break;
-                    }
-                }
-            }
-            if (m_SelectedFile == "")
-                lb_File.Text = "Select a manual in the library tree.";
-            else
-                lb_File.Text = m_SelectedFile + (FullPath == "" ? "\r\rThis manual has not been downloaded yet." : "");
-            bt_Open.Enabled = FullPath != "";
-        }
-
-        private void bt_Open_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                Process.Start(new ProcessStartInfo(FullPath) { UseShellExecute = true });
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message, "Open Manual", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
+            CDocument doc = ConfigData.ManualLibrary.GetDocument(filename);
+            if (doc == null)
+                return filename;
+            // The catalog holds one entry per product the document belongs to.
+            string models = string.Join(", ", ConfigData.ManualLibrary.GetManualUsedAtList(doc.ID).Select(id => ConfigData.ManualLibrary.GetProductName(int.Parse(id))));
+            return doc.Name + "\n\nModels: " + models + "\nType: " + doc.DocType +
+                "\nRevision: " + doc.Rev + "\nDate: " + doc.Date + "\nFile: " + filename +
+                (doc.Image == 3 ? "\n\nA newer version is on the server: see the Update page." : "");
         }
     }
 }
