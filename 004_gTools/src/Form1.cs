@@ -244,6 +244,18 @@ namespace gTools
             BeginInvoke(bw);
         }
 
+        /// <summary>
+        /// Mono raises HelpRequested for F1 on the focused control only, never on its form, so F1
+        /// is taken here (Windows then sends no WM_HELP either).
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if ((keyData != Keys.F1) || (ActiveControl == null))
+                return base.ProcessCmdKey(ref msg, keyData);
+            Form1_HelpRequested(this, new HelpEventArgs(MousePosition));
+            return true;
+        }
+
         public bool NetworkConnectionExists()
         {
             try
