@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
@@ -304,11 +305,67 @@ namespace gTools
         #endregion
 
         #region Server posts (library maintenance)
-        public bool PostFile_IR(string filename, string company, string category, string date, int id, string submittedBy) { return false; }
+        /// <summary>
+        /// A dealer's submission (submissions row id) is fetched from the upload server's
+        /// Submissions/id/ folder into the local Submissions folder, where it is reviewed; the
+        /// local path is returned.
+        /// </summary>
+        public string GetSubmittedFile(int id, string filename)
+        {
+            string local = LocalTempTransferFolder + @"Submissions\" + filename;
+            MakeSureFoldersExist(local);
+            using (WebClient client = new WebClient())
+            {
+                // The upload server's user, as CFTP_Tansfer sends it.
+                client.Credentials = new NetworkCredential("FTP_USER_PLACEHOLDER", "FTP_PASSWORD_PLACEHOLDER");
+                client.DownloadFile("ftp:" + CFTP_Tansfer.Location + "Submissions/" + id + "/" + filename, local);
+            }
+            return local;
+        }
 
-        public bool PostFile_Serial(string filename, string company, string category, string date, int id, string submittedBy) { return false; }
+        /// <summary>
+        /// Posts the reviewed submission (as GetSubmittedFile left it) as a new file of the IR
+        /// library under brand company and category (as PostFile2_IR), then marks it posted ("P").
+        /// </summary>
+        public bool PostFile_IR(string filename, string company, string category, string date, int id, string submittedBy)
+        {
+            return PostSubmitted(LibraryType.IR, filename, company, category, date, id, submittedBy);
+        }
 
-        public void SetSubmitStatus(string id, string status) { }
+        public bool PostFile_Serial(string filename, string company, string category, string date, int id, string submittedBy)
+        {
+            return PostSubmitted(LibraryType.Serial, filename, company, category, date, id, submittedBy);
+        }
+
+        private bool PostSubmitted(LibraryType type, string filename, string company, string category, string date, int id, string submittedBy)
+        {
+            return Post(delegate
+            {
+                if (!PostNew(type, filename, company, category, date, 1, submittedBy, LocalTempTransferFolder + "Submissions")) return false;
+                Sql("update submissions set Status = 'P' where ID = @0", id);
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Sets the status of the submissions row ("R" rejects it); an error is shown.
+        /// </summary>
+        public void SetSubmitStatus(string id, string status)
+        {
+            try
+            {
+                Resources_Open();
+                Sql("update submissions set Status = @0 where ID = @1", status, int.Parse(id));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Status not set", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                Resources_Close();
+            }
+        }
 
         /// <summary>
         /// A new IR file (brand and category by name; a new name gets the next ID): it goes up by
