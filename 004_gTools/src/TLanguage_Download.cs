@@ -70,11 +70,25 @@ namespace gTools
 
         // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
+        /// <summary>
+        /// Fetches the server's catalog next to the local one (LanguageLibrary.xml_), puts it in
+        /// place and reads the library again, so the lists below are the server's. Without the
+        /// server the local catalog stays.
+        /// </summary>
         public void UpdateLanguage()
         {
             URL_Server =  ConfigData.URL_Language_Lib_Server + "LanguageLibrary.xml"; ;
-            DownLocation = ConfigData.LocalLanguageFolder + "LanguageLibrary.xml"; 
-            m_WebClient.DownloadFile(new Uri(URL_Server), DownLocation);
+            DownLocation = ConfigData.LocalLanguageFolder + "LanguageLibrary.xml_"; 
+            try
+            {
+                m_WebClient.DownloadFile(new Uri(URL_Server), DownLocation);
+                ProcessLanguageXML();
+                ConfigData.LanguageLibrary.Load();
+            }
+            catch (Exception ex)
+            {
+                label1.Text = "The language server could not be reached (" + ex.Message + ").";
+            }
         }
 
         // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
@@ -212,6 +226,7 @@ namespace gTools
                 else
                 {
                     TransferCancelRequest = false;
+                    File.Delete(DownLocation + TransferFilename);
                     SelectedNode.Text = TransferFilename;
                     SelectedNode.ForeColor = Color.Black;
                     SelectedNode.NodeFont = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
@@ -250,6 +265,9 @@ namespace gTools
                 }
                 else
                 {
+                    // The downloads take the place of the files they were fetched beside.
+                    ProcessLanguageXML();
+                    ProcessLanguageFile();
                     SetProgress(0);
                     button2.Text = "Done";
                     button1.Enabled = true;
@@ -314,8 +332,16 @@ namespace gTools
 
         // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
+        /// <summary>
+        /// The catalog lies in the language folder, the language files in its Data folder. Each
+        /// is fetched beside its local file (name_): ProcessLanguageXML and ProcessLanguageFile
+        /// put it in place, keeping the words the user changed.
+        /// </summary>
         public void SetFilename(String filename)
         {
+            TransferFilename = (filename == "LanguageLibrary.xml") ? filename : @"Data\" + filename;
+            TransferFilenameWeb = TransferFilename.Replace('\\', '/');
+            TransferFilename += "_";
         }
         public void SetProgress(int pos)
         {
@@ -380,17 +406,26 @@ namespace gTools
         private void ProcessLanguageFile()
         {
             string[] fileEntries = Directory.GetFiles(ConfigData.LocalLanguageFolder + @"Data\");
-            foreach (string newFilename in fileEntries)
+            foreach (string found in fileEntries)
             {
+                // Mono joins found paths with '/': the name goes back on the folder as written here.
+                string newFilename = ConfigData.LocalLanguageFolder + @"Data\" + Path.GetFileName(found);
                 if (newFilename.EndsWith(@"_"))
                 {
                     string oldFilename = newFilename.Substring(0, newFilename.Length - 1);
 
-                    ProcessLanguageFile(newFilename, oldFilename);
+                    try
+                    {
+                        ProcessLanguageFile(newFilename, oldFilename);
+                        ProcessLanguageFile_UpdateFileDate(oldFilename);
+                    }
+                    catch (Exception ex)
+                    {
+                        label1.Text = Path.GetFileName(found).TrimEnd('_') + " not updated (" + ex.Message + ").";
+                    }
                     // ok to delete previous file
+                    File.SetAttributes(newFilename, FileAttributes.Normal);
                     File.Delete(newFilename);
-                    ProcessLanguageFile_UpdateFileDate(oldFilename);
-                    
                     }
             }
         }
@@ -473,6 +508,10 @@ namespace gTools
             }
 
 
+            if (File.Exists(oldFilename))
+            {
+                File.SetAttributes(oldFilename, FileAttributes.Normal);
+            }
             newXmlDoc.Save(oldFilename);
             ProcessLanguageFile_UpdateFileDate(oldFilename);
         }
