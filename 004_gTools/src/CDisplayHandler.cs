@@ -523,7 +523,8 @@ namespace gTools
                 uc_Language_Display.Name = "uc_Language_Display";
                 uc_Language_Display.Size = new System.Drawing.Size(pn_Library_WorkingArea.Width, pn_Library_WorkingArea.Height);
                 uc_Language_Display.TabIndex = 6;
-                uc_Language_Display.Visible = false;
+                // Shown at once: its Download button is needed before any file is there to choose.
+                uc_Language_Display.Visible = true;
                 uc_Language_Display.Dock = System.Windows.Forms.DockStyle.Fill;
 
                 pn_Library_WorkingArea.Controls.Add(uc_Language_Display);
