@@ -8,7 +8,8 @@ INSERT INTO ir_table (Name, Filename, Brand, Category, Date) VALUES
   ('Sample TV.hir', 'Sample TV.hir', 1, 1, '1/15/2025 10:00:00 AM'), ('Sample DVD.hir', 'Sample DVD.hir', 1, 2, '1/15/2025 10:00:00 AM');
 INSERT INTO serial_table (Name, Filename, Brand, Category, Date) VALUES ('Sample Receiver.hsr', 'Sample Receiver.hsr', 1, 3, '1/15/2025 10:00:00 AM');
 INSERT INTO firmware_table (Name, Filename, Model, Date, ModelType) VALUES ('sample_1_0_0.bin', 'sample_1_0_0.bin', 1, '1/15/2025 10:00:00 AM', 'Sample Model');
-INSERT INTO language_table (Name, Filename, Date) VALUES ('Lang_sample.xml', 'Lang_sample.xml', '1/15/2025 10:00:00 AM');
+INSERT INTO language_table (Name, Filename, Date) VALUES ('Lang_sample.xml', 'Lang_sample.xml', '1/15/2025 10:00:00 AM'),
+  ('Lang_ger.xml', 'Lang_ger.xml', '1/15/2025 10:00:00 AM'), ('Lang_rus.xml', 'Lang_rus.xml', '1/15/2025 10:00:00 AM');
 INSERT INTO help_table (Name, Filename, Date) VALUES ('g!Tools.chm', 'g!Tools.chm', '1/15/2025 10:00:00 AM');
 INSERT INTO icon_folders VALUES (1, -1, 'Channels'), (2, -1, 'Media');
 INSERT INTO icon_table (Name, Filename, Country, Date) VALUES ('Sample.png', 'Sample.png', 1, '1/15/2025 10:00:00 AM');
