@@ -1519,6 +1519,11 @@ namespace gTools
             {
                 this.ConfigData.ClearTempTransferFolder(this.ConfigData.LocalTempTransferFolder);
                 String[] tokens = activePath.Split('\\');
+                // The category-first view shows root\Category\Brand\file: brand and category swap back.
+                if (sortMode && (tokens.Length == 4))
+                {
+                    tokens = new String[] { tokens[0], tokens[2], tokens[1], tokens[3] };
+                }
                 CFolder brand = null;
                 CFolder category = null;
                 CFile filer = null;
