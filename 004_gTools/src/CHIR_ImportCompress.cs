@@ -101,8 +101,9 @@ namespace gTools
 			foreach (string folder in Folders)
 			{
 				// Takes the last path segment as the node text; starting the search one character
-				// early skips a trailing backslash, so "...\IRLibrary\Sony" gives "Sony".
-				int ii = folder.LastIndexOf('\\', folder.Length - 2) + 1;
+				// early skips a trailing backslash, so "...\IRLibrary\Sony" gives "Sony". Mono joins
+				// the found names with '/', so either separator counts.
+				int ii = folder.LastIndexOfAny(new char[] { '\\', '/' }, folder.Length - 2) + 1;
 				string s = folder.Substring(ii);
 				Node NewNode = new Node(s);
 				NewNode.CheckStates = NodeCheckStates.TwoStateCheck;
@@ -126,7 +127,7 @@ namespace gTools
 			string[] Files = Directory.GetFiles(baseFolder);
 			foreach (string file in Files)
 			{
-				int ii = file.LastIndexOf('\\', file.Length - 2) + 1;
+				int ii = file.LastIndexOfAny(new char[] { '\\', '/' }, file.Length - 2) + 1;
 				string s = file.Substring(ii);
 				Node NewNode = new Node(s);
 				NewNode.CheckStates = NodeCheckStates.TwoStateCheck;

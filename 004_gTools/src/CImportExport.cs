@@ -400,8 +400,9 @@ namespace gTools
                     baseNode.CheckStateChanged += CheckStateChanged;
                     tc_Tree.Nodes.Add(baseNode);
 
-                    // Populate from folder structure
+                    // Populate from folder structure, then flag bad categories and existing files
                     AddNodes(baseNode, location, 0);
+                    CheckNodes();
 
                     // Expand Tree
                     baseNode.Expand();
@@ -438,8 +439,9 @@ namespace gTools
                 // The search starts one character before the end, so a trailing backslash is not
                 // taken as the separator. Adding 1 skips the separator itself, and a name with no
                 // backslash gives -1 + 1 = 0, which is the whole string. For example,
-                // "...\IRLibrary\Sony" yields "Sony".
-                int last = dir.LastIndexOf('\\', dir.Length - 2) + 1;
+                // "...\IRLibrary\Sony" yields "Sony". Mono joins the found names with '/', so
+                // either separator counts.
+                int last = dir.LastIndexOfAny(new char[] { '\\', '/' }, dir.Length - 2) + 1;
                 string name = dir.Substring(last);
                 Node newNode = new Node(name);
                 newNode.CheckStates = NodeCheckStates.TwoStateCheck;
@@ -481,7 +483,7 @@ namespace gTools
             {
                 // This is the same name extraction as for folders. The node text is only the file
                 // name, while the Tag keeps the full path of the unzipped file for the later copy.
-                int last = file.LastIndexOf('\\', file.Length - 2) + 1;
+                int last = file.LastIndexOfAny(new char[] { '\\', '/' }, file.Length - 2) + 1;
                 string name = file.Substring(last);
                 Node newNode = new Node(name);
                 newNode.CheckStates = NodeCheckStates.TwoStateCheck;
@@ -740,10 +742,10 @@ namespace gTools
             {
                 // Process Language file
                 string oFileName = FromFilename;
-                // Keeps the text from the last backslash on, separator included. For example,
-                // "C:\In\de.xml" gives LocalLanguageFolder + "Data\de.xml". A name with no
-                // backslash makes LastIndexOf return -1, and Substring then throws.
-                string nFileName = ConfigData.LocalLanguageFolder + "Data" + oFileName.Substring(oFileName.LastIndexOf('\\'));
+                // Keeps the text from the last separator on, separator included. For example,
+                // "C:\In\de.xml" gives LocalLanguageFolder + "Data\de.xml"; a file chosen in
+                // Mono's file dialog has only '/'.
+                string nFileName = ConfigData.LocalLanguageFolder + "Data" + oFileName.Substring(oFileName.LastIndexOfAny(new char[] { '\\', '/' }));
 
                 // Not an xml file
                 if (FromFilename.EndsWith(".XML", true, myCIintl) == false)
@@ -853,8 +855,7 @@ namespace gTools
                 return true;
             }
 
-            // Zip file to process
-            DialogResult = DialogResult.OK;
+            // Zip file to process: the dialog stays open for it
             return false;
         }
         #endregion Setup_Import
