@@ -468,6 +468,10 @@ namespace gTools
             {
                 LibraryFolder = ConfigData.LocalIRFolder;
                 type = DisplayType.IR;
+                if (Extension == ".IRF")
+                {
+                    Extension = ".HIR";
+                }
             }
             else if (Extension == ".HSR" || Extension == ".SC4_SER")
             {

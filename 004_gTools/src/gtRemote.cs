@@ -221,8 +221,9 @@ namespace gTools
         {
             try
             {
-                // Needs a backslash in the path; a bare file name makes the header read fail.
-                int pos = Filename.LastIndexOf(@"\");
+                // Needs a separator in the path ('/' on Mono); a bare file name makes the header
+                // read fail.
+                int pos = Filename.LastIndexOfAny(new char[] { '\\', '/' });
                 if (pos < 0)
                 {
                     return false; 
