@@ -482,7 +482,8 @@ namespace gTools
             }
             OpenFileDialog open = new OpenFileDialog();
             open.InitialDirectory = LocalDataTransferFolder;
-            open.Filter = filter;
+            // Mono matches the patterns case-sensitively: the upper-case ones (as Export writes) are added.
+            open.Filter = filter + ";" + filter.Substring(filter.IndexOf('|') + 1).ToUpper();
             if (open.ShowDialog() != DialogResult.OK) return;
 
             CHIR_NewFileName name = new CHIR_NewFileName(this, activePath, open.FileName, type, false, true);

@@ -343,6 +343,11 @@ namespace gTools
             {
                 FileCommand_Event(command, (node != null) ? NodePath(node, true) : null, SortMode);
             }
+            // A compressed import reloads the library: its new files are drawn.
+            if (command >= FileCommand.ImportCompressedIR)
+            {
+                DisplayTree();
+            }
         }
 
         /// <summary>
