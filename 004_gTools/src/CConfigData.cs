@@ -398,6 +398,38 @@ namespace gTools
         }
 
         /// <summary>
+        /// A new manual for a product (the ID): a copy of the file goes into the local catalog folder
+        /// with the manual's date as its time, and its docdata row (format, type, file name, title,
+        /// revision, date) is added; the catalog's version is raised. The caller sends the file by FTP.
+        /// </summary>
+        public bool PostFile_Manual(int product, string format, string type, string filename, string folder, string title, string rev, string date)
+        {
+            return PostCatalog(delegate
+            {
+                DateTime time = Convert.ToDateTime(UsDate(date), new CultureInfo("en-US"));
+                File.Copy(folder + "\\" + filename, LocalCatalogPath + "\\" + filename, true);
+                File.SetLastWriteTime(LocalCatalogPath + "\\" + filename, time);
+                Sql("insert into docdata (relprod1, subdate, format, filetype, link2file, filename, rev) values (@0, @1, @2, @3, @4, @5, @6)",
+                    product, UsDate(date), format, type, filename, title, rev);
+            });
+        }
+
+        /// <summary>
+        /// A change of the manual catalog's tables (g_categories, proddata, docdata) as a post: change
+        /// runs its statements through Sql, then the catalog's version is raised.
+        /// </summary>
+        public bool PostCatalog(Action change)
+        {
+            return Post(delegate
+            {
+                Resources_Open();
+                change();
+                PostFile_UpdateLibraryTable(LibraryType.Catalog);
+                return true;
+            });
+        }
+
+        /// <summary>
         /// Runs a post; an error is shown and gives false. The resources connection is closed after.
         /// A post raised the server's version, so the out-of-date local catalogs are then rebuilt:
         /// a posted file gets its row's ID and date here too.
@@ -427,7 +459,7 @@ namespace gTools
         /// Runs SQL with values as @0, @1 ...: a select gives its column "v" of the first row (or
         /// null), anything else the number of rows it changed.
         /// </summary>
-        private object Sql(string sql, params object[] values)
+        public object Sql(string sql, params object[] values)
         {
             MySqlCommand command = Resources_CreateCommand(sql);
             for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@" + i, values[i]);

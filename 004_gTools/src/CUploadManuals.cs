@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace gTools
 {
     /// <summary>
-    /// Shows the details of a manual about to be posted, for checking and editing. Post is OK.
+    /// Shows the details of a manual about to be posted, for checking and editing. Post writes the
+    /// manual's docdata row for the product ("Name <ID>") and closes with OK.
     /// </summary>
     public class CUploadManuals : Form
     {
@@ -27,7 +28,7 @@ namespace gTools
             }
             Button bt_OK = new Button();
             bt_OK.Text = "Post";
-            bt_OK.DialogResult = DialogResult.OK;
+            bt_OK.Click += new EventHandler(bt_OK_Click);
             bt_OK.SetBounds(302, 240, 80, 25);
             Button bt_Cancel = new Button();
             bt_Cancel.Text = "Cancel";
@@ -42,6 +43,19 @@ namespace gTools
             this.MinimizeBox = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Post Manual";
+        }
+
+        private void bt_OK_Click(object sender, EventArgs e)
+        {
+            int product;
+            if (!int.TryParse(Product.Substring(Product.LastIndexOf('<') + 1).TrimEnd('>'), out product) || product <= 0)
+            {
+                MessageBox.Show("Please choose the product in the tree.", "Post Manual", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+            else if (ConfigData.PostFile_Manual(product, DocType, FileType, Filename, FilePath, FileTitle, FileVersion, FileDate))
+            {
+                this.DialogResult = DialogResult.OK;
+            }
         }
 
         public string Product { get { return Fields[0].Text; } set { Fields[0].Text = value; } }

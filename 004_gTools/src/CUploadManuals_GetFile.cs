@@ -8,7 +8,7 @@ namespace gTools
 {
     /// <summary>
     /// Picks the manual (PDF) to upload and asks for its title and version. Browse fills the file
-    /// name, its folder (no trailing separator) and the file's date (en-US).
+    /// name, its folder (no trailing separator) and the file's time (en-US), as the catalog keeps it.
     /// </summary>
     public class CUploadManuals_GetFile : Form
     {
@@ -75,7 +75,7 @@ namespace gTools
                 int index = file.LastIndexOfAny(new char[] { '\\', '/' });
                 Filename = file.Substring(index + 1);
                 FilePath = file.Substring(0, Math.Max(index, 0));
-                FileDate = File.GetLastWriteTime(file).ToString("M/d/yyyy", new CultureInfo("en-US"));
+                FileDate = File.GetLastWriteTime(file).ToString(new CultureInfo("en-US"));
                 int dot = Filename.LastIndexOf('.');
                 if (FileTitle.Length == 0)
                 {

@@ -101,10 +101,6 @@ namespace gTools
                 ctansfer.LocalPath = manuals.FilePath + @"\";
                 ctansfer.RemotePath = "Catalog/";
                 ctansfer.ShowDialog();
-                ctansfer.Filename = manuals.Filename;
-                ctansfer.LocalPath = manuals.FilePath + @"\";
-                ctansfer.RemotePath = "Catalog/";
-                ctansfer.ShowDialog();
                 // The library is reloaded and the company list rebuilt so the new entry shows up.
                 // This also clears the product tree and reselects the first company.
                 this.ConfigData.ManualLibrary.Load();
