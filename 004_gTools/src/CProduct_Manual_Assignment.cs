@@ -1,36 +1,33 @@
-using System;
-using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace gTools
 {
     /// <summary>
-    /// Manuals maintenance, editing the existing manual entries: a plain placeholder until the manuals
-    /// upload is built.
+    /// Manuals maintenance, editing the manual entries: each docdata row's title, revision and up to
+    /// ten products; a double click on the type picks another (CProduct_Manuals_Assignment_DocType_Edit).
     /// </summary>
-    public class CProduct_Manual_Assignment : Form
+    public class CProduct_Manual_Assignment : CCatalogTables
     {
-        private CConfigData ConfigData;
-
-        public CProduct_Manual_Assignment(CConfigData c)
+        public CProduct_Manual_Assignment(CConfigData c) : base(c, "Manual Entries")
         {
-            ConfigData = c;
-            Label label = new Label();
-            label.Text = "Editing the existing manual entries is not available yet.";
-            label.TextAlign = ContentAlignment.MiddleCenter;
-            label.SetBounds(12, 12, 316, 50);
-            Button bt_Close = new Button();
-            bt_Close.Text = "Close";
-            bt_Close.DialogResult = DialogResult.Cancel;
-            bt_Close.SetBounds(132, 70, 75, 25);
-            this.Controls.AddRange(new Control[] { label, bt_Close });
-            this.CancelButton = bt_Close;
-            this.ClientSize = new Size(340, 106);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Manual Entries";
+            string[] columns = { "filename", "Title", "filetype", "Type", "rev", "Revision" };
+            DataGridView grid = AddGrid("Manuals", "docdata", "docid", false,
+                columns.Concat(Enumerable.Range(1, 10).SelectMany(i => new[] { "relprod" + i, "Product " + i })).ToArray());
+            grid.Columns["filetype"].ReadOnly = true;
+            grid.CellDoubleClick += delegate (object sender, DataGridViewCellEventArgs e)
+            {
+                if (e.RowIndex < 0 || grid.Columns[e.ColumnIndex].Name != "filetype") return;
+                DataGridViewCell cell = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                using (CProduct_Manuals_Assignment_DocType_Edit edit = new CProduct_Manuals_Assignment_DocType_Edit(ConfigData, cell.Value.ToString()))
+                {
+                    // SelectedDocType needs a chosen type.
+                    if (edit.ShowDialog() == DialogResult.OK && edit.Controls.OfType<ListBox>().Single().SelectedItem != null)
+                    {
+                        cell.Value = edit.SelectedDocType;
+                    }
+                }
+            };
         }
     }
 }

@@ -1,36 +1,14 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace gTools
 {
     /// <summary>
-    /// Manuals maintenance, creating new products: a plain placeholder until the manuals
-    /// upload is built.
+    /// Manuals maintenance, creating new products: the products, and Add Row for a new one (category,
+    /// model, product name) that Save writes as a proddata row with the next ID.
     /// </summary>
-    public class CProduct_New : Form
+    public class CProduct_New : CCatalogTables
     {
-        private CConfigData ConfigData;
-
-        public CProduct_New(CConfigData c)
+        public CProduct_New(CConfigData c) : base(c, "New Products")
         {
-            ConfigData = c;
-            Label label = new Label();
-            label.Text = "Creating new products is not available yet.";
-            label.TextAlign = ContentAlignment.MiddleCenter;
-            label.SetBounds(12, 12, 316, 50);
-            Button bt_Close = new Button();
-            bt_Close.Text = "Close";
-            bt_Close.DialogResult = DialogResult.Cancel;
-            bt_Close.SetBounds(132, 70, 75, 25);
-            this.Controls.AddRange(new Control[] { label, bt_Close });
-            this.CancelButton = bt_Close;
-            this.ClientSize = new Size(340, 106);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "New Product";
+            AddGrid("Products", "proddata", "prodid", true, c.Category_Ptr, "Category", "model", "Model", "product", "Product");
         }
     }
 }
