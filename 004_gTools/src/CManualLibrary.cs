@@ -1203,6 +1203,17 @@ namespace gTools
             }
         }
 
+        /// <summary>
+        /// Adds each document once, by name, as "<ID>   Name   <DocType>".
+        /// </summary>
+        public void Maintenance_LoadDocuments(ListBox box)
+        {
+            foreach (CDocument doc in Documents.GroupBy(d => d.ID).Select(g => g.First()).OrderBy(d => d.Name))
+            {
+                box.Items.Add("<" + doc.ID.ToString() + ">" + "   " + doc.Name + "   <" + doc.DocType + ">");
+            }
+        }
+
         public void Maintenance_LoadProducts(ComboBox box, int id)
         {
             bool present;

@@ -1,29 +1,30 @@
 using System;
-using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace gTools
 {
     /// <summary>
-    /// Manuals maintenance, the Delete Manual page: a plain placeholder until the manuals
-    /// upload is built.
+    /// Manuals maintenance, the Delete Manual page: as the Edit Manual page, but Delete removes the
+    /// chosen manual's docdata row and its local file (the file stays on the FTP server).
     /// </summary>
-    public class CUploadResources_Manuals_Delete : UserControl
+    public class CUploadResources_Manuals_Delete : CUploadResources_Manuals_Edit
     {
-        private CConfigData ConfigData;
-
-        public CUploadResources_Manuals_Delete()
+        public CUploadResources_Manuals_Delete() : base("Delete")
         {
-            Label label = new Label();
-            label.Text = "Deleting manual entries is not available yet.";
-            label.TextAlign = ContentAlignment.MiddleCenter;
-            label.Dock = DockStyle.Fill;
-            this.Controls.Add(label);
+            tb_Title.ReadOnly = tb_Rev.ReadOnly = true;
+            cb_Type.Enabled = false;
         }
 
-        public void SetupPointer(CConfigData c)
+        protected override bool Apply()
         {
-            ConfigData = c;
+            if (MessageBox.Show("Delete the manual \"" + Manual.Name + "\" from the server's catalog?", "Delete Manual", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes ||
+                !ConfigData.PostCatalog(delegate { ConfigData.Sql("delete from docdata where docid = @0", Manual.ID); }))
+            {
+                return false;
+            }
+            File.Delete(ConfigData.LocalCatalogPath + "\\" + Manual.Filename);
+            return true;
         }
     }
 }
