@@ -45,11 +45,20 @@ namespace gTools
             string ip = "203.0.113.10";
             string host = Setting("DB_Host", "db.example");
 
+            System.Net.IPAddress address;
+
             try
             {
+                // An address is taken as it is. Looking it up asks for its name first (a reverse
+                // lookup), which can fail (no name, or the network changing meanwhile) and then
+                // left the fixed address below.
+                if (System.Net.IPAddress.TryParse(host, out address))
+                {
+                    ip = address.ToString();
+                }
                 // OS major version below 6 resolves via Dns.GetHostEntry; 6 and above go through
                 // UtilitiesTCP instead.
-                if (System.Environment.OSVersion.Version.Major < 6)
+                else if (System.Environment.OSVersion.Version.Major < 6)
                 {
                     Logger.Log("IP1:" + ip);
                     ip = this.DoGetHostEntry(host);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
@@ -32,6 +33,22 @@ namespace gTools.Tests
             config.Resources_Open();
             foreach (string sql in statements) config.Resources_CreateCommand(sql).ExecuteNonQuery();
             config.Resources_Close();
+        }
+
+        private class Database : CDatabase
+        {
+            public Database(string host)
+            {
+                IniSettings["DB_Host"] = host;
+                typeof(CDatabase).GetMethod("SetupConnections", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
+            }
+        }
+
+        // An address in DB_Host is not looked up: this one has no name, and a lookup fails here.
+        [Fact]
+        public void AnAddressAsDatabaseHostIsTakenAsItIs()
+        {
+            Assert.Contains("Host=192.0.2.55;", new Database("192.0.2.55").dl_Resources.ConnectionString);
         }
 
         [Fact]
