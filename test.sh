@@ -39,5 +39,7 @@ export MONO_REGISTRY_PATH=$reg LD_PRELOAD=$PWD/stubs/serial-device/bin/ptymodem.
 
 # Library server stand-ins (MariaDB, HTTP) and a private library folder whose gTools.ini points at
 # them: see stubs/library-server/serve.sh (ports: GTOOLS_DB_PORT, GTOOLS_HTTP_PORT).
+# A test that runs for 5 minutes is taken as hung: the test host is stopped and the run fails,
+# naming that test.
 ip netns exec $ns env DISPLAY=$display MONO_IOMAP=all GTOOLS_LIBRARY=private \
-  bash stubs/library-server/serve.sh dotnet test gTools.slnx --no-build "$@"
+  bash stubs/library-server/serve.sh dotnet test gTools.slnx --no-build --blame-hang-timeout 5m --blame-hang-dump-type none "$@"
