@@ -37,6 +37,15 @@ stand_ins="${stand_ins:-} $serial"; stand_in_files="${stand_in_files:-} $reg"
 export MONO_REGISTRY_PATH=$reg LD_PRELOAD=$PWD/stubs/serial-device/bin/ptymodem.so
 # --- end of serial device stand-in ---
 
+# --- IR learner stand-in (stubs/irl2-learner, README "IR learner stand-in") ---
+# COM8 in the same working folder and registry is a pty whose other end is the stand-in IRL2
+# learner: it reports the code of pulses.txt and appends each code it sends to GTOOLS_IRL2_SENT.
+export GTOOLS_IRL2_SENT=$(mktemp)
+learner=$(ip netns exec $ns bash stubs/serial-device/serial-setup.sh COM8 tests/gTools.Tests/bin/Debug/net48 "$reg" \
+  python3 "$PWD/stubs/irl2-learner/learner.py" "$PWD/stubs/irl2-learner/pulses.txt" "$GTOOLS_IRL2_SENT")
+stand_ins="${stand_ins:-} $learner"; stand_in_files="${stand_in_files:-} $GTOOLS_IRL2_SENT"
+# --- end of IR learner stand-in ---
+
 # Library server stand-ins (MariaDB, HTTP) and a private library folder whose gTools.ini points at
 # them: see stubs/library-server/serve.sh (ports: GTOOLS_DB_PORT, GTOOLS_HTTP_PORT).
 # A test that runs for 5 minutes is taken as hung: the test host is stopped and the run fails,

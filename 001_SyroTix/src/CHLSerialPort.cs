@@ -135,7 +135,7 @@ namespace SyroTix
                     for (int t = 0; t < 20; t++)
                     {
                         Thread.Sleep(10);
-                        string Rd = ComPort.ReadExisting();
+                        string Rd = ReadAvailable();
                         Message += Rd;
 
                         if (Message.Contains("\r") && (Message.Contains("&IRL2,VER,")))
@@ -230,6 +230,12 @@ namespace SyroTix
             ComPort.Close();
         }
 
+        // Mono's ReadExisting waits up to ReadTimeout when nothing has come in; .NET returns "".
+        string ReadAvailable()
+        {
+            return (ComPort.BytesToRead > 0) ? ComPort.ReadExisting() : "";
+        }
+
         public bool Send(string data)
         {
             try
@@ -240,7 +246,7 @@ namespace SyroTix
                 for (int t = 0; t < 20; t++)
                 {
                     Thread.Sleep(40);
-                    string Rd = ComPort.ReadExisting();
+                    string Rd = ReadAvailable();
 
                     if (Rd != null && Rd != "")
                         Message += Rd;
@@ -408,7 +414,7 @@ namespace SyroTix
 
                 ComPort.Open();
 
-                ComPort.ReadExisting();
+                ReadAvailable();
                 ValidResult = false;
                 Segments.Clear();
                 string Message = "&IRL2,SPD,H\r";

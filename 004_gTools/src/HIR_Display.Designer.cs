@@ -50,6 +50,7 @@ namespace gTools
             this.lb_Preamble = new System.Windows.Forms.Label();
             this.bt_CopyPreamble = new System.Windows.Forms.Button();
             this.uc_IRCapture = new gTools.CIRCapture();
+            this.bt_Capture = new System.Windows.Forms.Button();
             this.panel1.SuspendLayout();
             this.panel2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.nud_Repeat)).BeginInit();
@@ -288,11 +289,24 @@ namespace gTools
             this.uc_IRCapture.Size = new System.Drawing.Size(380, 130);
             this.uc_IRCapture.TabIndex = 65;
             this.uc_IRCapture.Visible = false;
+            this.uc_IRCapture.IRCapture_Pending_Event += new gTools.IRCapture_Pending_Delegate(this.IRCapture_Pending);
+            this.uc_IRCapture.IRCapture_Terminated_Event += new gTools.IRCapture_Terminated_Delegate(this.IRCapture_Terminated);
+            // 
+            // bt_Capture
+            // 
+            this.bt_Capture.Location = new System.Drawing.Point(552, 30);
+            this.bt_Capture.Name = "bt_Capture";
+            this.bt_Capture.Size = new System.Drawing.Size(130, 23);
+            this.bt_Capture.TabIndex = 66;
+            this.bt_Capture.Text = "Capture IR Code";
+            this.bt_Capture.UseVisualStyleBackColor = true;
+            this.bt_Capture.Click += new System.EventHandler(this.bt_Capture_Click);
             // 
             // HIR_Display
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Controls.Add(this.bt_Capture);
             this.Controls.Add(this.uc_IRCapture);
             this.Controls.Add(this.bt_CopyPreamble);
             this.Controls.Add(this.lb_Preamble);
@@ -343,5 +357,6 @@ namespace gTools
         private System.Windows.Forms.Label lb_Preamble;
         private System.Windows.Forms.Button bt_CopyPreamble;
         private CIRCapture uc_IRCapture;
+        private System.Windows.Forms.Button bt_Capture;
     }
 }

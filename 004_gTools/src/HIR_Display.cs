@@ -10,7 +10,8 @@ namespace gTools
     /// with add, rename and delete, the universal function, the two waveforms (part A and the
     /// toggle part B), the repeat count and preamble with copy to all codes, and the tree's file
     /// commands. Only user files are editable. Changes are written when another file is chosen, on
-    /// SafetyCheck and before a file command.
+    /// SafetyCheck and before a file command. A code of a user file can be captured with the IRL2
+    /// learner, and each waveform sent to it with Transmit IR (both on ConfigData.ComPort).
     /// </summary>
     public partial class HIR_Display : UserControl
     {
@@ -25,6 +26,9 @@ namespace gTools
         // Held while a code is shown, so the controls' change events do not mark the file changed.
         private bool ProcessingCommand = false;
         bool LastVisibleState = true;
+        // Capturing from Capture until the capture ends, Cancelling after Cancel; the code replaced.
+        private DisplayModes Mode = DisplayModes.Normal;
+        private CIRCode CaptureCode = null;
 
         #endregion
 
@@ -40,6 +44,10 @@ namespace gTools
             UniversalCommands.SetupUniversalCommands(cb_UniversalCommands);
             uc_WaveForm0.SetupControls(2, ConfigData);
             uc_WaveForm1.SetupControls(2, ConfigData);
+            uc_WaveForm0.SetComPort(ConfigData.ComPort);
+            uc_WaveForm1.SetComPort(ConfigData.ComPort);
+            // Once only: each call adds another handler to the port.
+            uc_IRCapture.SetPointers(ConfigData);
             SetEditState();
         }
 
@@ -78,6 +86,11 @@ namespace gTools
 
         public void CloseRequest()
         {
+            if (Mode == DisplayModes.Capturing)
+            {
+                Mode = DisplayModes.Cancelling;
+                uc_IRCapture.Close();
+            }
             SafetyCheck();
         }
 
@@ -102,6 +115,7 @@ namespace gTools
             nud_Repeat.Enabled = Editible;
             bt_CopyRepeat.Enabled = Editible;
             bt_CopyPreamble.Enabled = Editible;
+            bt_Capture.Enabled = (Mode == DisplayModes.Capturing) || (Editible && (Mode == DisplayModes.Normal));
             uc_WaveForm0.SetControlState(Editible);
             uc_WaveForm1.SetControlState(Editible);
         }
@@ -152,6 +166,11 @@ namespace gTools
             uc_WaveForm0.SetWaveForm1((code != null) ? code.WaveForm0 : null, true);
             uc_WaveForm1.SetWaveForm1((code != null) ? code.WaveForm1 : null, false);
             lb_Preamble.Text = (code != null) ? code.WaveForm0.NRepeat.ToString() : "";
+            // A learner notice of the last capture is cleared once another code is shown.
+            if (Mode == DisplayModes.Normal)
+            {
+                uc_IRCapture.Visible = false;
+            }
 
             ProcessingCommand = false;
         }
@@ -400,6 +419,73 @@ namespace gTools
         {
             FileChanged = true;
             DisplaySelectedCommand();
+        }
+
+        /// <summary>
+        /// Capture starts the learner search and capture for the selected code; while it runs the
+        /// button cancels it.
+        /// </summary>
+        private void bt_Capture_Click(object sender, EventArgs e)
+        {
+            if (Mode == DisplayModes.Capturing)
+            {
+                Mode = DisplayModes.Cancelling;
+                SetEditState();
+                uc_IRCapture.Close();
+                return;
+            }
+            if (SelectedCode == null)
+            {
+                MessageBox.Show("Please select a command.", "selection Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            Mode = DisplayModes.Capturing;
+            CaptureCode = SelectedCode;
+            bt_Capture.Text = "Cancel Capture";
+            uc_IRCapture.Visible = true;
+            uc_IRCapture.StartCature();
+        }
+
+        /// <summary>
+        /// A code was captured (raised on the capture's worker thread): it replaces the waveforms of
+        /// the code the capture was started for, if that code is still shown; a single capture has
+        /// no toggle part B.
+        /// </summary>
+        private void IRCapture_Pending(TIRCommand_Captured command)
+        {
+            if (Mode != DisplayModes.Capturing)
+            {
+                return;
+            }
+            if (InvokeRequired)
+            {
+                Invoke(new IRCapture_Pending_Delegate(IRCapture_Pending), command);
+                return;
+            }
+            if (IRDevice.Codes.Contains(CaptureCode))
+            {
+                CaptureCode.WaveForm0.ExtractIRCommand(command);
+                CaptureCode.WaveForm1.CCF = "";
+                FileChanged = true;
+                uc_IRCapture.Visible = false;
+                DisplaySelectedCommand();
+            }
+        }
+
+        /// <summary>
+        /// The capture has ended; a learner not found or timed out stays shown on the capture panel
+        /// until another code is shown.
+        /// </summary>
+        private void IRCapture_Terminated()
+        {
+            if (Mode == DisplayModes.Cancelling)
+            {
+                uc_IRCapture.Visible = false;
+            }
+            Mode = DisplayModes.Normal;
+            CaptureCode = null;
+            bt_Capture.Text = "Capture IR Code";
+            SetEditState();
         }
 
         #endregion
