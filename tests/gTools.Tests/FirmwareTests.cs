@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using FirmwareDevice;
 using Xunit;
 using Page = FirmwareUpdaterDLL.FirmwareUpdaterDLL;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -19,11 +20,6 @@ namespace gTools.Tests
             string folder = Path.Combine(Path.GetTempPath(), "fw-" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(folder + "DT22");
             return folder;
-        }
-
-        private static T Find<T>(Control page, string name) where T : Control
-        {
-            return (T)page.Controls.Find(name, true)[0];
         }
 
         [Fact]

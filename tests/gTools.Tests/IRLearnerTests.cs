@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SyroTix;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -51,23 +52,6 @@ namespace gTools.Tests
             {
                 Directory.Delete(root, true);
             }
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return parent.Controls.Find(name, true).OfType<T>().Single();
-        }
-
-        private static void WaitFor(Func<bool> done, int seconds)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            bool ok;
-            while (!(ok = done()) && (DateTime.Now < end))
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(ok, "timed out");
         }
 
         /// <summary>The pulses of a file in the learner's format: carrier first, then on/off pairs in µs.</summary>

@@ -7,6 +7,7 @@ using Crownwood.DotNetMagic.Controls;
 using gTools;
 using SyroTix;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -87,24 +88,6 @@ namespace gTools.Tests
             };
             Pending.Add(timer);
             timer.Start();
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return parent.Controls.Find(name, true).OfType<T>().Single();
-        }
-
-        private static void Press(Control parent, string text)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if ((c is Button) && (c.Text == text))
-                {
-                    ((Button)c).PerformClick();
-                    return;
-                }
-                Press(c, text);
-            }
         }
 
         private static CIRDevice Read(string path)

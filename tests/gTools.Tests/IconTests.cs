@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using beldazo.TumbnailDotnet;
 using Crownwood.DotNetMagic.Controls;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -24,7 +25,7 @@ namespace gTools.Tests
             controller.OnAdd += delegate(object s, ThumbnailControllerEventArgs e) { lock (seen) seen.Add(Path.GetFileName(e.ImageFilename)); };
             controller.OnEnd += delegate { lock (seen) seen.Add("end"); };
             controller.AddFolder(a);
-            WaitFor(() => { lock (seen) return seen.Contains("end"); });
+            WaitFor(() => { lock (seen) return seen.Contains("end"); }, 10);
             Assert.Equal(new[] { "start", "a.png", "b.bmp", "c.jpg", "end" }, seen);
             Directory.Delete(a, true);
         }
@@ -67,7 +68,7 @@ namespace gTools.Tests
                     }
                 };
                 lights.Parent.Nodes[1].Select();
-                WaitFor(() => thumbnails.Controls.Count >= 3);
+                WaitFor(() => thumbnails.Controls.Count >= 3, 10);
                 Thread.Sleep(100);
                 Application.DoEvents();
                 Assert.Equal(new[] { "bulb.png", "lamp.png", "spot.png" }, thumbnails.Controls.Cast<ImageViewer>().Select(v => Path.GetFileName(v.ImageLocation)));
@@ -96,16 +97,6 @@ namespace gTools.Tests
                 }
             }
             return folder;
-        }
-
-        private static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; (i < 1000) && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
     }
 }

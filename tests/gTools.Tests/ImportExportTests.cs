@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using gTools;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -99,11 +100,6 @@ namespace gTools.Tests
         private static Button Button(Control parent, string text)
         {
             return All(parent).OfType<Button>().FirstOrDefault(b => b.Visible && (b.Text == text));
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         private static T Single<T>(Form form) where T : Control

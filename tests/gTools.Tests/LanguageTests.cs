@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using gTools;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -50,19 +51,6 @@ namespace gTools.Tests
             doc.Load(Data + name);
             return doc.SelectNodes("/NewDataSet/language/string").Cast<XmlElement>()
                 .Select(s => s.GetAttribute("id") + "|" + s.GetAttribute("value") + "|" + s.GetAttribute("vendor")).ToArray();
-        }
-
-        private static void Press(Control parent, string text)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if ((c is Button) && (c.Text == text))
-                {
-                    ((Button)c).PerformClick();
-                    return;
-                }
-                Press(c, text);
-            }
         }
 
         [Fact]

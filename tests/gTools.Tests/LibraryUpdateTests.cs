@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using gTools;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -21,18 +22,11 @@ namespace gTools.Tests
 
         public LibraryUpdateTests()
         {
-            Sql("delete from ir_table", "delete from brand_table", "delete from category_table", "delete from library_versions",
+            Sql(config, "delete from ir_table", "delete from brand_table", "delete from category_table", "delete from library_versions",
                 "insert into brand_table values (1, 'Sample Brand')", "insert into category_table values (1, 'TV'), (2, 'DVD')",
                 "insert into ir_table (Name, Filename, Brand, Category, Date) values ('Sample TV.hir', 'Sample TV.hir', 1, 1, '1/15/2025 10:00:00 AM'), " +
                 "('Sample DVD.hir', 'Sample DVD.hir', 1, 2, '1/15/2025 10:00:00 AM')", "insert into library_versions values ('IR', '1.0.0.7')");
             if (Directory.Exists(config.LocalIRFolder + "Sample Brand")) Directory.Delete(config.LocalIRFolder + "Sample Brand", true);
-        }
-
-        private void Sql(params string[] statements)
-        {
-            config.Resources_Open();
-            foreach (string sql in statements) config.Resources_CreateCommand(sql).ExecuteNonQuery();
-            config.Resources_Close();
         }
 
         private class Database : CDatabase

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -25,7 +26,7 @@ namespace gTools.Tests
             Application.DoEvents();
             Config = new CConfigData(new CListTree());
             Directory.CreateDirectory(Source);
-            Sql("delete from g_categories", "delete from proddata", "delete from docdata", "delete from library_versions",
+            Sql(Config, "delete from g_categories", "delete from proddata", "delete from docdata", "delete from library_versions",
                 "insert into g_categories values (1, 'Sample Brand', 'TV')", "insert into proddata values (1, 1, 'ST-100', 'Sample TV'), (2, 1, 'ST-200', 'Sample TV 55')",
                 "insert into docdata (docid, relprod1, subdate, filetype, link2file, filename, rev) values (7, 1, '1/15/2025 10:00:00 AM', 'Owners Manual', 'st100.pdf', 'ST-100 Manual', '1')",
                 "insert into library_versions values ('Catalog', '1.0.0.1')");
@@ -62,11 +63,6 @@ namespace gTools.Tests
             });
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         private static void Press(Control parent, string text)
         {
             ((Button)All(parent).First(c => c is Button && c.Text == text && c.Visible)).PerformClick();
@@ -75,22 +71,6 @@ namespace gTools.Tests
         private static T Find<T>(Control parent, string name = null) where T : Control
         {
             return All(parent).OfType<T>().First(c => name == null || c.Name == name);
-        }
-
-        private List<string> Sql(params string[] statements)
-        {
-            List<string> rows = new List<string>();
-            Config.Resources_Open();
-            foreach (string sql in statements)
-            {
-                if (!sql.StartsWith("select")) { Config.Resources_CreateCommand(sql).ExecuteNonQuery(); continue; }
-                using (var dr = Config.Resources_CreateCommand(sql).ExecuteReader())
-                {
-                    while (dr.Read()) rows.Add(dr.GetValue("v").ToString());
-                }
-            }
-            Config.Resources_Close();
-            return rows;
         }
 
         private T Page<T>() where T : CUploadResources_Manuals_Edit, new()
@@ -134,10 +114,10 @@ namespace gTools.Tests
                 upload.ShowDialog();
             }
             Assert.Equal(new[] { "2 PDF Owners Manual den.pdf Den Manual 3 3/5/2025 2:20:30 PM" },
-                Sql("select concat(relprod1, ' ', format, ' ', filetype, ' ', link2file, ' ', filename, ' ', rev, ' ', subdate) as v from docdata where docid <> 7"));
+                Sql(Config, "select concat(relprod1, ' ', format, ' ', filetype, ' ', link2file, ' ', filename, ' ', rev, ' ', subdate) as v from docdata where docid <> 7"));
             Assert.Equal("%PDF den", File.ReadAllText(Environment.GetEnvironmentVariable("GTOOLS_FTP_ROOT") + "/supportdocs/Catalog/den.pdf"));
             Assert.Equal(1, returns);
-            Assert.Equal(new[] { "1.0.0.2" }, Sql("select Version as v from library_versions"));
+            Assert.Equal(new[] { "1.0.0.2" }, Sql(Config, "select Version as v from library_versions"));
             // The rebuilt catalog lists it under its product, with the kept copy up to date.
             CDocument doc = Config.ManualLibrary.GetDocument("den.pdf");
             Assert.Equal(new object[] { "Den Manual", 2, 0 }, new object[] { doc.Name, doc.ProductID, doc.Image });
@@ -150,7 +130,7 @@ namespace gTools.Tests
             Assert.Equal("ST-100 Manual", Find<TextBox>(edit).Text);
             Find<ComboBox>(edit).Text = "Installation Guide";
             Press(edit, "Save");
-            Assert.Equal(new[] { "Installation Guide" }, Sql("select filetype as v from docdata"));
+            Assert.Equal(new[] { "Installation Guide" }, Sql(Config, "select filetype as v from docdata"));
             Assert.Equal("Installation Guide", Config.ManualLibrary.GetManual(7).DocType);
 
             // The manual's second product, and a new category with the next ID.
@@ -160,7 +140,7 @@ namespace gTools.Tests
                 Find<DataGridView>(manuals).Rows[0].Cells["relprod2"].Value = "<2>   ST-200 (Sample TV 55)";
                 Press(manuals, "Save");
             }
-            Assert.Equal(new[] { "1 2" }, Sql("select concat(relprod1, ' ', relprod2) as v from docdata"));
+            Assert.Equal(new[] { "1 2" }, Sql(Config, "select concat(relprod1, ' ', relprod2) as v from docdata"));
             Answer("Edit Products and Categories", "OK");
             using (CProduct_Category_Assignment categories = new CProduct_Category_Assignment(Config))
             {
@@ -170,11 +150,11 @@ namespace gTools.Tests
                 row.Cells["brand"].Value = "Brivelor";
                 Press(categories, "Save");
                 // A row with an empty column is refused.
-                Assert.Equal(new[] { "1" }, Sql("select count(*) as v from g_categories"));
+                Assert.Equal(new[] { "1" }, Sql(Config, "select count(*) as v from g_categories"));
                 row.Cells["category"].Value = "Keypads";
                 Press(categories, "Save");
             }
-            Assert.Equal(new[] { "2 Brivelor Keypads" }, Sql("select concat(catid, ' ', brand, ' ', category) as v from g_categories where catid > 1"));
+            Assert.Equal(new[] { "2 Brivelor Keypads" }, Sql(Config, "select concat(catid, ' ', brand, ' ', category) as v from g_categories where catid > 1"));
         }
 
         [Fact]
@@ -183,7 +163,7 @@ namespace gTools.Tests
             Answer("Delete Manual", "Yes");
             CUploadResources_Manuals_Delete delete = Page<CUploadResources_Manuals_Delete>();
             Press(delete, "Delete");
-            Assert.Empty(Sql("select docid as v from docdata"));
+            Assert.Empty(Sql(Config, "select docid as v from docdata"));
             Assert.False(File.Exists(Config.LocalCatalogPath + "\\st100.pdf"));
             Assert.Null(Config.ManualLibrary.GetManual(7));
             Assert.Empty(Find<ListBox>(delete).Items);

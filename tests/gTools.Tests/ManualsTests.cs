@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -37,13 +38,6 @@ namespace gTools.Tests
             File.Delete(DisplayStatus);
         }
 
-        private void Sql(params string[] statements)
-        {
-            Config.Resources_Open();
-            foreach (string sql in statements) Config.Resources_CreateCommand(sql).ExecuteNonQuery();
-            Config.Resources_Close();
-        }
-
         private static string[] Texts(NodeCollection nodes)
         {
             return nodes.Cast<Node>().Select(n => n.Text).ToArray();
@@ -72,7 +66,7 @@ namespace gTools.Tests
             try
             {
                 page.Controls.OfType<Button>().Single().PerformClick();
-                NetworkTests.Pump(() => File.Exists(log), 10);
+                Pump(() => File.Exists(log), 10);
                 return File.ReadAllText(log).Trim();
             }
             finally
@@ -86,7 +80,7 @@ namespace gTools.Tests
         [Fact]
         public void CatalogFromRowsListsAManualUnderItsModelAndItsCategoryAndTheTypeFilterHidesAType()
         {
-            Sql("delete from g_categories", "delete from proddata", "delete from docdata",
+            Sql(Config, "delete from g_categories", "delete from proddata", "delete from docdata",
                 "insert into g_categories values (1, 'Sample Brand', 'TV'), (2, 'Sample Brand', 'Receiver')",
                 "insert into proddata values (1, 1, 'ST-100', 'Sample TV'), (2, 2, 'SR-10', 'Sample Receiver')",
                 "insert into docdata (relprod1, relprod2, subdate, filetype, link2file, filename) values " +
@@ -119,7 +113,7 @@ namespace gTools.Tests
             Assert.Equal(new[] { "Receiver" }, Texts(Tree.tc_Tree.Nodes));
 
             // A type a catalog update brings joins the filter after the ones there (the second fill).
-            Sql("insert into g_categories values (3, 'Brivelor', 'Touch Panels')", "insert into proddata values (3, 3, 'g!Touch 7', 'Touch Panel')",
+            Sql(Config, "insert into g_categories values (3, 'Brivelor', 'Touch Panels')", "insert into proddata values (3, 3, 'g!Touch 7', 'Touch Panel')",
                 "insert into docdata (relprod1, subdate, filetype, link2file, filename) values (3, '1/15/2025 10:00:00 AM', 'Quick Start Guide', 'qs.pdf', 'Quick Start')");
             Config.ManualLibrary.DownloadLibrary();
             Tree.SetBitmaps();
@@ -130,7 +124,7 @@ namespace gTools.Tests
         [Fact]
         public void HelpPageListsTheHelpFilesAndThePagesHandTheChosenFileToTheViewer()
         {
-            Sql("delete from help_table", "insert into help_table (Name, Filename, Date) values " +
+            Sql(Config, "delete from help_table", "insert into help_table (Name, Filename, Date) values " +
                 "('g!Tools.chm', 'g!Tools.chm', '1/15/2025 10:00:00 AM'), ('Dealer Guide.chm', 'Dealer Guide.chm', '1/15/2025 10:00:00 AM')");
             Config.HelpLibrary.DownloadLibrary();
             CHelpDisplay help = Page(new CHelpDisplay(Config));
@@ -147,7 +141,7 @@ namespace gTools.Tests
             Assert.Equal(Config.LocalHelpFolder.Replace('\\', '/') + "Files/Dealer Guide.chm", Open(help));
 
             // A manual goes to xdg-open, with the path in the form the desktop knows.
-            Sql("delete from docdata", "delete from proddata", "insert into proddata values (1, 1, 'ST-100', 'Sample TV')",
+            Sql(Config, "delete from docdata", "delete from proddata", "insert into proddata values (1, 1, 'ST-100', 'Sample TV')",
                 "insert into docdata (relprod1, subdate, filetype, link2file, filename) values (1, '1/15/2025 10:00:00 AM', 'Owners Manual', 'st100.pdf', 'ST-100 Manual')");
             Config.ManualLibrary.DownloadLibrary();
             File.WriteAllText(Config.LocalCatalogPath + "\\st100.pdf", "%PDF-1.4");

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SyroTix;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -13,11 +14,6 @@ namespace gTools.Tests
     [Collection("UI")]
     public class SerialTests
     {
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         static string NewHsr(string name, string data)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".HSR");

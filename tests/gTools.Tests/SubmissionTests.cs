@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using SyroTix;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -28,8 +29,8 @@ namespace gTools.Tests
         {
             Application.DoEvents();
             Config = new CConfigData(new CListTree());
-            Sql(Clear);
-            Sql("insert into brand_table values (1, 'Acme')", "insert into category_table values (1, 'TV'), (3, 'Receiver')",
+            Sql(Config, Clear);
+            Sql(Config, "insert into brand_table values (1, 'Acme')", "insert into category_table values (1, 'TV'), (3, 'Receiver')",
                 "insert into library_versions values ('IR', '1.0.0.4'), ('Serial', '1.0.0.4')",
                 "insert into submissions (ID, Filename, Company, Category, Date, Library, SubmittedBy) values " +
                 "(7, 'Den TV.HIR', 'Acme', 'TV', '3/5/2025 2:20:30 PM', 'IR', 42), (8, 'Den Amp.HSR', 'Acme', 'Receiver', '3/5/2025 2:20:30 PM', 'Serial', 42), " +
@@ -67,7 +68,7 @@ namespace gTools.Tests
         public void Dispose()
         {
             Timers.ForEach(t => t.Dispose());
-            Sql(Clear);
+            Sql(Config, Clear);
             foreach (string folder in new[] { Config.LocalIRFolder + "Acme", Config.LocalTempTransferFolder + "Submissions" })
             {
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
@@ -80,32 +81,6 @@ namespace gTools.Tests
             timer.Tick += delegate { tick(); };
             Timers.Add(timer);
             timer.Start();
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        private static void Press(Control parent, string text)
-        {
-            All(parent).OfType<Button>().First(b => b.Text == text).PerformClick();
-        }
-
-        private List<string> Sql(params string[] statements)
-        {
-            List<string> rows = new List<string>();
-            Config.Resources_Open();
-            foreach (string sql in statements)
-            {
-                if (!sql.StartsWith("select")) { Config.Resources_CreateCommand(sql).ExecuteNonQuery(); continue; }
-                using (var dr = Config.Resources_CreateCommand(sql).ExecuteReader())
-                {
-                    while (dr.Read()) rows.Add(dr.GetValue("v").ToString());
-                }
-            }
-            Config.Resources_Close();
-            return rows;
         }
 
         // Opens the submission of the given file from the page, as a double click does.
@@ -130,13 +105,13 @@ namespace gTools.Tests
                 // Posted under its company and category, by its submitter; the row leaves the list.
                 Open(page, grid, "Den TV.HIR", f => { Press(f, "Post on distribution site"); Press(f, "Canel"); });
                 Assert.Equal(new[] { "Den TV.HIR 1 1 42 3/5/2025 2:20:30 PM" },
-                    Sql("select concat(Filename, ' ', Brand, ' ', Category, ' ', SubmittedBy, ' ', Date) as v from ir_table"));
+                    Sql(Config, "select concat(Filename, ' ', Brand, ' ', Category, ' ', SubmittedBy, ' ', Date) as v from ir_table"));
                 Assert.Equal(File.ReadAllBytes(Ftp + "Submissions/7/Den TV.HIR"), File.ReadAllBytes(Ftp + "IRLibrary/Acme/TV/Den TV.HIR"));
                 Assert.True(File.Exists(Config.LocalIRFolder + @"Acme\TV\Den TV.HIR"));
 
                 Open(page, grid, "Den Amp.HSR", f => { Press(f, "Reject"); Press(f, "Canel"); });
-                Assert.Empty(Sql("select Name as v from serial_table"));
-                Assert.Equal(new[] { "7 P", "8 R", "9 " }, Sql("select concat(ID, ' ', Status) as v from submissions order by ID"));
+                Assert.Empty(Sql(Config, "select Name as v from serial_table"));
+                Assert.Equal(new[] { "7 P", "8 R", "9 " }, Sql(Config, "select concat(ID, ' ', Status) as v from submissions order by ID"));
 
                 // A submission whose file is not on the server is not opened, and stays.
                 Open(page, grid, "Gone.HIR", f => Press(f, "Canel"));

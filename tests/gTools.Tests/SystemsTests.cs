@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Runtime.Serialization;
 using SyroTix;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -62,7 +63,7 @@ namespace gTools.Tests
                 CHLServer.RelayServer = "127.0.0.1";
                 CHLServer.RelayPort = 6176;
                 foreach (string controller in new[] { "10.77.0.21", "10.77.0.22" })
-                    NetworkTests.Pump(() => { try { new TcpClient(controller, 5900).Close(); return true; } catch { return false; } }, 10);
+                    Pump(() => { try { new TcpClient(controller, 5900).Close(); return true; } catch { return false; } }, 10);
             }
 
             public void Dispose() { NetworkTests.Run("bash", NetworkTests.Lan + " down here"); }
@@ -111,11 +112,11 @@ namespace gTools.Tests
                 Assert.False(connection.TraceConnection("Nowhere", ""));
                 Assert.True(connection.TraceConnection("Poolhouse", "10.77.0.1:5900"));
                 Assert.Equal(new[] { "1 System True", "2 Connections True", "3 Messages False" }, producers);
-                NetworkTests.Pump(() => lines.Any(l => l.StartsWith("System: up")), 5);
+                Pump(() => lines.Any(l => l.StartsWith("System: up")), 5);
                 Assert.Contains(lines, l => l.StartsWith("Connections: trace client 10.77.0.1:"));
 
                 Assert.True(connection.SetProducers(new[] { 1, 3 }, new[] { false, true }));
-                NetworkTests.Pump(() => lines.Contains("producers set: System off, Connections on, Messages on"), 5);
+                Pump(() => lines.Contains("producers set: System off, Connections on, Messages on"), 5);
                 Assert.Contains("producers set: System off, Connections on, Messages on", lines);
                 connection.DisconectServer();
             }

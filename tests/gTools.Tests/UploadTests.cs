@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Xunit;
+using static gTools.Tests.Helpers;
 
 namespace gTools.Tests
 {
@@ -32,8 +33,8 @@ namespace gTools.Tests
             // No local catalogs: each post rebuilds them.
             File.Delete(Config.LocalIRFolder + "IRLibrary.xml");
             File.Delete(Config.LocalSerialFolder + "SerialLibrary.xml");
-            Sql(Clear);
-            Sql("insert into brand_table values (1, 'Sample Brand')", "insert into category_table values (1, 'TV'), (3, 'Receiver')",
+            Sql(Config, Clear);
+            Sql(Config, "insert into brand_table values (1, 'Sample Brand')", "insert into category_table values (1, 'TV'), (3, 'Receiver')",
                 "insert into ir_table (Name, Filename, Brand, Category, Date) values ('Sample TV.hir', 'Sample TV.hir', 1, 1, '1/15/2025 10:00:00 AM')",
                 "insert into serial_table (Name, Filename, Brand, Category, Date) values ('Sample Receiver.hsr', 'Sample Receiver.hsr', 1, 3, '1/15/2025 10:00:00 AM')",
                 "insert into library_versions values ('IR', '1.0.0.4'), ('Serial', '1.0.0.4')");
@@ -51,7 +52,7 @@ namespace gTools.Tests
         public void Dispose()
         {
             Timers.ForEach(t => t.Dispose());
-            Sql(Clear);
+            Sql(Config, Clear);
             foreach (string folder in new[] { Source, Config.LocalIRFolder + "Acme", Config.LocalIRFolder + "Sample Brand", Config.LocalSerialFolder + "Sample Brand" })
             {
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
@@ -84,32 +85,6 @@ namespace gTools.Tests
             });
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        private static void Press(Control parent, string text)
-        {
-            ((Button)All(parent).First(c => c is Button && c.Text == text)).PerformClick();
-        }
-
-        private List<string> Sql(params string[] statements)
-        {
-            List<string> rows = new List<string>();
-            Config.Resources_Open();
-            foreach (string sql in statements)
-            {
-                if (!sql.StartsWith("select")) { Config.Resources_CreateCommand(sql).ExecuteNonQuery(); continue; }
-                using (var dr = Config.Resources_CreateCommand(sql).ExecuteReader())
-                {
-                    while (dr.Read()) rows.Add(dr.GetValue("v").ToString());
-                }
-            }
-            Config.Resources_Close();
-            return rows;
-        }
-
         private string MakeFile(string name, string text)
         {
             File.WriteAllText(Source + name, text);
@@ -125,16 +100,16 @@ namespace gTools.Tests
             Assert.True(Config.PostFile2_IR("Den TV.HIR", "Acme", "TV", Time.ToString(), 1, "0", Source.TrimEnd('/')));
             Assert.Equal("den tv", File.ReadAllText(Ftp + "IRLibrary/Acme/TV/Den TV.HIR"));
             Assert.Equal(new[] { "Den TV.HIR 2 1 3/5/2025 2:20:30 PM" },
-                Sql("select concat(Filename, ' ', Brand, ' ', Category, ' ', Date) as v from ir_table where Name = 'Den TV.HIR'"));
-            Assert.Equal(new[] { "Acme" }, Sql("select NAME as v from brand_table where IDD = 2"));
+                Sql(Config, "select concat(Filename, ' ', Brand, ' ', Category, ' ', Date) as v from ir_table where Name = 'Den TV.HIR'"));
+            Assert.Equal(new[] { "Acme" }, Sql(Config, "select NAME as v from brand_table where IDD = 2"));
             MakeFile("Den Amp.HSR", "den amp");
             Assert.True(Config.PostFile2_Serial("Den Amp.HSR", "1", "3", Time.ToString(), 1, "0", Source.TrimEnd('/')));
             Assert.Equal("den amp", File.ReadAllText(Ftp + "SerialLibrary/Sample Brand/Receiver/Den Amp.HSR"));
-            Assert.Equal(new[] { "1.0.0.5", "1.0.0.5" }, Sql("select Version as v from library_versions order by Library"));
+            Assert.Equal(new[] { "1.0.0.5", "1.0.0.5" }, Sql(Config, "select Version as v from library_versions order by Library"));
 
             // The local library holds the file and its rebuilt catalog the row, with its ID.
             CFile posted = Config.IRLibrary.Folder.Folders.Single(f => f.Name == "Acme").Folders.Single().Files.Single();
-            Assert.Equal(new object[] { Sql("select IDD as v from ir_table where Name = 'Den TV.HIR'")[0], 0 }, new object[] { posted.ID.ToString(), posted.Image });
+            Assert.Equal(new object[] { Sql(Config, "select IDD as v from ir_table where Name = 'Den TV.HIR'")[0], 0 }, new object[] { posted.ID.ToString(), posted.Image });
             Assert.Equal(Time, File.GetLastWriteTime(Config.LocalIRFolder + @"Acme\TV\Den TV.HIR"));
 
             // A failed upload adds no row.
@@ -149,7 +124,7 @@ namespace gTools.Tests
             {
                 CFTP_Tansfer.Location = location;
             }
-            Assert.Empty(Sql("select Name as v from ir_table where Name = 'Lost.HIR'"));
+            Assert.Empty(Sql(Config, "select Name as v from ir_table where Name = 'Lost.HIR'"));
         }
 
         [Fact]
@@ -164,13 +139,13 @@ namespace gTools.Tests
             Assert.True(Config.PostFile2_Serial_Update("Sample Receiver.hsr", @"Serial Library\Sample Brand\Receiver\Sample Receiver.hsr", Time.ToString(), "0"));
             Assert.Equal("receiver", File.ReadAllText(Ftp + "SerialLibrary/Sample Brand/Receiver/Sample Receiver.hsr"));
             Assert.Equal(new[] { "3/5/2025 2:20:30 PM", "3/5/2025 2:20:30 PM" },
-                Sql("select Date as v from ir_table", "select Date as v from serial_table"));
+                Sql(Config, "select Date as v from ir_table", "select Date as v from serial_table"));
 
             // A file the server library does not hold is refused with a message, and not sent.
             OnDialog(d => Press(d, "OK"));
             Assert.False(Config.PostFile2_IR_Update(MakeFile("Other.HIR", "other"), @"IR Library\Sample Brand\TV\Other.HIR", Time.ToString(), "0"));
             Assert.False(File.Exists(Ftp + "IRLibrary/Sample Brand/TV/Other.HIR"));
-            Assert.Equal(new[] { "1.0.0.5" }, Sql("select Version as v from library_versions where Library = 'IR'"));
+            Assert.Equal(new[] { "1.0.0.5" }, Sql(Config, "select Version as v from library_versions where Library = 'IR'"));
         }
 
         [Fact]
@@ -193,9 +168,9 @@ namespace gTools.Tests
                 });
                 Assert.Equal(DialogResult.OK, delete.ShowDialog());
             }
-            Assert.Empty(Sql("select Name as v from ir_table"));
+            Assert.Empty(Sql(Config, "select Name as v from ir_table"));
             Assert.False(File.Exists(local));
-            Assert.Equal(new[] { "1.0.0.5" }, Sql("select Version as v from library_versions where Library = 'IR'"));
+            Assert.Equal(new[] { "1.0.0.5" }, Sql(Config, "select Version as v from library_versions where Library = 'IR'"));
         }
     }
 }
