@@ -77,22 +77,7 @@ namespace HLUserRegistration
 			{
 				// Pack data
 				writer.Write(5);
-				writer.Write(user.ID);
-				BinaryBuffer.PutStringHL(user.NamePC, writer);
-				BinaryBuffer.PutStringHL(user.Login, writer);
-				BinaryBuffer.PutStringHL(user.NameUser, writer);
-				BinaryBuffer.PutStringHL(user.Company, writer);
-				writer.Write(user.RegionID);
-				writer.Write(user.CountryID);
-				BinaryBuffer.PutStringHL(user.StreetAddress1, writer);
-				BinaryBuffer.PutStringHL(user.StreetAddress2, writer);
-				BinaryBuffer.PutStringHL(user.City, writer);
-				BinaryBuffer.PutStringHL(user.StateUSA, writer);
-				BinaryBuffer.PutStringHL(user.StateProvince, writer);
-				writer.Write(user.Zip);
-				BinaryBuffer.PutStringHL(user.PostalCode, writer);
-				BinaryBuffer.PutStringHL(user.Phone, writer);
-				BinaryBuffer.PutStringHL(user.EMail, writer);
+				user.Pack(writer);
 
 				msgData = msData.ToArray();
 			}

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using HLUtilities;
 
 namespace HLUserRegistration
 {
@@ -24,5 +26,28 @@ namespace HLUserRegistration
 		public string Phone = "";
 		public string EMail = "";
 		public DateTime RegistrationDate = DateTime.Now;
+
+		/// <summary>
+		/// Packs the record as the registration messages carry it, after their schema
+		/// </summary>
+		internal void Pack(BinaryWriter writer)
+		{
+			writer.Write(ID);
+			BinaryBuffer.PutStringHL(NamePC, writer);
+			BinaryBuffer.PutStringHL(Login, writer);
+			BinaryBuffer.PutStringHL(NameUser, writer);
+			BinaryBuffer.PutStringHL(Company, writer);
+			writer.Write(RegionID);
+			writer.Write(CountryID);
+			BinaryBuffer.PutStringHL(StreetAddress1, writer);
+			BinaryBuffer.PutStringHL(StreetAddress2, writer);
+			BinaryBuffer.PutStringHL(City, writer);
+			BinaryBuffer.PutStringHL(StateUSA, writer);
+			BinaryBuffer.PutStringHL(StateProvince, writer);
+			writer.Write(Zip);
+			BinaryBuffer.PutStringHL(PostalCode, writer);
+			BinaryBuffer.PutStringHL(Phone, writer);
+			BinaryBuffer.PutStringHL(EMail, writer);
+		}
 	}
 }
