@@ -39,11 +39,13 @@ export MONO_REGISTRY_PATH=$reg LD_PRELOAD=$PWD/stubs/serial-device/bin/ptymodem.
 
 # --- IR learner stand-in (stubs/irl2-learner, README "IR learner stand-in") ---
 # COM8 in the same working folder and registry is a pty whose other end is the stand-in IRL2
-# learner: it reports the code of pulses.txt and appends each code it sends to GTOOLS_IRL2_SENT.
-export GTOOLS_IRL2_SENT=$(mktemp)
+# learner: it reports the code of GTOOLS_IRL2_PULSES (a copy of pulses.txt) and appends each code
+# it sends to GTOOLS_IRL2_SENT.
+export GTOOLS_IRL2_SENT=$(mktemp) GTOOLS_IRL2_PULSES=$(mktemp)
+cp stubs/irl2-learner/pulses.txt $GTOOLS_IRL2_PULSES
 learner=$(ip netns exec $ns bash stubs/serial-device/serial-setup.sh COM8 tests/gTools.Tests/bin/Debug/net48 "$reg" \
-  python3 "$PWD/stubs/irl2-learner/learner.py" "$PWD/stubs/irl2-learner/pulses.txt" "$GTOOLS_IRL2_SENT")
-stand_ins="${stand_ins:-} $learner"; stand_in_files="${stand_in_files:-} $GTOOLS_IRL2_SENT"
+  python3 "$PWD/stubs/irl2-learner/learner.py" "$GTOOLS_IRL2_PULSES" "$GTOOLS_IRL2_SENT")
+stand_ins="${stand_ins:-} $learner"; stand_in_files="${stand_in_files:-} $GTOOLS_IRL2_SENT $GTOOLS_IRL2_PULSES"
 # --- end of IR learner stand-in ---
 
 # Library server stand-ins (MariaDB, HTTP) and a private library folder whose gTools.ini points at

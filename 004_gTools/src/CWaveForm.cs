@@ -242,9 +242,9 @@ namespace gTools
             double carrierMultiplier = m_wCarrier / 230400.0;
 
             m_iOnce = irCommand.RepeatPoint;
+            m_iRepeat = irCommand.TimeSeg.Count - m_iOnce;
             m_iFreqDivider = MajorFrequency / m_wCarrier;
 
-            // m_iRepeat is not set here, so it keeps its previous value.
             m_sCCF = string.Format("0000 {0:x4} {1:x4} {2:x4}", m_iFreqDivider, m_iOnce, m_iRepeat);
             CWaveFormPair C;
             foreach (TTimeSegments_Captured t in irCommand.TimeSeg)

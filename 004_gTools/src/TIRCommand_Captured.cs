@@ -310,8 +310,12 @@ namespace gTools
             int r0 = 0;
             int rx = 0;
 
+            // With no repeated block every pair is sent once: the once part holds them all.
             if (AltCompress(ref r0, ref rx) == false)
+            {
+                RepeatPoint = TimeSeg.Count;
                 return;
+            }
 
             // Leaves the command untouched if the found end lies beyond the list.
             if (TimeSeg.Count <= rx)

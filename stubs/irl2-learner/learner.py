@@ -11,7 +11,7 @@ program reads an answer: a real port drops what comes while it is closed, a pty 
 next open, where it would spoil the next version reply.
   &IRL2,VER      -> &IRL2,VER,AA,BB,CC,DD (the firmware version, default 01.02.01.02)
   &IRL2,SPD,H    -> &IRL2,ACK, high speed; a second later (the remote's button) it reports the
-                    code of PULSES, one line a pulse: &IRL2,LRN,<carrier>,<on>,<off>
+                    code of PULSES, read then, one line a pulse: &IRL2,LRN,<carrier>,<on>,<off>
   &IRL2,SPD,L    -> low speed (a report not yet made is dropped)
   &IRL2,DLD,<carrier & FF>,<pulses>,<preamble>,<repeats>,<on>,<off>,...
                  -> &IRL2,ACK and keeps the code when the pulse count matches, else &IRL2,NAK
@@ -38,7 +38,6 @@ def main():
     parser.add_argument("pulses"), parser.add_argument("sent", nargs="?")
     parser.add_argument("--version", default="01.02.01.02")
     args = parser.parse_args()
-    carrier, pulses = load(args.pulses)
     sent, version = args.sent, args.version
     state = {"code": None, "capture": None}
 
@@ -78,6 +77,7 @@ def main():
     while True:
         if state["capture"] and time.time() >= state["capture"]:
             state["capture"] = None
+            carrier, pulses = load(args.pulses)
             for on, off in pulses:
                 write("&IRL2,LRN,%X,%X,%X" % (round(1843200 / carrier), round(on / TICK), round(off / TICK)))
         if not select.select([0], [], [], 0.1)[0]:

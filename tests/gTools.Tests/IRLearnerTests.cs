@@ -61,6 +61,16 @@ namespace gTools.Tests
                 .Where(w => w.Length == 2).Select(w => new[] { (w[0] == "carrier") ? 0 : int.Parse(w[0]), int.Parse(w[1]) }).ToList();
         }
 
+        /// <summary>What the learner wrote to its SENT file after the first <paramref name="before"/> bytes.</summary>
+        private static string SentSince(string sent, long before)
+        {
+            using (FileStream f = File.OpenRead(sent))
+            {
+                f.Seek(before, SeekOrigin.Begin);
+                return new StreamReader(f).ReadToEnd();
+            }
+        }
+
         private static void Near(double expected, double actual)
         {
             Assert.InRange(actual, expected * 0.99 - 30, expected * 1.01 + 30);
@@ -128,12 +138,7 @@ namespace gTools.Tests
                 Transmit(() => new FileInfo(sent).Length > before);
             });
 
-            string text;
-            using (FileStream f = File.OpenRead(sent))
-            {
-                f.Seek(before, SeekOrigin.Begin);
-                text = new StreamReader(f).ReadToEnd();
-            }
+            string text = SentSince(sent, before);
             Assert.StartsWith("# sent: ", text);
             Assert.Contains("preamble 2, repeats 3", text);
             List<int[]> pulses = Pulses(text);
@@ -142,6 +147,41 @@ namespace gTools.Tests
             {
                 Near(wave.Pairs[i].On, pulses[i + 1][0]);
                 Near(wave.Pairs[i].Off, pulses[i + 1][1]);
+            }
+        }
+
+        [Fact]
+        public void CapturesAndTransmitsACodeWithoutRepeat()
+        {
+            // One frame and no repeat code: all its pairs are sent once, none repeated.
+            string pulsesFile = Environment.GetEnvironmentVariable("GTOOLS_IRL2_PULSES");
+            string sent = Environment.GetEnvironmentVariable("GTOOLS_IRL2_SENT");
+            string original = File.ReadAllText(pulsesFile);
+            string frame = "carrier 40000\n" + string.Join("\n", Enumerable.Range(1, 7).Select(i => (500 + 250 * i) + " " + (2500 - 250 * i)));
+            File.WriteAllText(pulsesFile, frame);
+            long before = new FileInfo(sent).Length;
+            try
+            {
+                OnPage(() =>
+                {
+                    Capture();
+                    Assert.Equal("7", Find<Label>(Page, "lb_Preamble").Text);
+                    Transmit(() => new FileInfo(sent).Length > before);
+                });
+            }
+            finally
+            {
+                File.WriteAllText(pulsesFile, original);
+            }
+
+            string text = SentSince(sent, before);
+            Assert.Contains("preamble 7,", text);
+            List<int[]> expected = Pulses(frame), pulses = Pulses(text);
+            // After the carrier line, the frame's pulses.
+            for (int i = 1; i < expected.Count; i++)
+            {
+                Near(expected[i][0], pulses[i][0]);
+                Near(expected[i][1], pulses[i][1]);
             }
         }
 

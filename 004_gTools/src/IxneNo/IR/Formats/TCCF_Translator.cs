@@ -164,9 +164,10 @@ namespace IxneNo.IR.Formats
                                 singleSignalOveride = true;
                             }
                             break;
-                        // The repeat pair length is ignored; the repeat size comes from the token
-                        // count.
+                        // The repeat size comes from the token count; a zero repeat pair length
+                        // defines a single signal only (a code with no repeat).
                         case 3: // ReapetPairLength
+                            singleSignalOveride |= (val == 0);
                             break;
                         default: // Data
                             if (IRLedFlashIndex < Signals[0].Length)
