@@ -1,5 +1,5 @@
 -- Stand-in for the vendor's library server content: sample rows for mydomains_docs, each naming a
--- placeholder file under stubs/library-server/files/ (served over HTTP by python3 -m http.server).
+-- file under stubs/library-server/files/ (served over HTTP by python3 -m http.server).
 -- Load after 004_gTools/db/create.sql and schema.sql (see the README).
 INSERT INTO brand_table VALUES (1, 'Sample Brand');
 INSERT INTO category_table VALUES (1, 'TV'), (2, 'DVD'), (3, 'Receiver');

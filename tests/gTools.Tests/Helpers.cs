@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -46,6 +47,15 @@ namespace gTools.Tests
         internal static void WaitFor(Func<bool> done, int seconds)
         {
             Assert.True(Pump(done, seconds), "timed out");
+        }
+
+        /// <summary>The path of a file of the checkout, such as a stand-in's data.</summary>
+        internal static string RepoFile(string relative)
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            return Path.Combine(root, relative);
         }
 
         /// <summary>Runs the statements on the resources database; a select's column "v" is returned, row by row.</summary>

@@ -108,10 +108,7 @@ namespace gTools.Tests
             });
 
             CWaveForm wave = read.Codes[0].WaveForm0;
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs", "irl2-learner")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            List<int[]> pulses = Pulses(File.ReadAllText(Path.Combine(root, "stubs", "irl2-learner", "pulses.txt")));
+            List<int[]> pulses = Pulses(File.ReadAllText(RepoFile("stubs/irl2-learner/pulses.txt")));
             Near(pulses[0][1], wave.Carrier);
             // The held button's repeat codes fold into one: the 34 pulses of the frame, then one
             // repeat code, repeated from pair 34.

@@ -114,9 +114,15 @@ namespace gTools.Tests
             Assert.Equal(1400, code.Function);
             Assert.Equal(3, code.WaveForm0.nPairs);
 
-            // A library file (not the user's) opens read-only, and a missing one hides the page.
-            Assert.True(Page.SetFile(file, false));
-            Assert.False(Find<Button>(Page, "bt_AddCommand").Enabled);
+            // A library file (not the user's), such as the served samples, opens read-only with its
+            // codes, and a missing one hides the page.
+            foreach (string sample in new[] { "TV/Sample TV.hir", "DVD/Sample DVD.hir" })
+            {
+                Assert.True(Page.SetFile(RepoFile("stubs/library-server/files/IRLibrary/Sample Brand/" + sample), false));
+                Assert.False(Find<Button>(Page, "bt_AddCommand").Enabled);
+                Assert.Equal(4, Find<TreeControl>(Page, "tc_Commands").Nodes.Count);
+                Assert.Equal("Power On", Find<TreeControl>(Page, "tc_Commands").Nodes[0].Text);
+            }
             Assert.False(Page.SetFile(file + ".gone", true));
             Assert.False(Page.Visible);
         }

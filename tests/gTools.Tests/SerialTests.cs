@@ -24,12 +24,12 @@ namespace gTools.Tests
             return path;
         }
 
-        static HSR_Display Show(Form form, string file)
+        static HSR_Display Show(Form form, string file, bool user = true)
         {
             HSR_Display display = new HSR_Display(new CUniversalCommands(), new CConfigData(new CListTree()));
             form.Controls.Add(display);
             form.Show();
-            display.SetFile(file, true);
+            display.SetFile(file, user);
             Application.DoEvents();
             return display;
         }
@@ -82,14 +82,15 @@ namespace gTools.Tests
             File.Delete(hsr);
         }
 
-        // test.sh puts the stand-in device (stubs/serial-device) on COM7 of the working folder.
+        // test.sh puts the stand-in device (stubs/serial-device) on COM7 of the working folder; the
+        // file is the served sample library file, whose first command is "Power On" (PWR ON).
         [Fact]
         public void TerminalSendsCommandWithTerminatorAndLogsTheAnswer()
         {
-            string file = NewHsr("Power", "PWR ON");
+            string file = RepoFile("stubs/library-server/files/SerialLibrary/Sample Brand/Receiver/Sample Receiver.hsr");
             using (Form form = new Form())
             {
-                HSR_Display display = Show(form, file);
+                HSR_Display display = Show(form, file, false);
                 ComboBox port = Find<ComboBox>(display, "cb_ComPorts"), terminator = Find<ComboBox>(display, "cb_Terminator");
                 RichTextBox log = Find<RichTextBox>(display, "tb_Commands");
                 Assert.Contains("COM7", port.Items.Cast<string>());
@@ -109,7 +110,6 @@ namespace gTools.Tests
                 Assert.Contains("Send >>> " + sent + "\n", log.Text);
                 Assert.Contains("Recv >>> PWR=ON<0xD>", log.Text);
             }
-            File.Delete(file);
         }
     }
 }
