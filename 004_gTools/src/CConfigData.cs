@@ -399,7 +399,7 @@ namespace gTools
             Sql("insert into " + type.ToString().ToLower() + "_table (Name, Filename, Brand, Category, SubmittedBy, Rating, Date) values (@0, @0, @1, @2, @3, @4, @5)",
                 filename, NameID("brand_table", "IDD", "NAME", brand), NameID("category_table", "ID", "Name", category), int.Parse(submittedBy), rating, UsDate(date));
             PostFile_UpdateLibraryTable(type);
-            Keep(filename, type, brand, category);
+            Keep(filename, type, brand, category, date);
             return true;
         }
 
@@ -450,7 +450,7 @@ namespace gTools
             if (!Upload(path[3], type + "Library/" + path[1] + "/" + path[2] + "/")) return false;
             Sql("update " + table + " set Date = @0, SubmittedBy = @1 where IDD = @2", UsDate(date), int.Parse(submittedBy), id);
             PostFile_UpdateLibraryTable(type);
-            Keep(path[3], type, path[1], path[2]);
+            Keep(path[3], type, path[1], path[2], date);
             return true;
         }
 
@@ -568,13 +568,13 @@ namespace gTools
             }
         }
 
-        // Moves a staged file into the local library at brand\category\, keeping its time.
-        private void Keep(string name, LibraryType type, string brand, string category)
+        // Moves a staged file into the local library at brand\category\, with its row's date as its time.
+        private void Keep(string name, LibraryType type, string brand, string category, string date)
         {
             string target = ((type == LibraryType.IR) ? LocalIRFolder : LocalSerialFolder) + brand + "\\" + category + "\\" + name;
             MakeSureFoldersExist(target);
             File.Copy(LocalTempTransferFolder + name, target, true);
-            File.SetLastWriteTime(target, File.GetLastWriteTime(LocalTempTransferFolder + name));
+            File.SetLastWriteTime(target, Convert.ToDateTime(UsDate(date), new CultureInfo("en-US")));
             File.Delete(LocalTempTransferFolder + name);
         }
 

@@ -31,7 +31,8 @@ namespace gTools.Tests
             Config = new CConfigData(new CListTree());
             Sql(Config, Clear);
             Sql(Config, "insert into brand_table values (1, 'Acme')", "insert into category_table values (1, 'TV'), (3, 'Receiver')",
-                "insert into library_versions values ('IR', '1.0.0.4'), ('Serial', '1.0.0.4')",
+                // A version no other test leaves in the local catalog, so a post rebuilds it.
+                "insert into library_versions values ('IR', '1.0.0.14'), ('Serial', '1.0.0.14')",
                 "insert into submissions (ID, Filename, Company, Category, Date, Library, SubmittedBy) values " +
                 "(7, 'Den TV.HIR', 'Acme', 'TV', '3/5/2025 2:20:30 PM', 'IR', 42), (8, 'Den Amp.HSR', 'Acme', 'Receiver', '3/5/2025 2:20:30 PM', 'Serial', 42), " +
                 "(9, 'Gone.HIR', 'Acme', 'TV', '3/5/2025 2:20:30 PM', 'IR', 42)");
@@ -107,7 +108,10 @@ namespace gTools.Tests
                 Assert.Equal(new[] { "Den TV.HIR 1 1 42 3/5/2025 2:20:30 PM" },
                     Sql(Config, "select concat(Filename, ' ', Brand, ' ', Category, ' ', SubmittedBy, ' ', Date) as v from ir_table"));
                 Assert.Equal(File.ReadAllBytes(Ftp + "Submissions/7/Den TV.HIR"), File.ReadAllBytes(Ftp + "IRLibrary/Acme/TV/Den TV.HIR"));
+                // Its local copy has its row's date: the library is up to date.
+                Config.IRLibrary.Load();
                 Assert.True(File.Exists(Config.LocalIRFolder + @"Acme\TV\Den TV.HIR"));
+                Assert.False(Config.IRLibrary.AnyMissingFiles());
 
                 Open(page, grid, "Den Amp.HSR", f => { Press(f, "Reject"); Press(f, "Canel"); });
                 Assert.Empty(Sql(Config, "select Name as v from serial_table"));
