@@ -1,3 +1,6 @@
+// Stand-in for the outside firmware updater control (FirmwareUpdaterDLL, "Joyce Firmware" in
+// CDisplayHandler) that the Firmware page hosts, written from its callers. The repo has no device
+// protocol, so its transfer is a plain one made for the device stand-in stubs/FirmwareDevice.
 using System;
 using System.Drawing;
 using System.IO;
