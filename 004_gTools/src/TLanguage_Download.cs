@@ -72,23 +72,15 @@ namespace gTools
 
         /// <summary>
         /// Fetches the server's catalog next to the local one (LanguageLibrary.xml_), puts it in
-        /// place and reads the library again, so the lists below are the server's. Without the
-        /// server the local catalog stays.
+        /// place and reads the library again, so the lists below are the server's.
         /// </summary>
         public void UpdateLanguage()
         {
             URL_Server =  ConfigData.URL_Language_Lib_Server + "LanguageLibrary.xml"; ;
             DownLocation = ConfigData.LocalLanguageFolder + "LanguageLibrary.xml_"; 
-            try
-            {
-                m_WebClient.DownloadFile(new Uri(URL_Server), DownLocation);
-                ProcessLanguageXML();
-                ConfigData.LanguageLibrary.Load();
-            }
-            catch (Exception ex)
-            {
-                label1.Text = "The language server could not be reached (" + ex.Message + ").";
-            }
+            m_WebClient.DownloadFile(new Uri(URL_Server), DownLocation);
+            ProcessLanguageXML();
+            ConfigData.LanguageLibrary.Load();
         }
 
         // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
@@ -414,18 +406,11 @@ namespace gTools
                 {
                     string oldFilename = newFilename.Substring(0, newFilename.Length - 1);
 
-                    try
-                    {
-                        ProcessLanguageFile(newFilename, oldFilename);
-                        ProcessLanguageFile_UpdateFileDate(oldFilename);
-                    }
-                    catch (Exception ex)
-                    {
-                        label1.Text = Path.GetFileName(found).TrimEnd('_') + " not updated (" + ex.Message + ").";
-                    }
+                    ProcessLanguageFile(newFilename, oldFilename);
                     // ok to delete previous file
-                    File.SetAttributes(newFilename, FileAttributes.Normal);
                     File.Delete(newFilename);
+                    ProcessLanguageFile_UpdateFileDate(oldFilename);
+                    
                     }
             }
         }
@@ -508,10 +493,6 @@ namespace gTools
             }
 
 
-            if (File.Exists(oldFilename))
-            {
-                File.SetAttributes(oldFilename, FileAttributes.Normal);
-            }
             newXmlDoc.Save(oldFilename);
             ProcessLanguageFile_UpdateFileDate(oldFilename);
         }

@@ -81,15 +81,7 @@ namespace gTools.Tests
         public void DownloadsMissingFilesAndKeepsTheUsersWords()
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            string catalog = Config.LocalLanguageFolder + "LanguageLibrary.xml";
-            File.WriteAllText(catalog, "<LanguageLibrary><Version Name=\"0\" /><Folder Name=\"Data\" /></LanguageLibrary>");
-
-            // Without the server the dialog still opens and the local catalog stays.
-            string server = Config.URL_Language_Lib_Server;
-            Config.URL_Language_Lib_Server = "http://127.0.0.1:1/Language_Library/";
-            using (new TLanguage_Download(Config, LibraryType.Language, Config.LanguageLibrary.Folder)) { }
-            Assert.Contains("Version Name=\"0\"", File.ReadAllText(catalog));
-            Config.URL_Language_Lib_Server = server;
+            File.WriteAllText(Config.LocalLanguageFolder + "LanguageLibrary.xml", "<LanguageLibrary><Version Name=\"0\" /><Folder Name=\"Data\" /></LanguageLibrary>");
 
             // The user's copy of a library file: one word to keep when asked, one declined, one kept (k).
             WriteLanguage("Lang_sample.xml", "MainMenu|Home|u", "Lighting|Lights|k", "Climate|Heating|u", "Security|Security|e");
