@@ -49,9 +49,7 @@ namespace gTools
 
             try
             {
-                // An address is taken as it is. Looking it up asks for its name first (a reverse
-                // lookup), which can fail (no name, or the network changing meanwhile) and then
-                // left the fixed address below.
+                // An address is taken as it is, without a lookup.
                 if (System.Net.IPAddress.TryParse(host, out address))
                 {
                     ip = address.ToString();

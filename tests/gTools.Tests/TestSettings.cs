@@ -17,8 +17,8 @@ namespace gTools.Tests
     /// Mono's WinForms ties work to threads: a WinForms timer ticks only on the thread that started
     /// it (and does not start on a thread that has no message queue yet), and every
     /// WindowsFormsSynchronizationContext posts to one control made by the first thread that made a
-    /// control. On xunit's pool threads the BackgroundWorker, WebClient and async completions of a
-    /// test went to an earlier test's idle thread and never ran.
+    /// control. On this one thread the BackgroundWorker, WebClient and async completions of each
+    /// test run.
     /// </summary>
     public class UIThreadFramework : XunitTestFramework
     {
