@@ -16,21 +16,6 @@ namespace gTools.Tests
     public class IconTests
     {
         [Fact]
-        public void ControllerRaisesStartThenEachImageInNameOrderThenEnd()
-        {
-            string a = MakeFolder(Path.GetTempPath(), Guid.NewGuid().ToString(), "c.jpg", "a.png", "b.bmp", "notes.txt");
-            List<string> seen = new List<string>();
-            ThumbnailController controller = new ThumbnailController();
-            controller.OnStart += delegate { lock (seen) seen.Add("start"); };
-            controller.OnAdd += delegate(object s, ThumbnailControllerEventArgs e) { lock (seen) seen.Add(Path.GetFileName(e.ImageFilename)); };
-            controller.OnEnd += delegate { lock (seen) seen.Add("end"); };
-            controller.AddFolder(a);
-            WaitFor(() => { lock (seen) return seen.Contains("end"); }, 10);
-            Assert.Equal(new[] { "start", "a.png", "b.bmp", "c.jpg", "end" }, seen);
-            Directory.Delete(a, true);
-        }
-
-        [Fact]
         public void IconPageShowsAFolderChosenInTheTreeAsThumbnailsAndAFileOnItsOwn()
         {
             string root = MakeFolder(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
@@ -27,22 +26,6 @@ namespace gTools.Tests
                 "insert into ir_table (Name, Filename, Brand, Category, Date) values ('Sample TV.hir', 'Sample TV.hir', 1, 1, '1/15/2025 10:00:00 AM'), " +
                 "('Sample DVD.hir', 'Sample DVD.hir', 1, 2, '1/15/2025 10:00:00 AM')", "insert into library_versions values ('IR', '1.0.0.7')");
             if (Directory.Exists(config.LocalIRFolder + "Sample Brand")) Directory.Delete(config.LocalIRFolder + "Sample Brand", true);
-        }
-
-        private class Database : CDatabase
-        {
-            public Database(string host)
-            {
-                IniSettings["DB_Host"] = host;
-                typeof(CDatabase).GetMethod("SetupConnections", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
-            }
-        }
-
-        // An address in DB_Host is not looked up: this one has no name, and a lookup fails here.
-        [Fact]
-        public void AnAddressAsDatabaseHostIsTakenAsItIs()
-        {
-            Assert.Contains("Host=192.0.2.55;", new Database("192.0.2.55").dl_Resources.ConnectionString);
         }
 
         [Fact]

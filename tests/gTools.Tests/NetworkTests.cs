@@ -35,7 +35,7 @@ namespace gTools.Tests
     [Collection("Test LAN")]
     public class NetworkTests : IDisposable
     {
-        internal static readonly string Lan = Path.Combine(FindRoot(AppDomain.CurrentDomain.BaseDirectory), "stubs", "Controller", "lan.sh");
+        internal static readonly string Lan = RepoFile("stubs/Controller/lan.sh");
 
         public NetworkTests() { Run("bash", Lan + " up here"); }
 
@@ -92,13 +92,6 @@ namespace gTools.Tests
         static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static string FindRoot(string dir)
-        {
-            while (!Directory.Exists(Path.Combine(dir, "stubs", "Controller")))
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            return dir;
         }
 
         internal static string Run(string file, string args)
