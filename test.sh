@@ -13,11 +13,12 @@ xvfb=$!
 trap 'kill $xvfb ${stand_ins:-} 2>/dev/null || true; rm -rf ${stand_in_files:-}' EXIT
 
 # --- Serversoft stand-in (registration server) on 127.0.0.1:5800 in the namespace, with a fresh
-# users file; RegistrationTests point Serversoft.dat at it.
+# users file; Serversoft.dat in the tests' working folder points every test at it.
 serversoft_users=$(mktemp); stand_in_files="${stand_in_files:-} $serversoft_users"
 ip netns exec $ns mono stubs/Serversoft/bin/Debug/net48/Serversoft.exe 5800 stubs/Serversoft/serversoft-data.txt $serversoft_users >/dev/null 2>&1 &
 stand_ins="${stand_ins:-} $!"
 for i in $(seq 50); do ip netns exec $ns bash -c 'echo >/dev/tcp/127.0.0.1/5800' 2>/dev/null && break; sleep 0.2; done
+echo 127.0.0.1:5800 > tests/gTools.Tests/bin/Debug/net48/Serversoft.dat
 # --- end of Serversoft stand-in
 
 # --- Relay stand-in on 127.0.0.1:6176 in the namespace, for the controllers of

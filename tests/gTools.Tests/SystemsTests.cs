@@ -59,7 +59,6 @@ namespace gTools.Tests
             public TestLan()
             {
                 NetworkTests.Run("bash", NetworkTests.Lan + " up here");
-                File.WriteAllText("Serversoft.dat", "127.0.0.1:5800");
                 CHLServer.RelayServer = "127.0.0.1";
                 CHLServer.RelayPort = 6176;
                 foreach (string controller in new[] { "10.77.0.21", "10.77.0.22" })
