@@ -35,8 +35,7 @@ namespace gTools
             TimeSeg.Clear();
             Carrier = 0;
             TotalPulses = 0;
-            // 0xff marks "no repeat point"; the CCF and compression paths overwrite it when a
-            // repeat section is known.
+            // 0xff marks "no repeat point yet"; the CCF and compression paths set it.
             RepeatPoint = 0xff;
         }
 
@@ -303,7 +302,7 @@ namespace gTools
 
         /// <summary>
         /// Finds a repeated block and keeps only the timing pairs before its second occurrence,
-        /// setting RepeatPoint to where the block begins.
+        /// setting RepeatPoint to where the block begins; with no block it is the pair count.
         /// </summary>
         public void CompressCommand()
         {
