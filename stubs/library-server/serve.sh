@@ -49,5 +49,6 @@ if [ "${GTOOLS_LIBRARY:-}" = private ]; then
     URL_Catalog_Lib_Server=$url/Catalog/ URL_Icon_Lib_Server=$url/IconLibrary/ URL_Firmware_Lib_Server=$url/Firmware/ \
     URL_Help_Lib_Server=$url/HelpLibrary/ URL_Language_Lib_Server=$url/Language_Library/ \
     FTP_Location=//127.0.0.1:$ftp_port/supportdocs/ > "$lib/gToolsLibrary/gTools/gTools.ini"
+  cp "$here/../../004_gTools/gTools/Categories.dat" "$lib/gToolsLibrary/gTools/"
 fi
 "$@"

@@ -35,7 +35,7 @@ namespace gTools.Tests
             Config.LocalIRFolder = Root + "IRLibrary\\";
             Config.LocalgToolsFolder = Root + "gTools\\";
             Directory.CreateDirectory(Root + "gTools");
-            File.WriteAllLines(Root + "gTools/Categories.dat", new string[] { "Amplifier", "Cable", "TV" });
+            File.Copy(RepoFile("004_gTools/gTools/Categories.dat"), Root + "gTools/Categories.dat");
             Page = new HIR_Display(Universal, Config);
             Page.Dock = DockStyle.Fill;
             Window.Controls.Add(Page);

@@ -33,7 +33,7 @@ namespace gTools.Tests
             Assert.Equal(0, unanswered);
         }
 
-        /// <summary>A library folder with an empty IR catalog and two categories; all share one data transfer folder.</summary>
+        /// <summary>A library folder with an empty IR catalog and the shipped categories; all share one data transfer folder.</summary>
         private CConfigData Library(string name)
         {
             CConfigData c = new CConfigData(new CListTree());
@@ -45,7 +45,7 @@ namespace gTools.Tests
             c.LocalDataTransferFolder = Temp + "DataTransfer\\";
             Directory.CreateDirectory(c.LocalgToolsFolder);
             Directory.CreateDirectory(c.LocalDataTransferFolder);
-            File.WriteAllLines(c.LocalgToolsFolder + "Categories.dat", new[] { "Cable", "TV" });
+            File.Copy(RepoFile("004_gTools/gTools/Categories.dat"), c.LocalgToolsFolder + "Categories.dat");
             Directory.CreateDirectory(c.LocalIRFolder);
             File.WriteAllText(c.LocalIRFolder + "IRLibrary.xml", "<IRLibrary/>");
             return c;
