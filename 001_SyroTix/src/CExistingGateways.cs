@@ -95,14 +95,22 @@ namespace SyroTix
         {
            tc_Gateways.Nodes.Clear();
             
-            foreach (TGateway g in Gateways )
+            mutex.WaitOne();
+            try
             {
-                Node n = new Node(g.User + "  (" + g.IPAddress + ")");
-                if (sorted)
-                    AddSort(tc_Gateways, n);
-                else
-                    tc_Gateways.Nodes.Add(n);
-            }  
+                foreach (TGateway g in Gateways )
+                {
+                    Node n = new Node(g.User + "  (" + g.IPAddress + ")");
+                    if (sorted)
+                        AddSort(tc_Gateways, n);
+                    else
+                        tc_Gateways.Nodes.Add(n);
+                }
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         private void AddSort(TreeControl tc_Gateways, Node newNode)
@@ -128,10 +136,18 @@ namespace SyroTix
         {
             box.Items.Clear();
 
-            foreach (TGateway g in Gateways)
+            mutex.WaitOne();
+            try
             {
-                if (g.GatewayType != 4 && g.GatewayType != 5 && g.Online)
-                    box.Items.Add(g);
+                foreach (TGateway g in Gateways)
+                {
+                    if (g.GatewayType != 4 && g.GatewayType != 5 && g.Online)
+                        box.Items.Add(g);
+                }
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
             }
         }
     }
