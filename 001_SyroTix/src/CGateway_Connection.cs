@@ -169,8 +169,8 @@ namespace SyroTix
                         GatewayAddress = address.Substring(0, address.IndexOf(':')).Trim();
                         string szPort = address.Substring(address.IndexOf(':') + 1).Trim();
 
-                        // The cast keeps only 16 bits, so ports above 32767 turn negative. For
-                        // example, 40000 becomes -25536.
+                        // The cast keeps only 16 bits, so ports above 32767 turn negative (40000
+                        // becomes -25536); DirectConnect reads the port back as unsigned.
                         GatewayPort = (short)Convert.ToInt32(szPort);
 
                         if (DirectConnect() == false)
@@ -216,7 +216,7 @@ namespace SyroTix
 
         private bool DirectConnect()
         {
-            bool status = _Server.Connect(GatewayAddress, GatewayPort);
+            bool status = _Server.Connect(GatewayAddress, (ushort)GatewayPort);
             if (status == false)
             {
                 return false;
@@ -785,7 +785,7 @@ namespace SyroTix
                     }
                     return DisconectServer(status);
                 }
-                return DisconectServer(false);
+                return DisconectServer(localSystem);
             }
         }
 
@@ -841,18 +841,21 @@ namespace SyroTix
                 request.ContentType = "binary/octet-stream";
                 request.UserAgent = "TelneLor";
                 request.ContentLength = data.Length;
-                Stream requestStream = request.GetRequestStream();
-                requestStream.Write(data, 0, data.Length);
-                requestStream.Close();
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                StreamReader reader = new StreamReader(response.GetResponseStream());
-                string result = reader.ReadToEnd();
-                // Success needs status 200 and a body that does not start with "NotFound".
-                // GetResponse throws for error statuses, and the catch below turns that into
-                // false.
-                if (response.StatusCode == HttpStatusCode.OK && !result.StartsWith("NotFound"))
+                using (Stream requestStream = request.GetRequestStream())
                 {
-                    status = true;
+                    requestStream.Write(data, 0, data.Length);
+                }
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                {
+                    string result = reader.ReadToEnd();
+                    // Success needs status 200 and a body that does not start with "NotFound".
+                    // GetResponse throws for error statuses, and the catch below turns that into
+                    // false.
+                    if (response.StatusCode == HttpStatusCode.OK && !result.StartsWith("NotFound"))
+                    {
+                        status = true;
+                    }
                 }
             }
             catch

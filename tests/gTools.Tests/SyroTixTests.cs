@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using SyroTix;
 using Xunit;
@@ -47,6 +48,24 @@ namespace gTools.Tests
 
             new byte[4].CopyTo(d100, 0);
             Assert.Equal("10.0.0.9", new TGateway(d100, 100, new IPEndPoint(IPAddress.Parse("10.0.0.9"), 444)).IPAddress);
+        }
+
+        [Fact]
+        public void TestConnectionPassesForAnAddressThatAnswersOnAPortAbove32767()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 40000);
+            listener.Start();
+            try
+            {
+                using (CGateway_Connection connection = new CGateway_Connection())
+                {
+                    Assert.True(connection.TestConnection("127.0.0.1:40000", "127.0.0.1:40000", "", false));
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }
