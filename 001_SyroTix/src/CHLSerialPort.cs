@@ -264,6 +264,7 @@ namespace SyroTix
             }
             catch (Exception e)
             {
+                return false;
             }
             return true;
         }
@@ -452,7 +453,8 @@ namespace SyroTix
                 ComPort.Close();
                 ComPort.BaudRate = 9600;
 
-                DataTransferComplete();
+                if (DataTransferComplete != null)
+                    DataTransferComplete();
             }
         }
 
