@@ -90,11 +90,13 @@ namespace SyroTix
         {
             switch (status)
             {
-                // Both a fresh connection and incoming data report Pending. Login_Handler() acts
-                // only in Connecting, so repeated calls after the first step return at once.
+                // Both a fresh connection and incoming data report Pending until the login has
+                // finished. Login_Handler() acts only in Connecting, so repeated calls after the
+                // first step return at once.
                 case ConnectionStates.Connected:
                 case ConnectionStates.RecData:
-                    ReportStatusRequest(ConnectionStates.Pending);
+                    if (LoginState != LoginStates.Connected)
+                        ReportStatusRequest(ConnectionStates.Pending);
                     if (LoginState != LoginStates.Idle && LoginState != LoginStates.Connected )
                         Login_Handler();
                     break;
