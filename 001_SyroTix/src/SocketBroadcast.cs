@@ -74,8 +74,8 @@ namespace SyroTix
         {
             byte[] FinalBytes = null;
 
-            // Available is checked under its own lock before the receive lock, so a datagram taken
-            // by another thread in between leaves ReceiveFrom to block.
+            // Available is checked again under the receive lock, so a datagram taken by another
+            // thread in between does not leave ReceiveFrom to block.
             if (this.Available > 0)
             {
                 int recv;
@@ -87,19 +87,19 @@ namespace SyroTix
                     {
                         // A datagram larger than the buffer throws; it is then treated as nothing
                         // received.
-                        recv = socket.ReceiveFrom(this.receiveBuffer, ref tmpRemote);
+                        recv = socket.Available > 0 ? socket.ReceiveFrom(this.receiveBuffer, ref tmpRemote) : 0;
                     }
                     catch
                     {
                         recv = 0;
                     }
-                }
-                if (recv > 0)
-                {
-                    FinalBytes = new byte[recv];
-                    for (int i = 0; i < recv; i++)
+                    if (recv > 0)
                     {
-                        FinalBytes[i] = this.receiveBuffer[i];
+                        FinalBytes = new byte[recv];
+                        for (int i = 0; i < recv; i++)
+                        {
+                            FinalBytes[i] = this.receiveBuffer[i];
+                        }
                     }
                 }
             }
