@@ -624,7 +624,13 @@ namespace SyroTix
         {
             System.Net.Sockets.Socket remote = (System.Net.Sockets.Socket)iar.AsyncState;
             // Completes the asynchronous send. Its result is not used.
-            int sent = remote.EndSend(iar);
+            try
+            {
+                int sent = remote.EndSend(iar);
+            }
+            catch
+            {
+            }
         }
 
         public void Dispose()
