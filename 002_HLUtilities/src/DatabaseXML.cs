@@ -157,7 +157,7 @@ namespace HLUtilities
             object[] primaryKeyValue = new object[table.PrimaryKey.Length];
             for (int i = 0; i < table.PrimaryKey.Length; i++)
             {
-                primaryKeyValue[i] = rowData[table.PrimaryKey[i]];
+                primaryKeyValue[i] = rowData[table.PrimaryKey[i].ColumnName];
             }
             DataRow dr = table.Rows.Find(primaryKeyValue);
             bool bAdd = (dr == null);
