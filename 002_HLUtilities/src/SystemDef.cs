@@ -170,7 +170,8 @@ namespace HLUtilities
 
         public override int GetHashCode()
         {
-            return Name.GetHashCode() * IP.GetHashCode() * Port.GetHashCode();
+            // Equality may match on MAC or on IP/port, so only a constant hash stays consistent with it
+            return 0;
         }
 
         public static int CompareByName(SystemDef s1, SystemDef s2)
