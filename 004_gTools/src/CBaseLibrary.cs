@@ -1510,8 +1510,8 @@ namespace gTools
         }
 
         /// <summary>
-        /// activePath must have exactly four parts: root node, brand, category and file. The root
-        /// part is ignored. Any exception is swallowed.
+        /// activePath must have exactly four parts: root node, brand, category and file, with
+        /// category before brand in sort mode. The root part is ignored. Any exception is swallowed.
         /// </summary>
         public void ExportCommand(string activePath, bool sortMode, DisplayType type)
         {
@@ -1530,19 +1530,26 @@ namespace gTools
                 switch (tokens.Length)
                 {
                     case 4:
-                        brand = this.GetFolder(this.Folder, tokens[1]);
+                        brand = this.GetFolder(this.Folder, tokens[1], false);
                         if (brand == null)
                         {
                             MessageBox.Show("Selection Error 2", "Selection Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                             break;
                         }
-                        category = this.GetFolder(brand, tokens[2]);
+                        category = this.GetFolder(brand, tokens[2], false);
                         if (category == null)
                         {
                             MessageBox.Show("Selection Error 3", "Selection Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                             break;
                         }
-                        filer = this.GetFile(category, tokens[3]);
+                        foreach (CFile lFile in category.Files)
+                        {
+                            if (lFile.Name == tokens[3])
+                            {
+                                filer = lFile;
+                                break;
+                            }
+                        }
                         if (filer == null)
                         {
                             MessageBox.Show("Selection Error 4", "Selection Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -1672,7 +1679,7 @@ namespace gTools
                 string[] tokens = activePath.Split('\\');
                 if (tokens.Length > 2)
                 {
-                    activePath = destination + tokens[2] + "\\" + tokens[1] + "\\";
+                    activePath = destination + "\\" + tokens[2] + "\\" + tokens[1] + "\\";
                 }
                 else
                 {
