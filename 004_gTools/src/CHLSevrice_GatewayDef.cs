@@ -202,7 +202,7 @@ namespace gTools
                 msgA.GetWORD( ref wordval );
                 // In this layout the expiry goes to ExpirationDate, not to
                 // DiscoverySubscriptionExpirationCol as in Parse.
-                newGW.ExpirationDate = ParseTime(msgA);
+                newGW.ExpirationDate = ParseTimeFull(msgA);
                 // The active flag byte is read only to move past it.
                 msgA.GetBYTE( ref byteval );
                 newGW.LastPostDateTimeCol = ParseTime(msgA);
