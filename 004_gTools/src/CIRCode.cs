@@ -203,7 +203,12 @@ namespace gTools
         public ushort NRepeat
         {
             get { return m_wNRepeat; }
-            set { m_wNRepeat = value; }
+            set
+            {
+                m_wNRepeat = value;
+                m_pWaveForm0.TransmitRepeatCount = value;
+                m_pWaveForm1.TransmitRepeatCount = value;
+            }
         }
 
         public CWaveForm WaveForm0
