@@ -55,6 +55,12 @@ namespace gTools
 
         void bw_TransmitWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error == null && e.Result is bool && !(bool)e.Result)
+            {
+                CIRDisplay_Test_Fail fail = new CIRDisplay_Test_Fail();
+                // A modal dialog is shown on completion when no learner is found.
+                fail.ShowDialog();
+            }
         }
 
         void bw_TransmitWorker_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
@@ -112,9 +118,8 @@ namespace gTools
             }
             else
             {
-                CIRDisplay_Test_Fail fail = new CIRDisplay_Test_Fail();
-                // A modal dialog is shown from the worker thread when no learner is found.
-                fail.ShowDialog();
+                // No learner found; the completion handler reports it.
+                e.Result = false;
             }            
         }
     }

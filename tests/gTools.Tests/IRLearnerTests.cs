@@ -198,10 +198,17 @@ namespace gTools.Tests
                     Assert.Contains("IRL2 not found", Find<Label>(Find<CIRCapture>(Page, "uc_IRCapture"), "label3").Text);
                     Assert.Equal(ccf, Find<CIRDisplay_Command>(Page, "uc_WaveForm0").GetWaveForm().CCF);
 
-                    // The notice comes from the transmit worker's thread.
+                    // The notice is shown modally on the UI thread when the worker ends; a timer closes it.
                     Form fail = null;
-                    Transmit(() => (fail = Application.OpenForms.OfType<CIRDisplay_Test_Fail>().FirstOrDefault()) != null && fail.Visible
-                        && (bool)fail.Invoke(new Func<bool>(() => { fail.Close(); return true; })));
+                    System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 100 };
+                    close.Tick += (s, e) =>
+                    {
+                        Form shown = Application.OpenForms.OfType<CIRDisplay_Test_Fail>().FirstOrDefault(f => f.Visible);
+                        if (shown != null) { fail = shown; close.Stop(); shown.Close(); }
+                    };
+                    close.Start();
+                    Transmit(() => fail != null);
+                    close.Dispose();
                     Assert.Equal("Learner Not Found", fail.Text);
                 });
             }
