@@ -73,8 +73,8 @@ namespace gTools
             CategoryTable.Clear();
             IRTable.Clear();
 
-            // Any failure while reading the store or writing the file is swallowed; the reload
-            // below then reports a corrupt index if the file is unreadable.
+            // Any failure while reading the store or writing the file is reported to the user; the
+            // reload below then reports a corrupt index if the file is unreadable.
             try
             {
                 // This document is never saved; the one written to disk is built in
@@ -97,8 +97,9 @@ namespace gTools
 
                 DownloadLibrary_Process();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("Unable to download the IR Library.\r\r" + ex.Message, "Error Detected", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             // Tables are cleared and the store closed whether or not the download succeeded.
