@@ -1289,6 +1289,7 @@ namespace gTools
         private void SortByModel(TreeControl tc_Tree)
         {
             tc_Tree.Nodes.Clear();
+            foreach (CDocument doc in Documents) { doc.Filtered = false; }
 
             // The join to Products drops documents whose ProductID has no product.
             var productGroups = from doc in ((from allDoc in Documents 
@@ -1324,8 +1325,8 @@ namespace gTools
 
         /// <summary>
         /// Category, then model, then document type. Only documents left unfiltered by
-        /// SetDocFilters are grouped, but GetCategories then adds every document for that product
-        /// and category, filtered or not.
+        /// SetDocFilters are grouped, and GetCategories then adds only those unfiltered documents
+        /// for that product and category.
         /// </summary>
         private void SortByProductType(TreeControl tc_Tree)
         {
@@ -1440,14 +1441,14 @@ namespace gTools
         {
             #region Sort Documents
             var docCategoryGroups = from allDoc in Documents
-                                    where allDoc.ProductID == product && allDoc.ProdCategory == productCat && allDoc.Filename.ToLower().EndsWith(".pdf")
+                                    where allDoc.ProductID == product && allDoc.ProdCategory == productCat && allDoc.Filename.ToLower().EndsWith(".pdf") && allDoc.Filtered == false
                                     orderby allDoc.DocType
                                     group allDoc by allDoc.DocType into g
                                     select new
                                     {
                                         key = g.Key,
                                         subGroupDoc = from doc in Documents
-                                                      where doc.ProductID == product && doc.ProdCategory == productCat && doc.Filename.ToLower().EndsWith(".pdf")
+                                                      where doc.ProductID == product && doc.ProdCategory == productCat && doc.Filename.ToLower().EndsWith(".pdf") && doc.Filtered == false
                                                       select new { doc.Name, doc.Filename, doc.Image, doc.DocType, doc }
                                     };
 

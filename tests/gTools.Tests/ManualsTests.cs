@@ -119,6 +119,13 @@ namespace gTools.Tests
             Tree.SetBitmaps();
             Assert.Equal(new[] { "Installation Guide", "Owners Manual", "Quick Start Guide" }, Texts(filter.Nodes));
             Assert.Equal(new[] { "Receiver", "Touch Panels" }, Texts(Tree.tc_Tree.Nodes));
+
+            // A model with a shown and a hidden type lists only the shown type's documents.
+            Sql(Config, "insert into docdata (relprod1, subdate, filetype, link2file, filename) values (1, '1/15/2025 10:00:00 AM', 'Installation Guide', 'st100i.pdf', 'ST-100 Install')");
+            Config.ManualLibrary.DownloadLibrary();
+            Tree.SetBitmaps();
+            Node tv = Tree.tc_Tree.Nodes.Cast<Node>().Single(n => n.Text == "TV");
+            Assert.Equal(new[] { "ST-100 Install" }, Texts(tv.Nodes.Cast<Node>().Single(n => n.Text == "ST-100").Nodes));
         }
 
         [Fact]
