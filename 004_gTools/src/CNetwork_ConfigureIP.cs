@@ -238,7 +238,7 @@ namespace gTools
 
             foreach (Node node in this.tc_NetworkNodes.Nodes)
             {
-                if (node.Text == this.tb_IPAddress.Text)
+                if (node.Text == this.tb_IPAddress.Text || node.Text.StartsWith(this.tb_IPAddress.Text + "  ("))
                 {
                     return true;
                 }
@@ -729,11 +729,13 @@ namespace gTools
                             break;
                     }
                     // The baud rate is stored little-endian, e.g. 57600 = 0xE100 gives [0x62]=0x00
-                    // and [0x63]=0xE1. An empty Text makes Convert.ToInt32 throw, and nothing is
-                    // sent.
-                    int num3 = Convert.ToInt32(this.cb_BaudRate.Text);
-                    databytes[0x62] = (byte)(num3 & 0xff);
-                    databytes[0x63] = (byte)((num3 / 0x100) & 0xff);
+                    // and [0x63]=0xE1. An empty Text leaves the encoded baud bytes as they are.
+                    if (this.cb_BaudRate.Text.Length > 0)
+                    {
+                        int num3 = Convert.ToInt32(this.cb_BaudRate.Text);
+                        databytes[0x62] = (byte)(num3 & 0xff);
+                        databytes[0x63] = (byte)((num3 / 0x100) & 0xff);
+                    }
                 }
                 this.socket.Send(databytes);
                 // This blocks the calling thread for one second before the dialog closes.
