@@ -97,8 +97,8 @@ namespace gTools
 
         private void DisplayMessage(TGateway gateway)
         {
-            // Addresses containing "0.0.0" are never listed.
-            if (gateway.IPAddress.Contains("0.0.0"))
+            // Addresses starting with "0.0.0" are never listed.
+            if (gateway.IPAddress.StartsWith("0.0.0"))
                 return;
 
             try
@@ -130,7 +130,7 @@ namespace gTools
 
         private void UpdateMessage(TGateway gateway)
         {
-            if (gateway.IPAddress.Contains("0.0.0"))
+            if (gateway.IPAddress.StartsWith("0.0.0"))
                 return;
             try
             {
