@@ -145,7 +145,7 @@ namespace gTools
                 m_Codes.Add(cmd);
             }
 
-            return false;
+            return true;
         }
 
         public bool Write()
@@ -182,7 +182,8 @@ namespace gTools
             {
                 // Every command is written with the device schema, so changing Schema changes
                 // which fields are stored.
-                command.Write(file, m_iSchema);
+                if (command.Write(file, m_iSchema) == false)
+                    return false;
             }
             file.Close();
             return true;
