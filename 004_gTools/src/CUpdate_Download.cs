@@ -204,6 +204,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else if (filename == "IRLibrary.xml")
                     {
@@ -216,6 +218,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else if (filename == "FirmwareLibrary.xml")
                     {
@@ -228,6 +232,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else if (filename == "LanguageLibrary.xml")
                     {
@@ -240,6 +246,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else if (filename == "SerialLibrary.xml")
                     {
@@ -252,6 +260,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else if (filename == "HelpLibrary.xml")
                     {
@@ -264,6 +274,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else if (filename == "IconLibrary.xml")
                     {
@@ -276,6 +288,8 @@ namespace gTools
 
                         if (AutoMode == true)
                             Close();
+                        else
+                            StartTransfer();
                     }
                     else
                     {
@@ -305,6 +319,8 @@ namespace gTools
                         }
                     }
                 }
+                else if (AutoMode)
+                    Close();
             }
             catch
             { }
@@ -338,7 +354,7 @@ namespace gTools
                     FileInfo info = new FileInfo(filename);
 
                     // An empty file counts as failed, the same as a missing one.
-                    if (info.Exists == false || info.Length < 1)
+                    if (e.Error != null || info.Exists == false || info.Length < 1)
                     {
                         SelectedNode.Text = "(Failed) " + TransferFilename;
                     }

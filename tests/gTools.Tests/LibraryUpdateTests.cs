@@ -26,6 +26,7 @@ namespace gTools.Tests
                 "insert into ir_table (Name, Filename, Brand, Category, Date) values ('Sample TV.hir', 'Sample TV.hir', 1, 1, '1/15/2025 10:00:00 AM'), " +
                 "('Sample DVD.hir', 'Sample DVD.hir', 1, 2, '1/15/2025 10:00:00 AM')", "insert into library_versions values ('IR', '1.0.0.7')");
             if (Directory.Exists(config.LocalIRFolder + "Sample Brand")) Directory.Delete(config.LocalIRFolder + "Sample Brand", true);
+            File.Delete(config.LocalIRFolder + "IRLibrary.xml");
         }
 
         [Fact]
@@ -71,6 +72,28 @@ namespace gTools.Tests
             Assert.False(config.IRLibrary.AnyMissingFiles());
             Assert.Equal(0, config.IRLibrary.Folder.Folders.Single().Folders[0].Files.Single().Image);
             Assert.Equal(new DateTime(2025, 1, 15, 10, 0, 0), File.GetLastWriteTime(config.LocalIRFolder + @"Sample Brand\TV\Sample TV.hir"));
+        }
+
+        [Fact]
+        public void FilesCheckedAfterACatalogEntryAreDownloadedToo()
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            config.CheckLibraryStatus2();
+            config.DownloadLibraryXMLFiles();
+            Node library = new Node("IR Library") { Tag = DisplayType.IR };
+            library.Nodes.Add(new Node("IRLibrary.xml") { Tag = "", Checked = true });
+            config.IRLibrary.DisplayMissingFiles(library);
+            using (CUpdate_Download download = new CUpdate_Download(config, library, false, false))
+            {
+                // The dialog closes itself after the last file; the guard closes it if none is fetched.
+                System.Windows.Forms.Timer guard = new System.Windows.Forms.Timer { Interval = 20000 };
+                guard.Tick += delegate { guard.Stop(); download.Close(); };
+                guard.Start();
+                download.ShowDialog();
+                guard.Dispose();
+            }
+            config.IRLibrary.Load();
+            Assert.False(config.IRLibrary.AnyMissingFiles());
         }
 
         [Fact]
