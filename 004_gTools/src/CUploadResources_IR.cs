@@ -217,7 +217,8 @@ namespace gTools
 
 				// The file transfer starts only after the library record is accepted, so a
 				// rejected post uploads nothing.
-				if (ConfigData.PostFile_Firmware(tb_FileName.Text,tb_Brand.Tag.ToString(),tb_Date.Text,tb_Brand.Text,visible))
+				if (tb_Brand.Tag != null && tc_Brands.SelectedNode != null && tc_Brands.SelectedNode.Text == tb_Brand.Text &&
+					ConfigData.PostFile_Firmware(tb_FileName.Text,tb_Brand.Tag.ToString(),tb_Date.Text,tb_Brand.Text,visible))
 				{
 					CFTP_Tansfer FTP = new CFTP_Tansfer();
 					FTP.Filename = tb_FileName.Text;
@@ -257,7 +258,8 @@ namespace gTools
 			{
 				// Serial posts the brand and category Tags, while Post_IR posts their display
 				// text.
-				if (ConfigData.PostFile2_Serial(tb_FileName.Text,tb_Brand.Tag.ToString(),tb_Category.Tag.ToString(),tb_Date.Text,1,"0",tb_Path.Text))
+				if (tb_Brand.Tag != null && tc_Brands.SelectedNode != null && tc_Brands.SelectedNode.Text == tb_Brand.Text &&
+					ConfigData.PostFile2_Serial(tb_FileName.Text,tb_Brand.Tag.ToString(),tb_Category.Tag.ToString(),tb_Date.Text,1,"0",tb_Path.Text))
 				{ 
 					ConfigData.SerialLibrary.AddNewfile2(tb_Brand.Text + @"\" + tb_Category.Text + @"\" + tb_FileName.Text);
 				}

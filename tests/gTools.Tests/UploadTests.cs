@@ -172,5 +172,27 @@ namespace gTools.Tests
             Assert.False(File.Exists(local));
             Assert.Equal(new[] { "1.0.0.5" }, Sql(Config, "select Version as v from library_versions where Library = 'IR'"));
         }
+
+        [Fact]
+        public void ASerialBrandTypedOverThePickedOneIsNotPosted()
+        {
+            MakeFile("Den Amp.HSR", "den amp");
+            using (CUploadResources_IR page = new CUploadResources_IR(Config, DisplayType.Serial))
+            {
+                page.Show();
+                Find<TreeControl>(page, "tc_Categories").Nodes.Cast<Node>().Single(n => n.Text == "Receiver").Select();
+                Find<TextBox>(page, "tb_FileName").Text = "Den Amp.HSR";
+                Find<TextBox>(page, "tb_Path").Text = Source.TrimEnd('/');
+                Find<TextBox>(page, "tb_Date").Text = Time.ToString();
+                // The brand box is editable, but only a picked brand carries the ID that is posted.
+                Find<TreeControl>(page, "tc_Brands").Nodes.Cast<Node>().Single(n => n.Text == "Sample Brand").Select();
+                Find<TextBox>(page, "tb_Brand").Text = "Acme";
+                Press(page, "Post");
+                Assert.Empty(Sql(Config, "select Name as v from serial_table where Name = 'Den Amp.HSR'"));
+                Find<TextBox>(page, "tb_Brand").Text = "Sample Brand";
+                Press(page, "Post");
+            }
+            Assert.Equal("den amp", File.ReadAllText(Ftp + "SerialLibrary/Sample Brand/Receiver/Den Amp.HSR"));
+        }
     }
 }
