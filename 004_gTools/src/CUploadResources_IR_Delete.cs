@@ -60,7 +60,7 @@ namespace gTools
                             {
                                 Node mfgNode = tc_Tree.SelectedNode.Parent;
                                 Node typeNode = mfgNode.Parent;
-                                string s = @"IR Library\" + typeNode.Text + @"\" + mfgNode.Text + @"\" + tc_Tree.SelectedNode.Text;
+                                string s = @"Serial Library\" + typeNode.Text + @"\" + mfgNode.Text + @"\" + tc_Tree.SelectedNode.Text;
                                 ConfigData.SerialLibrary.DeleteFile(s, true);
                                 this.DialogResult = DialogResult.OK;
                             }
