@@ -263,7 +263,9 @@ namespace gTools
 
         private void bt_GetFile_Click(object sender, EventArgs e)
         {
+            string cwd = Directory.GetCurrentDirectory();
             string path = SelectFile();
+            Directory.SetCurrentDirectory(cwd);
 
             if (path == null || path == "")
                 return;
