@@ -307,11 +307,11 @@ namespace gTools
                     if (prop.Value.ToString() == "4")      //Entering suspend
                     {
                         StopPowerEvents();
-                        Close();
+                        BeginInvoke(new MethodInvoker(Close));
                     }
                     if (prop.Value.ToString() == "7")     //Resume from suspend
                     {
-                        Close();
+                        BeginInvoke(new MethodInvoker(Close));
                     }
                     // Codes found in powerValues are logged by name, and any other value is logged
                     // as raw text.
