@@ -843,7 +843,7 @@ namespace gTools
                 // on the UI thread). Display_Handler marshals the text to the UI thread.
                 char[] data = new char[sp_TestSerialPort.BytesToRead];
 
-                sp_TestSerialPort.Read(data, 0, sp_TestSerialPort.BytesToRead);
+                sp_TestSerialPort.Read(data, 0, data.Length);
 
                 String message = new String(data);
                 Display_Handler(message, false);
@@ -1405,7 +1405,7 @@ namespace gTools
                     // ClipBoradString field, not the system clipboard. ShortcutsEnabled is off, so
                     // Ctrl+C and Ctrl+V arrive only through KeyUp.
                     int ci = tb_ASCII_Command.Text.LastIndexOf('<', tb_ASCII_Command.SelectionStart);
-                    int cl = tb_ASCII_Command.Text.IndexOf('>', tb_ASCII_Command.SelectionStart);
+                    int cl = tb_ASCII_Command.Text.IndexOf('>', Math.Max(ci, 0));
 
                     if (ci > -1 &&
                     tb_ASCII_Command.SelectionStart > ci &&
@@ -1461,7 +1461,7 @@ namespace gTools
                 try
                 {
                     int ci = tb_ASCII_Command.Text.LastIndexOf('<', tb_ASCII_Command.SelectionStart);
-                    int cl = tb_ASCII_Command.Text.IndexOf('>', tb_ASCII_Command.SelectionStart);
+                    int cl = tb_ASCII_Command.Text.IndexOf('>', Math.Max(ci, 0));
 
                     if (ci > -1 &&
                         tb_ASCII_Command.SelectionStart > ci &&
@@ -1579,10 +1579,12 @@ namespace gTools
                         if (tb_Hex_Command.SelectionStart > 0)
                         {
                             tb_Hex_Command.SelectionStart -= 1;
+                            SkipStart();
 
                             int backup = tb_Hex_Command.SelectionStart;
-                            // Removes three characters starting one place left of the caret. A
-                            // removal that runs past the end throws and is ignored.
+                            // Removes the three-character group holding the position one place
+                            // left of the caret. A removal that runs past the end throws and is
+                            // ignored.
                             tb_Hex_Command.Text = tb_Hex_Command.Text.Remove(tb_Hex_Command.SelectionStart, 3);
                             tb_Hex_Command.SelectionStart = backup;
                         }
@@ -1647,7 +1649,7 @@ namespace gTools
                 e.SuppressKeyPress = true;
                 e.Handled = true;
             }
-            else if (IsHEX((char)e.KeyValue))
+            else if (IsHEX(KeyToHexChar(e)))
             {
                 tb_Hex_Command.SelectionLength = 0;
 
@@ -1684,7 +1686,7 @@ namespace gTools
                     {
                         // For letter keys KeyValue is the upper-case character code, so hex
                         // letters are stored in upper case.
-                        char upKey = (char)e.KeyValue;
+                        char upKey = KeyToHexChar(e);
                         tb_Hex_Command.Text = tb_Hex_Command.Text.Remove(pos, 1);
                         tb_Hex_Command.Text = tb_Hex_Command.Text.Insert(pos, upKey.ToString());
 
@@ -1944,6 +1946,17 @@ namespace gTools
             return false;
         }
 
+        private char KeyToHexChar(KeyEventArgs e)
+        {
+            // Numeric keypad keys map to their digits.
+            if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
+            {
+                return (char)('0' + (e.KeyCode - Keys.NumPad0));
+            }
+
+            return (char)e.KeyValue;
+        }
+
         private void SpecialChar_HEX()
         {
             SkipBlank(false);
@@ -1970,6 +1983,8 @@ namespace gTools
                     tb_Hex_Command.Text += dialog.NewByteHex + " ";
                     tb_Hex_Command.SelectionStart = startSelection + 3;
                 }
+
+                UpdateASCII();
 
                 ProcessingCommand = false;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -59,6 +60,27 @@ namespace gTools.Tests
                 Assert.True(read.Read(file));
                 Assert.Equal(Encoding.ASCII.GetBytes("PWR ON\r\n"), read.Codes.Single().Data);
                 Assert.Equal(new CUniversalCommands().GetCommand(function.Text), read.Codes[0].Function);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void HexBoxBackspaceRemovesTheLastByteAndKeypadKeysTypeDigits()
+        {
+            string file = NewHsr("Power", "PWR");
+            using (Form form = new Form())
+            {
+                HSR_Display display = Show(form, file);
+                TextBox ascii = Find<TextBox>(display, "tb_ASCII_Command"), hex = Find<TextBox>(display, "tb_Hex_Command");
+                Find<Button>(display, "bt_EditEnable").PerformClick();
+                MethodInfo keyDown = typeof(HSR_Display).GetMethod("tb_Hex_Command_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                hex.SelectionStart = hex.Text.Length;
+                foreach (Keys key in new[] { Keys.Back, Keys.NumPad4, Keys.NumPad1 })
+                {
+                    keyDown.Invoke(display, new object[] { hex, new KeyEventArgs(key) });
+                }
+                Assert.Equal("50 57 41 ", hex.Text);
+                Assert.Equal("PWA", ascii.Text);
             }
             File.Delete(file);
         }
