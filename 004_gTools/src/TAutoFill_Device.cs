@@ -25,17 +25,19 @@ namespace gTools
         {
             Commands.Clear();
             if (File.Exists(filename) == false) { return; }
-            FileStream F = new FileStream(filename, FileMode.Open, FileAccess.Read);
-            StreamReader SR = new StreamReader(F, Encoding.Default);
-            SR.BaseStream.Seek(0, SeekOrigin.Begin);
-            string s;
-            while ((s = SR.ReadLine()) != null)
+            using (FileStream F = new FileStream(filename, FileMode.Open, FileAccess.Read))
+            using (StreamReader SR = new StreamReader(F, Encoding.Default))
             {
-                if (s.StartsWith("<") && s.EndsWith(">"))
+                SR.BaseStream.Seek(0, SeekOrigin.Begin);
+                string s;
+                while ((s = SR.ReadLine()) != null)
                 {
-                    TAutoFill_Command acmd = new TAutoFill_Command();
-                    acmd.Name = s.Substring(1, s.Length - 2);
-                    Commands.Add(acmd);
+                    if (s.StartsWith("<") && s.EndsWith(">"))
+                    {
+                        TAutoFill_Command acmd = new TAutoFill_Command();
+                        acmd.Name = s.Substring(1, s.Length - 2);
+                        Commands.Add(acmd);
+                    }
                 }
             }
 
