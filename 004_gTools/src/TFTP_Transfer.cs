@@ -259,6 +259,9 @@ namespace gTools
         private void TransferWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Runs on the thread that called RunWorkerAsync, so UploadCompleteEvent fires there.
+            if (e.Error != null)
+                TransferResult = false;
+
             if (TransferResult)
                 DisplayStatus("End transfer - pass");
             else
