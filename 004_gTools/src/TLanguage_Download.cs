@@ -72,13 +72,21 @@ namespace gTools
 
         /// <summary>
         /// Fetches the server's catalog next to the local one (LanguageLibrary.xml_), puts it in
-        /// place and reads the library again, so the lists below are the server's.
+        /// place and reads the library again, so the lists below are the server's. When the server
+        /// cannot be reached, the local catalog is read again as it is.
         /// </summary>
         public void UpdateLanguage()
         {
             URL_Server =  ConfigData.URL_Language_Lib_Server + "LanguageLibrary.xml"; ;
             DownLocation = ConfigData.LocalLanguageFolder + "LanguageLibrary.xml_"; 
-            m_WebClient.DownloadFile(new Uri(URL_Server), DownLocation);
+            try
+            {
+                m_WebClient.DownloadFile(new Uri(URL_Server), DownLocation);
+            }
+            catch
+            {
+
+            }
             ProcessLanguageXML();
             ConfigData.LanguageLibrary.Load();
         }
@@ -170,6 +178,7 @@ namespace gTools
 
         private void Completed(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            bool cancelled = TransferCancelRequest || e.Cancelled;
             if (SelectedNode != null)
             {
             
@@ -227,7 +236,7 @@ namespace gTools
             }
             // Load next file
 
-                String next = GetNextPDF();
+                String next = cancelled ? null : GetNextPDF();
                 if (next != null)
                 {
                     SelectedNode.Text = "(Transferring) " + TransferFilename;

@@ -123,5 +123,16 @@ namespace gTools.Tests
             Assert.Empty(Config.LanguageLibrary.OutOfDateFiles);
             Assert.Equal(new DateTime(2025, 1, 15, 10, 0, 0), File.GetLastWriteTime(Data + "Lang_sample.xml"));
         }
+
+        [Fact]
+        public void OpensWithTheLocalCatalogWhenTheServerCannotBeReached()
+        {
+            File.WriteAllText(Config.LocalLanguageFolder + "LanguageLibrary.xml", "<LanguageLibrary><Version Name=\"0\" /><Folder Name=\"Data\" /></LanguageLibrary>");
+            Config.URL_Language_Lib_Server = "http://127.0.0.1:1/";
+            using (TLanguage_Download download = new TLanguage_Download(Config, LibraryType.Language, Config.LanguageLibrary.Folder))
+            {
+                Assert.Equal("0", Config.GetLocalLibraryVersion(LibraryType.Language));
+            }
+        }
     }
 }
