@@ -91,8 +91,8 @@ namespace gTools
                 // The brand box is editable, so this may show a brand that is not in the list.
                 cb_Brands.Text = FullPath[1];
             }
-            else {
-                // This throws if no brand other than IRLibrary.xml was passed in.
+            else if (cb_Brands.Items.Count > 0) {
+                // With no brand other than IRLibrary.xml the box starts empty for typing.
                 cb_Brands.SelectedIndex = 0;
             }
         }
