@@ -37,6 +37,8 @@ namespace gTools
                 foreach (byte b in from.Data)
                     Data[pos++] = b;
             }
+            else
+                Data = null;
         }
     }
 }
