@@ -308,6 +308,7 @@ namespace gTools
 
         private void button3_Click(object sender, EventArgs e)
         {
+            UpdateSerialCode();
             DialogResult = DialogResult.OK;
         }
 
@@ -328,6 +329,7 @@ namespace gTools
                 if (ValueViewer.SelectedRows != null)
                 {
                     FirstOne = true;
+                    UpdateSerialCode();
                     foreach (DataGridViewRow r in ValueViewer.SelectedRows)
                     {
                         var index = (int)r.Cells["Index"].Value;
@@ -352,6 +354,7 @@ namespace gTools
                 if (ValueViewer.SelectedRows != null)
                 {
                     FirstOne = true;
+                    UpdateSerialCode();
                     foreach (DataGridViewRow r in ValueViewer.SelectedRows)
                     {
                         var index = (int)r.Cells["Index"].Value;
@@ -375,6 +378,7 @@ namespace gTools
                 if (ValueViewer.SelectedRows != null)
                 {
                     FirstOne = true;
+                    UpdateSerialCode();
                     foreach (DataGridViewRow r in ValueViewer.SelectedRows)
                     {
                         var index = (int)r.Cells["Index"].Value;
@@ -398,6 +402,7 @@ namespace gTools
                 if (ValueViewer.SelectedRows != null)
                 {
                     FirstOne = true;
+                    UpdateSerialCode();
                     foreach (DataGridViewRow r in ValueViewer.SelectedRows)
                     {
                         var index = (int)r.Cells["Index"].Value;
