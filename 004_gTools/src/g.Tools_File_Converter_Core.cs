@@ -429,6 +429,8 @@ namespace gTools
 			{
 				string[] strarr;
 				strarr = ipAddress.Split('.');
+				if (strarr.Length < 4)
+					return ipAddress;
 				for (int i=0; i<strarr.Length; i++)
 				{
 					strarr[i] = strarr[i].PadLeft(3, ' ');
@@ -577,6 +579,8 @@ namespace gTools
 				// Works on the raw field, so a stored ":port" suffix stays inside the last part
 				// and is padded along with it.
 				strarr = extAddr.Split('.');
+				if (strarr.Length < 4)
+					return extAddr;
 				for (int i=0; i<strarr.Length; i++)
 				{
 					strarr[i] = strarr[i].PadLeft(3, ' ');
