@@ -39,6 +39,8 @@ namespace SyroTix
 			get 
 			{
                 string[] ips = ipAddress.Split('.');
+                if (ips.Length < 4)
+                    return ipAddress;
                 for (int i = 0; i < ips.Length; i++)
                     ips[i] = ips[i].PadLeft(3, ' ');
 
