@@ -182,11 +182,11 @@ namespace gTools
 				file.Close();
 				return false;
 			}
-			// The result of each code's Write is not checked, so once the header has been written
-			// this method returns true whatever the codes do.
+			// A code that fails to write has closed the file, and the whole write fails.
 			foreach (CIRCode code in m_Codes)
 			{
-				code.Write(file);
+				if (code.Write(file) == false)
+					return false;
 			}
 			file.Close();
 
