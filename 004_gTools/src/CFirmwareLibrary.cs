@@ -75,7 +75,10 @@ namespace gTools
 			
 				this.DownloadLibrary_Process();
 			}
-			catch {}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Unable to download the Firmware Library.\r\r" + ex.Message, "Error Detected", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 
 			ClearTables();
 			ConfigData.Resources_Close();

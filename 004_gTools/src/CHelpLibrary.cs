@@ -55,11 +55,12 @@ namespace gTools
                 Get_HelpTable();
                 DownloadLibrary_Process();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("Unable to download the Help Library.\r\r" + ex.Message, "Error Detected", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // This cleanup runs whether or not the download failed, because the empty catch
-            // swallows any error; Load then rereads whatever index file is on disk.
+            // This cleanup runs whether or not the download failed; Load then rereads whatever
+            // index file is on disk.
             ClearTables();
             ConfigData.Resources_Close();
             this.Load();

@@ -68,8 +68,10 @@ namespace gTools
                 // from LanguageTable.
                 DownloadLibrary_Process();
             }
-            catch
-            {}
+            catch (Exception ex)
+            {
+                MessageBox.Show("Unable to download the Language Library.\r\r" + ex.Message, "Error Detected", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
             // Resources are closed and the library is reloaded whether or not the download step
             // throws.

@@ -1491,8 +1491,8 @@ namespace gTools
         // First Table: g_Categories (Stores companies and sub-categories: To create database objects
         public void DownloadLibrary()
         {
-            // Rebuilds Catalog.xml from the database and then reloads. Any failure is swallowed,
-            // so the old file stays and no error is shown.
+            // Rebuilds Catalog.xml from the database and then reloads. On a failure the old file
+            // stays and the error is shown.
             try
             {
                 XmlDocument xmlDoc = new XmlDocument();
@@ -1521,7 +1521,10 @@ namespace gTools
 
                 this.Load();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Unable to download the Manual Library.\r\r" + ex.Message, "Error Detected", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             ConfigData.dl_Connection.Close();
         }
         private void DownloadLibrary_Categories(XmlDocument xmlDoc, XmlNode rootEntry)
