@@ -133,8 +133,8 @@ namespace HLUtilities
 
             // Receive a response.
             // Wait until reply arrives and then process it.
+            short shSenderID = 0;
             short shMessageID = 0;
-            short shMessageLength = 0;
 
             // If cancel is hit, we will return with msgA = null
             DateTime dtStart = DateTime.Now;
@@ -160,13 +160,13 @@ namespace HLUtilities
                 }
 
                 // Wait for the message; normally ~5sec
-                byte[] msgSocket = socket.WaitReceiveMessageHLM(out shMessageID, out shMessageLength, COMMUNICATION_TIMEOUT_SEC);
+                byte[] msgSocket = socket.WaitReceiveMessageHLM(out shSenderID, out shMessageID, COMMUNICATION_TIMEOUT_SEC);
 
                 if (msgSocket != null)
                 {
 
                     // Unpack a message from a received bytearray.
-                    msgA = MessageFactoryUnpack(shMessageLength, msgSocket);
+                    msgA = MessageFactoryUnpack(shMessageID, msgSocket);
                 }
             }
 
