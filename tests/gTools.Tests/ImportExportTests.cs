@@ -11,7 +11,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// Import and export of user files (J7) between library folders of the tests' own. The dialogs,
+    /// Import and export of user files between library folders of the tests' own. The dialogs,
     /// Mono's file dialogs among them, are answered from a timer by their titles, as a user would.
     /// </summary>
     [Collection("UI")]

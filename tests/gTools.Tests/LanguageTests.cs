@@ -12,7 +12,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// The language editor and language download (J8) in the private library folder test.sh gives,
+    /// The language editor and language download in the private library folder test.sh gives,
     /// against the HTTP stand-in over stubs/library-server/files/Language_Library.
     /// </summary>
     [Collection("UI")]

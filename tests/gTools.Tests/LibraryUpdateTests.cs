@@ -11,7 +11,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// Library status and update (J2) against the stand-ins test.sh starts: MariaDB with the schema,
+    /// Library status and update against the stand-ins test.sh starts: MariaDB with the schema,
     /// the HTTP server over stubs/library-server/files, and a private library folder whose
     /// gTools.ini points at both. Each test starts from its own IR rows.
     /// </summary>

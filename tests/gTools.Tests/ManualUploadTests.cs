@@ -10,7 +10,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// Manual uploads and the catalog's products and categories (J13, J14) against serve.sh's
+    /// Manual uploads and the catalog's products and categories against serve.sh's
     /// MariaDB and FTP stand-ins; dialogs and message boxes are answered from timers, as a user would.
     /// </summary>
     [Collection("UI")]

@@ -10,7 +10,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// The Manuals (J9) and Help (J10) pages with the library tree, over catalogs rebuilt from rows
+    /// The Manuals and Help pages with the library tree, over catalogs rebuilt from rows
     /// each test puts in the stand-in database test.sh starts (private library folder).
     /// </summary>
     [Collection("UI")]

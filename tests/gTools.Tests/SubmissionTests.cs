@@ -11,7 +11,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// Review of submitted files (J15) against serve.sh's stand-ins: the submissions rows in MariaDB,
+    /// Review of submitted files against serve.sh's stand-ins: the submissions rows in MariaDB,
     /// their files on the FTP server (GTOOLS_FTP_ROOT). Dialogs are answered from timers.
     /// </summary>
     [Collection("UI")]

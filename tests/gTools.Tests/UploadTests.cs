@@ -10,7 +10,7 @@ using static gTools.Tests.Helpers;
 namespace gTools.Tests
 {
     /// <summary>
-    /// Uploads (J13) against the stand-ins of serve.sh: MariaDB, and the FTP server whose folder is
+    /// Uploads against the stand-ins of serve.sh: MariaDB, and the FTP server whose folder is
     /// GTOOLS_FTP_ROOT (gTools.ini's FTP_Location points at it). The transfer dialogs and message
     /// boxes are answered from timers, as a user would.
     /// </summary>
