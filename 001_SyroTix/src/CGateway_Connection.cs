@@ -244,8 +244,8 @@ namespace SyroTix
             GatewayDescr = "";
             GatewayVersion = "";
             // The call fails when no reply arrives or the reply is empty (count below 1).
-            CHLMSG m = new CHLMSG(0, 8058);
-            int reply = _Server.GatewayConnection.SendReceive(m.MSG(), 8059);
+            CHLMSG m = new CHLMSG(0, HLConstants.HLM_SYSCONFIG_GETUSERINFOQ);
+            int reply = _Server.GatewayConnection.SendReceive(m.MSG(), HLConstants.HLM_SYSCONFIG_GETUSERINFOA);
             if (reply < 1)
             {
                 return false;
@@ -320,11 +320,11 @@ namespace SyroTix
                 byte status = 0;
                 String version = gatewayName;
                 CHLMSG m2 = null;
-                CHLMSG m = new CHLMSG(0, 18003);
+                CHLMSG m = new CHLMSG(0, HLConstants.HLM_SERVICE_GDISCOVERY_GETGATEWAYDATA_Q);
                 m.PutString(gatewayName);
                 // The gateway name is sent twice; the second copy goes in the version slot.
                 m.PutString(version);
-                int reply = _Server.GatewayConnection.SendReceive(m.MSG(), 18004);
+                int reply = _Server.GatewayConnection.SendReceive(m.MSG(), HLConstants.HLM_SERVICE_GDISCOVERY_GETGATEWAYDATA_A);
                 if (reply > 0)
                 {
                     m2 = _Server.GatewayConnection.Messages[0];
@@ -368,13 +368,13 @@ namespace SyroTix
                 int subVersion = 3;
                 int requestType = 1;
                 CHLMSG m2 = null;
-                CHLMSG m = new CHLMSG(0, 18031);
+                CHLMSG m = new CHLMSG(0, HLConstants.HLM_SERVICE_GDISCOVERY_GETGATEWAYDATAARRAY_Q);
                 m.PutInt(subVersion);
                 m.PutInt(requestType);
                 m.PutString(gatewayName);
                 
 
-                int reply = _Server.GatewayConnection.SendReceive(m.MSG(), 18032);
+                int reply = _Server.GatewayConnection.SendReceive(m.MSG(), HLConstants.HLM_SERVICE_GDISCOVERY_GETGATEWAYDATAARRAY_A);
                 if (reply > 0)
                 {
                     m2 = _Server.GatewayConnection.Messages[0];
@@ -543,14 +543,14 @@ namespace SyroTix
             parts[2] = parts[2].Trim();
             parts[3] = port[0].Trim();
             port[1] = port[1].Trim();
-            int tmp = 0;
-            int tmp2 = 0;
-            int tmp3 = 0;
-            int tmp4 = 0;
-            int tmpPort = 0;
+            int octet1 = 0;
+            int octet2 = 0;
+            int octet3 = 0;
+            int octet4 = 0;
+            int portNumber = 0;
             try
             {
-                tmp = Convert.ToInt32(parts[0]);
+                octet1 = Convert.ToInt32(parts[0]);
             }
             catch
             {
@@ -558,7 +558,7 @@ namespace SyroTix
             }
             try
             {
-                tmp2 = Convert.ToInt32(parts[1]);
+                octet2 = Convert.ToInt32(parts[1]);
             }
             catch
             {
@@ -566,7 +566,7 @@ namespace SyroTix
             }
             try
             {
-                tmp3 = Convert.ToInt32(parts[2]);
+                octet3 = Convert.ToInt32(parts[2]);
             }
             catch
             {
@@ -574,7 +574,7 @@ namespace SyroTix
             }
             try
             {
-                tmp4 = Convert.ToInt32(parts[3]);
+                octet4 = Convert.ToInt32(parts[3]);
             }
             catch
             {
@@ -583,45 +583,45 @@ namespace SyroTix
             // An empty part makes Convert.ToInt32 throw, which is reported as not an IP.
             try
             {
-                tmpPort = Convert.ToInt32(port[1]);
+                portNumber = Convert.ToInt32(port[1]);
             }
             catch
             {
                 return false;
             }
-            if (tmp > 255)
+            if (octet1 > 255)
             {
                 return false;
             }
-            if (tmp2 > 255)
+            if (octet2 > 255)
             {
                 return false;
             }
-            if (tmp3 > 255)
+            if (octet3 > 255)
             {
                 return false;
             }
-            if (tmp4 > 255)
+            if (octet4 > 255)
             {
                 return false;
             }
-            if (tmp < 0)
+            if (octet1 < 0)
             {
                 return false;
             }
-            if (tmp2 < 0)
+            if (octet2 < 0)
             {
                 return false;
             }
-            if (tmp3 < 0)
+            if (octet3 < 0)
             {
                 return false;
             }
-            if (tmp4 < 0)
+            if (octet4 < 0)
             {
                 return false;
             }
-            if (tmpPort < 0)
+            if (portNumber < 0)
             {
                 return false;
             }
@@ -633,8 +633,8 @@ namespace SyroTix
             try
             {
                 CHLMSG m2 = null;
-                CHLMSG m = new CHLMSG(0, 9975);
-                int reply = _Server.GatewayConnection.SendReceive(m.MSG(), 9976);
+                CHLMSG m = new CHLMSG(0, HLConstants.HLM_TRACESERVER_GETCONFIGQ);
+                int reply = _Server.GatewayConnection.SendReceive(m.MSG(), HLConstants.HLM_TRACESERVER_GETCONFIGA);
                 // No reply, or an empty reply, still returns true with no producers reported.
                 if (reply > 0)
                 {
@@ -706,7 +706,7 @@ namespace SyroTix
 
         public bool AddTraceToClient()
         {
-            CHLMSG m = new CHLMSG(0, 9979);
+            CHLMSG m = new CHLMSG(0, HLConstants.HLM_TRACESERVER_ADDCLIENTQ);
             m.PutInt(2345);
             // Sent without waiting for a reply. The result only says whether the send itself
             // succeeded.

@@ -159,10 +159,9 @@ namespace SyroTix
             // We are connecting to a device. Since we don't know 
             // what we're really connecting to, we need to send a special 
             // magic command for just this moment.
-            string sSwaggerString1 = "CONNECTSERVERHOST\r\n\r\n";
-            byte[] sSwaggerString = Encoding.ASCII.GetBytes(sSwaggerString1);
+            string connectServerHost = "CONNECTSERVERHOST\r\n\r\n";
 
-            if (GatewayConnection.Send(sSwaggerString1) == false)
+            if (GatewayConnection.Send(connectServerHost) == false)
             {
                 GatewayLogout();
                 return;
@@ -173,10 +172,10 @@ namespace SyroTix
 
             // Message 14 with two zero ints. The reply is expected to be message 15 carrying the
             // challenge.
-            CHLMSG l = new CHLMSG(0, 14);
+            CHLMSG l = new CHLMSG(0, HLConstants.HLM_CHALLENGESTRING_Q);
 
-            l.PutInt((int)0);
-            l.PutInt((int)0);
+            l.PutInt(0);
+            l.PutInt(0);
 
             if (GatewayConnection.Send(l.MSG()) == false)
                 GatewayLogout();
@@ -202,7 +201,7 @@ namespace SyroTix
 
                         // Any other message ID leaves the state at SwitchingToServerHost, so the
                         // next buffer is examined again.
-                        if (r.MessageID == 15)
+                        if (r.MessageID == HLConstants.HLM_CHALLENGESTRING_A)
                         {
                             string SrvChallenge = "";
 
@@ -217,16 +216,16 @@ namespace SyroTix
                                 // handled by the LoggingIn case.
                                 LoginState = LoginStates.LoggingIn;
 
-                                CHLMSG s = new CHLMSG(0, 27);
+                                CHLMSG s = new CHLMSG(0, HLConstants.HLM_CLIENTLOGIN_Q);
 
-                                s.PutInt((int)495);
-                                s.PutInt((int)3);
+                                s.PutInt(495);
+                                s.PutInt(HLConstants.CONNECTION_TYPE_CONFIG);
                                 s.PutString("TelneLor Service");
                                 // 16 is written just before the data; it precedes the encrypted
                                 // challenge bytes.
-                                s.PutInt((int)16);
+                                s.PutInt(16);
                                 s.PutData(result);
-                                s.PutInt((int)2);
+                                s.PutInt(2);
 
                                 // The result of this send is not checked; on failure the state
                                 // stays LoggingIn.

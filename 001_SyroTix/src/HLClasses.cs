@@ -279,8 +279,8 @@ namespace SyroTix
                         (completeArgs2.BytesTransferred > 0 && !this.TerminateRequest)) {
                         autoSendReceiveEvents[SendOperation].Reset();
 
-                        Socket ie3 = ee.UserToken as Socket;
-                        ie3.ReceiveAsync(ee);
+                        Socket socket = ee.UserToken as Socket;
+                        socket.ReceiveAsync(ee);
                         WaitHandle.WaitAny(autoSendReceiveEvents, 15000);
                         mainMessage.MSG2(completeArgs2.Buffer, 0, completeArgs2.BytesTransferred);
                         nB += completeArgs2.BytesTransferred;					
@@ -288,8 +288,8 @@ namespace SyroTix
 
 
                     if (completeArgs2.BytesTransferred == 0 || this.TerminateRequest
-                        || mainMessage.MessageID == 18000
-                        || mainMessage.MessageID == 13) {
+                        || mainMessage.MessageID == HLConstants.HLM_SERVERSOFT_ERROR
+                        || mainMessage.MessageID == HLConstants.HLM_CLIENTLOGINREJECTED_A) {
                         expect = false;
                         return 0;
                     }
@@ -531,9 +531,7 @@ namespace SyroTix
 
         public int Receive(ref byte[] receiveBuffer) {
             
-            int remainingSize = receiveBuffer.Length;
-            int result = clientSocket.Receive(receiveBuffer, remainingSize, SocketFlags.None);
-            return result;
+            return clientSocket.Receive(receiveBuffer, receiveBuffer.Length, SocketFlags.None);
         }
 
         public void StatusMessage(FileStatus status, string message) {

@@ -301,9 +301,9 @@ namespace SyroTix
                     User = User.Substring(0, sPos);
                 IPAddress = String.Format("{0:d}.{1:d}.{2:d}.{3:d}", (int)data[4], (int)data[5], (int)data[6], (int)data[7]);
                 // Little-endian 16-bit port: data[8]=0xBC and data[9]=0x01 give 444.
-                Port = (int)((int)data[8] + ((int)(data[9]) << 8));
-                GatewayType = (int)data[10];
-                SubGatewayType = (int)data[11];
+                Port = data[8] + (data[9] << 8);
+                GatewayType = data[10];
+                SubGatewayType = data[11];
             }
         }
 

@@ -626,7 +626,7 @@ namespace SyroTix
             // Completes the asynchronous send. Its result is not used.
             try
             {
-                int sent = remote.EndSend(iar);
+                remote.EndSend(iar);
             }
             catch
             {

@@ -95,8 +95,7 @@ namespace gTools
             // address.
             foreach (System.Net.IPAddress inaddr in addr.AddressList)
             {
-                string ip = inaddr.ToString();
-                return ip;
+                return inaddr.ToString();
             }
             return "203.0.113.10";
         }

@@ -103,9 +103,9 @@ namespace gTools
 				// Takes the last path segment as the node text; starting the search one character
 				// early skips a trailing backslash, so "...\IRLibrary\Sony" gives "Sony". Mono joins
 				// the found names with '/', so either separator counts.
-				int ii = folder.LastIndexOfAny(new char[] { '\\', '/' }, folder.Length - 2) + 1;
-				string s = folder.Substring(ii);
-				Node NewNode = new Node(s);
+				int last = folder.LastIndexOfAny(new char[] { '\\', '/' }, folder.Length - 2) + 1;
+				string name = folder.Substring(last);
+				Node NewNode = new Node(name);
 				NewNode.CheckStates = NodeCheckStates.TwoStateCheck;
 				NewNode.CheckStateChanged += node_CheckStateChanged;
 				NewNode.CheckState = CheckState.Checked;
@@ -127,9 +127,9 @@ namespace gTools
 			string[] Files = Directory.GetFiles(baseFolder);
 			foreach (string file in Files)
 			{
-				int ii = file.LastIndexOfAny(new char[] { '\\', '/' }, file.Length - 2) + 1;
-				string s = file.Substring(ii);
-				Node NewNode = new Node(s);
+				int last = file.LastIndexOfAny(new char[] { '\\', '/' }, file.Length - 2) + 1;
+				string name = file.Substring(last);
+				Node NewNode = new Node(name);
 				NewNode.CheckStates = NodeCheckStates.TwoStateCheck;
 				NewNode.CheckStateChanged += node_CheckStateChanged;
 				NewNode.CheckState = CheckState.Checked;

@@ -221,39 +221,39 @@ namespace gTools
 				string Folder = "";
                 DisplayMessage("Launching executable");
 
-                string X = "";
+                string arguments = "";
 
-                string WNDDX = "/WNDDX:800 /WNDDY:480";
+                string sizeArgument = "/WNDDX:800 /WNDDY:480";
                 switch (ScreenFormat) {
                     case 0:
-                        WNDDX = "/SIZE:800X600";
+                        sizeArgument = "/SIZE:800X600";
                         break;
                     case 2:
-                        WNDDX = "/SIZE:800X480";
+                        sizeArgument = "/SIZE:800X480";
                         break;
                 }
                 if (Gateway.IPAddress.Length > 5) {
                     try {
                         string address = Gateway.IPAddress.Substring(0, Gateway.IPAddress.IndexOf(':')).Trim();
                         string port = Gateway.IPAddress.Substring(Gateway.IPAddress.IndexOf(':') + 1).Trim();
-                        X = string.Format("/SILENT {2:s} /USER:{0:s} /PASS:{1:s}", Gateway.IPAddress, Password, WNDDX);
+                        arguments = string.Format("/SILENT {2:s} /USER:{0:s} /PASS:{1:s}", Gateway.IPAddress, Password, sizeArgument);
                     }
                     catch {
-                        X = string.Format("/SILENT {2:s} /R /USER:{0:s} /PASS:{1:s}", Gateway.User, Password, WNDDX);
+                        arguments = string.Format("/SILENT {2:s} /R /USER:{0:s} /PASS:{1:s}", Gateway.User, Password, sizeArgument);
                     }    
                 }
                 else {
-                    X = string.Format("/SILENT {2:s} /R /USER:{0:s} /PASS:{1:s}", Gateway.User, Password, WNDDX);
+                    arguments = string.Format("/SILENT {2:s} /R /USER:{0:s} /PASS:{1:s}", Gateway.User, Password, sizeArgument);
                 }
                 if (FileType == ExeType.TYPE_CONFIG) {
-                    X = X + " /TYPE:1";
+                    arguments = arguments + " /TYPE:1";
                 }
                 else {
-                    X = X + " /TYPE:0"; 
+                    arguments = arguments + " /TYPE:0"; 
                 }
                 string strPath = ConfigData.LocalgToolsFolder + "Exe\\g!ConnectPro.exe"; 
 
-                string cmdLine = " " + X;
+                string cmdLine = " " + arguments;
                 STARTUPINFO si = new STARTUPINFO();
                 PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
                 bool ret = false;
@@ -263,7 +263,7 @@ namespace gTools
                 catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException) {
                     // No kernel32 CreateProcess here (Mono on Linux): the same command line through Process.
                     try {
-                        ret = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strPath, X) { UseShellExecute = false }) != null;
+                        ret = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strPath, arguments) { UseShellExecute = false }) != null;
                     }
                     catch (Exception start) {
                         DisplayMessage("   --> " + start.Message);

@@ -142,14 +142,14 @@ namespace gTools
 				this.Invoke(cmd, new object[]{message});
 				return;
 			}
-			int i=0;
+			int producer=0;
 			string str="";
 			switch(message.MessageID)
 			{
-				case 22:
+				case HLConstants.HLM_DEBUG_TRACE:
                     // Message 22 carries an int before the text, so it must be read first to reach
                     // the string. Other message IDs are ignored.
-                    message.GetInt(ref i);
+                    message.GetInt(ref producer);
 					message.GetString(ref str);
                   	rt_Lines.AppendText(str + "\n");
                     DisplayLastLine();

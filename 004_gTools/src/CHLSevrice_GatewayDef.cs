@@ -73,7 +73,7 @@ namespace gTools
                         case 4:
                             if( msgA.GetWORD( ref wordval ) == false )
                                 return true;
-                            newGW.ExtPortCol = (int) wordval;
+                            newGW.ExtPortCol = wordval;
                             break;
                         case 5:
                             if( msgA.GetString( ref strval ) == false )
@@ -83,7 +83,7 @@ namespace gTools
                         case 6:
                             if( msgA.GetWORD( ref wordval ) == false )
                                 return true;
-                            newGW.IntPortCol = (int) wordval;
+                            newGW.IntPortCol = wordval;
                             break;
                         case 7:
                             if (msgA.GetString(ref strval) == false)
@@ -115,7 +115,7 @@ namespace gTools
                         case 11:
                             if( msgA.GetWORD( ref wordval ) == false )
                                 return true;
-                            newGW.RelayClientPortCol = (int) wordval;
+                            newGW.RelayClientPortCol = wordval;
                             break;
                         case 12:
                             // The expiry is kept as a formatted date text, not as time elapsed.
@@ -181,7 +181,7 @@ namespace gTools
                 newGW.MacCol = strval;
                 msgA.GetString( ref strval ); newGW.NameCol = strval;
                 msgA.GetString( ref strval ); newGW.ExtAddrCol = strval;
-                msgA.GetWORD( ref wordval ); newGW.ExtPortCol = (int) wordval;
+                msgA.GetWORD( ref wordval ); newGW.ExtPortCol = wordval;
                 // Internal address and port are read only to move past them; they are not stored
                 // in this layout.
                 msgA.GetString( ref strval );

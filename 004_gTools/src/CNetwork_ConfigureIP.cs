@@ -59,7 +59,7 @@ namespace gTools
         private string OriginalGateway = "0,0,0,0";
         private string OriginalDNS = "0,0,0,0";
         private string OriginaNetwork = "0,0,0,0";
-        private SocketBroadcast socket = new SocketBroadcast(444, 0x400);
+        private SocketBroadcast socket = new SocketBroadcast(HOST_DEFAULT_PORT, 0x400);
 
         [DllImport("iphlpapi.dll", EntryPoint = "SendARP", ExactSpelling = true)]
         private static extern int SendARP(int DestIP, int SrcIP, byte[] pMacAddr, ref uint PhyAddrLen);
@@ -732,9 +732,9 @@ namespace gTools
                     // and [0x63]=0xE1. An empty Text leaves the encoded baud bytes as they are.
                     if (this.cb_BaudRate.Text.Length > 0)
                     {
-                        int num3 = Convert.ToInt32(this.cb_BaudRate.Text);
-                        databytes[0x62] = (byte)(num3 & 0xff);
-                        databytes[0x63] = (byte)((num3 / 0x100) & 0xff);
+                        int baudRate = Convert.ToInt32(this.cb_BaudRate.Text);
+                        databytes[0x62] = (byte)(baudRate & 0xff);
+                        databytes[0x63] = (byte)((baudRate / 0x100) & 0xff);
                     }
                 }
                 this.socket.Send(databytes);

@@ -186,7 +186,7 @@ namespace gTools
                     }
                 }
 
-                string filename = GetNextPDF();
+                string filename = GetNextFile();
 
                 if (filename != null)
                 {
@@ -393,7 +393,7 @@ namespace gTools
             }
 
              // Chains the next checked entry. When none is left, the form closes.
-             string filename2 = GetNextPDF();
+             string filename2 = GetNextFile();
 
              if (filename2 != null)
              {
@@ -417,7 +417,7 @@ namespace gTools
              }
         }
 
-        private string GetNextPDF()
+        private string GetNextFile()
         {
             try
             {

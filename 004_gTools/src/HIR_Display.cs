@@ -161,7 +161,7 @@ namespace gTools
 
             CIRCode code = SelectedCode;
             titleBar3.Text = "Selected IR Code:  " + ((code != null) ? code.Name : "");
-            cb_UniversalCommands.SelectedIndex = (code != null) ? cb_UniversalCommands.Items.IndexOf(UniversalCommands.GetCommand((int)code.Function)) : -1;
+            cb_UniversalCommands.SelectedIndex = (code != null) ? cb_UniversalCommands.Items.IndexOf(UniversalCommands.GetCommand(code.Function)) : -1;
             nud_Repeat.Value = (code != null) ? Math.Min(code.WaveForm0.TransmitRepeatCount, (int)nud_Repeat.Maximum) : 0;
             uc_WaveForm0.SetWaveForm1((code != null) ? code.WaveForm0 : null, true);
             uc_WaveForm1.SetWaveForm1((code != null) ? code.WaveForm1 : null, false);

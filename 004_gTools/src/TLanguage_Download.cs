@@ -147,7 +147,7 @@ namespace gTools
 
         private void button1_Click(object sender, EventArgs e)
         {
-            GetNextPDF();
+            GetNextFile();
 
             if(SelectedNode != null)
             {
@@ -236,7 +236,7 @@ namespace gTools
             }
             // Load next file
 
-                String next = cancelled ? null : GetNextPDF();
+                String next = cancelled ? null : GetNextFile();
                 if (next != null)
                 {
                     SelectedNode.Text = "(Transferring) " + TransferFilename;
@@ -294,7 +294,7 @@ namespace gTools
 
         // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
-        private String GetNextPDF()
+        private String GetNextFile()
         {
             String nextfile =null;
             foreach (Node node in tc_Tree.Nodes)

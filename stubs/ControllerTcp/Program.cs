@@ -90,8 +90,8 @@ namespace ControllerTcp
                     }
                     else if (!loggedIn)
                         Send(stream, Message(HLConstants.HLM_CLIENTLOGINREJECTED_A, r => { }));
-                    else if (m.MessageID == 8058)
-                        Send(stream, Message(8059, SystemInfo));
+                    else if (m.MessageID == HLConstants.HLM_SYSCONFIG_GETUSERINFOQ)
+                        Send(stream, Message(HLConstants.HLM_SYSCONFIG_GETUSERINFOA, SystemInfo));
                     else if (m.MessageID == HLConstants.HLM_TRACESERVER_GETCONFIGQ)
                         Send(stream, Message(HLConstants.HLM_TRACESERVER_GETCONFIGA, r =>
                         {

@@ -104,7 +104,7 @@ namespace gTools.Tests
                 {
                     int producer = 0;
                     string line = "";
-                    if (m.MessageID == 22 && m.GetInt(ref producer) && m.GetString(ref line))
+                    if (m.MessageID == HLConstants.HLM_DEBUG_TRACE && m.GetInt(ref producer) && m.GetString(ref line))
                         lock (lines) lines.Add(line.Substring(9));
                 };
                 // A system the discovery server does not know fails, and leaves the connection free.
