@@ -199,6 +199,13 @@ namespace gTools
 			}
 		}
 
+		// Firmware and serial post the brand's ID (its Tag), which is right only while the box still
+		// shows the brand picked in the tree.
+		private bool BrandPicked()
+		{
+			return tb_Brand.Tag != null && tc_Brands.SelectedNode != null && tc_Brands.SelectedNode.Text == tb_Brand.Text;
+		}
+
 		private void Post_Firmware()
 		{
 			// If any field is empty, nothing is posted and no message is shown. Category is not
@@ -217,7 +224,7 @@ namespace gTools
 
 				// The file transfer starts only after the library record is accepted, so a
 				// rejected post uploads nothing.
-				if (tb_Brand.Tag != null && tc_Brands.SelectedNode != null && tc_Brands.SelectedNode.Text == tb_Brand.Text &&
+				if (BrandPicked() &&
 					ConfigData.PostFile_Firmware(tb_FileName.Text,tb_Brand.Tag.ToString(),tb_Date.Text,tb_Brand.Text,visible))
 				{
 					CFTP_Tansfer FTP = new CFTP_Tansfer();
@@ -258,7 +265,7 @@ namespace gTools
 			{
 				// Serial posts the brand and category Tags, while Post_IR posts their display
 				// text.
-				if (tb_Brand.Tag != null && tc_Brands.SelectedNode != null && tc_Brands.SelectedNode.Text == tb_Brand.Text &&
+				if (BrandPicked() &&
 					ConfigData.PostFile2_Serial(tb_FileName.Text,tb_Brand.Tag.ToString(),tb_Category.Tag.ToString(),tb_Date.Text,1,"0",tb_Path.Text))
 				{ 
 					ConfigData.SerialLibrary.AddNewfile2(tb_Brand.Text + @"\" + tb_Category.Text + @"\" + tb_FileName.Text);
