@@ -16,9 +16,9 @@ namespace SyroTix
         #region fields
         private const int ReceiveOperation = 1, SendOperation = 0;
 
-        private static AutoResetEvent autoConnectEvent = new AutoResetEvent(false);// syncronize the connection attempts
+        private AutoResetEvent autoConnectEvent = new AutoResetEvent(false);// syncronize the connection attempts
 
-        static AutoResetEvent[]
+        AutoResetEvent[]
            autoSendReceiveEvents = new AutoResetEvent[]
         {
             new AutoResetEvent(false),
@@ -96,7 +96,8 @@ namespace SyroTix
 
             // Async connect call
             autoConnectEvent.Reset();
-            clientSocket.ConnectAsync(completeArgs);
+            if (!clientSocket.ConnectAsync(completeArgs))
+                OnConnect(clientSocket, completeArgs);// completed at once: Completed is not raised
             autoConnectEvent.WaitOne();// wait for response for connection
             Thread.Sleep(100);
 
@@ -263,8 +264,7 @@ namespace SyroTix
                 //send the message
                 autoSendReceiveEvents[SendOperation].Reset();
                 this.clientSocket.SendAsync(completeArgs2);
-                WaitHandle.WaitAny(autoSendReceiveEvents, 15000);
-                if (this.TerminateRequest) {
+                if (WaitHandle.WaitAny(autoSendReceiveEvents, 15000) == WaitHandle.WaitTimeout || this.TerminateRequest) {
                     return 0;
                 }
 
@@ -370,9 +370,10 @@ namespace SyroTix
                         autoSendReceiveEvents[SendOperation].Reset();
 
                         // wait for message header
+                        completeArgs1.SetBuffer(buf1, 0, 8);
                         this.clientSocket.ReceiveAsync(completeArgs1);
                         WaitHandle.WaitAny(autoSendReceiveEvents, 15000);
-                        if (this.TerminateRequest) {
+                        if (this.TerminateRequest || completeArgs1.BytesTransferred == 0) {
                             expect = false;
                         }
                         nB = completeArgs1.BytesTransferred;
@@ -382,7 +383,7 @@ namespace SyroTix
                             completeArgs1.SetBuffer(buf1, nB, (8 - nB));// reset to desired amount
                             this.clientSocket.ReceiveAsync(completeArgs1);
                             WaitHandle.WaitAny(autoSendReceiveEvents, 15000);
-                            if (this.TerminateRequest) {
+                            if (this.TerminateRequest || completeArgs1.BytesTransferred == 0) {
                                 expect = false;
                             }
                             nB += completeArgs1.BytesTransferred;
@@ -407,7 +408,7 @@ namespace SyroTix
                                     completeArgs3.SetBuffer(buf2, nB, (iByteCount - nB));// reset to desired amount
                                     this.clientSocket.ReceiveAsync(completeArgs3);
                                     WaitHandle.WaitAny(autoSendReceiveEvents, 15000);
-                                    if (this.TerminateRequest) {
+                                    if (this.TerminateRequest || completeArgs3.BytesTransferred == 0) {
                                         expect = false;
                                     }
                                     nB += completeArgs3.BytesTransferred;
@@ -474,7 +475,7 @@ namespace SyroTix
                                     completeArgs3.SetBuffer(buf2, nB, (iByteCount - nB));// reset to desired amount
                                     this.clientSocket.ReceiveAsync(completeArgs3);
                                     WaitHandle.WaitAny(autoSendReceiveEvents, 15000);
-                                    if (this.TerminateRequest) {
+                                    if (this.TerminateRequest || completeArgs3.BytesTransferred == 0) {
                                         expect = false;
                                     }
                                     nB += completeArgs3.BytesTransferred;

@@ -67,5 +67,23 @@ namespace gTools.Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void AClientConnectsAfterAnotherIsDisposed()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 40001);
+            listener.Start();
+            try
+            {
+                CHLServer first = new CHLServer();
+                Assert.True(first.Connect("127.0.0.1", 40001));
+                first.GatewayConnection.Dispose();
+                Assert.True(new CHLServer().Connect("127.0.0.1", 40001));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
