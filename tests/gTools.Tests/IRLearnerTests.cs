@@ -183,6 +183,13 @@ namespace gTools.Tests
         }
 
         [Fact]
+        public void ACcfCodeWithOneRepeatPairIsRead()
+        {
+            IxneNo.IR.Formats.TCCF_Translator ccf = new IxneNo.IR.Formats.TCCF_Translator("0000 006d 0002 0001 0157 00ac 0015 0041 0015 0e4b");
+            Assert.Equal(new short[] { 0x15, 0xe4b }, ccf.Signals[1].Take(2));
+        }
+
+        [Fact]
         public void WithoutALearnerCaptureAndTransmitFail()
         {
             // The learner is unplugged: its port is gone, and the serial device on COM7 answers

@@ -200,8 +200,9 @@ namespace IxneNo.IR.Formats
             {
                 throw new Exception("Invalid CCF ir format. First signal length too small.");
             }
-            //If the formats defines a single signal only, then don't use the second signal.
-            if (repeatIndex * 2 < Signals[1].Length && !singleSignalOveride)
+            // The repeat array has the same four spare slots. If the formats defines a single
+            // signal only, then don't use the second signal.
+            if (repeatIndex + 4 < Signals[1].Length && !singleSignalOveride)
             {
                 throw new Exception("Invalid CCF ir format. Repeat signal length too small.");
             }
