@@ -322,7 +322,7 @@ namespace gTools
                 FromFilename = j.Filename;
                 // Setup_Import_Single returns true when the chosen file was handled, or turned
                 // down, as a single IR, Serial or language file. Only false continues with the zip
-                // handling below. For the Language type it returns true on every path.
+                // handling below.
                 if (Setup_Import_Single(j.TpyeString) == false)
                 {
                     // Load categories to check on validity
@@ -747,12 +747,10 @@ namespace gTools
                 // Mono's file dialog has only '/'.
                 string nFileName = ConfigData.LocalLanguageFolder + "Data" + oFileName.Substring(oFileName.LastIndexOfAny(new char[] { '\\', '/' }));
 
-                // Not an xml file
+                // Not an xml file: a zip file to process
                 if (FromFilename.EndsWith(".XML", true, myCIintl) == false)
                 {
-                    // Not a file to process
-                    DialogResult = DialogResult.OK;
-                    return true;
+                    return false;
                 }
 
                 // See if it is a language file

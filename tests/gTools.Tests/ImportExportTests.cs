@@ -187,6 +187,23 @@ namespace gTools.Tests
         }
 
         [Fact]
+        public void ImportsALanguageZip()
+        {
+            CConfigData from = Library("from");
+            string language = "<NewDataSet><language><id>1</id></language></NewDataSet>";
+            Directory.CreateDirectory(from.LocalLanguageFolder + "Data");
+            File.WriteAllText(from.LocalLanguageFolder + "Data\\fr.XML", language);
+            CZipUtil.ZipFiles(from.LocalRootFolder, from.LocalDataTransferFolder + "user.zip_Language", "");
+
+            CConfigData to = Library("to");
+            ChooseImport("user.zip_Language");
+            On("Import/Export", "Import", null);
+            On("Import/Export", "Done", null);
+            Assert.Equal(DialogResult.OK, new CImportExport(to, DisplayType.Language, "", 1).ShowDialog());
+            Assert.Equal(language, File.ReadAllText(to.LocalLanguageFolder + "Data\\fr.XML"));
+        }
+
+        [Fact]
         public void AnImportThatMeetsAnExistingFileAsksForANewName()
         {
             CConfigData c = Library("lib");
