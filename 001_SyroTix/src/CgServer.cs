@@ -100,6 +100,12 @@ namespace SyroTix
                     if (LoginState != LoginStates.Idle && LoginState != LoginStates.Connected )
                         Login_Handler();
                     break;
+
+                // The connect failed.
+                case ConnectionStates.Disconnected:
+                    ReportStatusRequest(ConnectionStates.Disconnected);
+                    LoginState = LoginStates.Idle;
+                    break;
             }
         }
 

@@ -564,8 +564,7 @@ namespace SyroTix
         {
             // cast async state to socket
             clientSocket = (System.Net.Sockets.Socket)iar.AsyncState;
-            // A failed connect is caught here and raises no event, so callers see only that
-            // Connected never arrives.
+            // A failed connect is caught here; it closes the socket and reports Disconnected.
             try
             {
                 // complete the connection to the server
@@ -582,6 +581,11 @@ namespace SyroTix
             }
             catch (System.Net.Sockets.SocketException)
             {
+                clientSocket.Close();
+                if (SocketStatus_Event != null)
+                {
+                    SocketStatus_Event(ConnectionStates.Disconnected);
+                }
             }
         }
 

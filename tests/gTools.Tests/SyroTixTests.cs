@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using SyroTix;
 using Xunit;
 
@@ -84,6 +85,16 @@ namespace gTools.Tests
             {
                 listener.Stop();
             }
+        }
+
+        [Fact]
+        public void ALoginToAPortWhereNothingListensReportsDisconnected()
+        {
+            ManualResetEvent disconnected = new ManualResetEvent(false);
+            CgServer server = new CgServer();
+            server.ConnectionStatus_Event += s => { if (s == "Disconnected") disconnected.Set(); };
+            server.GatewayLogin("127.0.0.1", "secret", 40002);
+            Assert.True(disconnected.WaitOne(5000));
         }
     }
 }
