@@ -119,19 +119,19 @@ namespace SyroTix
                     EndPoint tmpRemote = new IPEndPoint(IPAddress.Any, 0);
                     try
                     {
-                        recv = socket.ReceiveFrom(this.receiveBuffer, ref tmpRemote);
+                        recv = socket.Available > 0 ? socket.ReceiveFrom(this.receiveBuffer, ref tmpRemote) : 0;
                     }
                     catch
                     {
                         recv = 0;
                     }
-                }
-                if (recv > 0)
-                {
-                    FinalBytes = new byte[recv];
-                    for (int i = 0; i < recv; i++)
+                    if (recv > 0)
                     {
-                        FinalBytes[i] = this.receiveBuffer[i];
+                        FinalBytes = new byte[recv];
+                        for (int i = 0; i < recv; i++)
+                        {
+                            FinalBytes[i] = this.receiveBuffer[i];
+                        }
                     }
                 }
             }

@@ -87,8 +87,8 @@ namespace HLUtilities
         public byte[] CheckReceive() // such as GET_SYSTEM_ID_A etc.
         {
             byte[] receivedMessage = null;
-            // Available takes the lock by itself, so a datagram may be consumed by another thread
-            // between this check and ReceiveFrom.
+            // Available is checked again under the receive lock, so a datagram taken by another
+            // thread in between does not leave ReceiveFrom to block.
             if (Available > 0)
             {
                 // we've got something to read
@@ -98,7 +98,7 @@ namespace HLUtilities
                     EndPoint endPoint = new IPEndPoint(IPAddress.Any, 0);
                     try
                     {
-                        bytesRead = socket.ReceiveFrom(receiveBuffer, receiveBuffer.Length, SocketFlags.None, ref endPoint);
+                        bytesRead = socket.Available > 0 ? socket.ReceiveFrom(receiveBuffer, receiveBuffer.Length, SocketFlags.None, ref endPoint) : 0;
                     }
                     catch
                     {
@@ -106,16 +106,16 @@ namespace HLUtilities
                         // thrown.
                         bytesRead = 0;
                     }
-                }
 
-                if (bytesRead > 0)
-                {
-                    // Copies only the received bytes, so the caller's array is not overwritten by
-                    // the next receive.
-                    receivedMessage = new byte[bytesRead];
-                    for (int i = 0; i < bytesRead; i++)
+                    if (bytesRead > 0)
                     {
-                        receivedMessage[i] = receiveBuffer[i];
+                        // Copies only the received bytes, under the lock, so the next receive
+                        // cannot overwrite them.
+                        receivedMessage = new byte[bytesRead];
+                        for (int i = 0; i < bytesRead; i++)
+                        {
+                            receivedMessage[i] = receiveBuffer[i];
+                        }
                     }
                 }
             }
